@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Kinds of potion.
+/// </summary>
+public enum PotionType{
+	HpPotion,SpPotion,ResurgencePotion
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Shock wave effect kinds.
+/// </summary>
+public enum ShockWaveType
+{
+	ShockWave_Enemy
+}

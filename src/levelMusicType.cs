@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Level music themes.
+/// </summary>
+public enum levelMusicType {
+	Valley,Cave
+}
