@@ -1,10 +1,8 @@
 using UnityEngine;
 using System;
 using Holoville.HOTween;
-using cn.bmob.api;
 using cn.bmob.response;
 using cn.bmob.io;
-using cn.bmob.http;
 using cn.bmob.exception;
 using UnityEngine.UI;
 

@@ -78,7 +78,7 @@ public class AudioSpeaker : MonoBehaviour {
 
 	void Handle_victroy (victroyType type)
 	{
-		if(type == victroyType.normal)
+		if(type == victroyType.none)
 			levelMusic.volume = 0f;
 
 		if(type == victroyType.autoPickItem){

@@ -60,7 +60,7 @@ public class BigTreeman : Enemys
                 effects.SpawnEffect(EffectsType.GroundHit, BottomPos());
                 // Targets are re-read on every hit, so players added or removed mid-animation are
                 // taken into account.
-                attackTargets = GetAttackPlayer();
+                attackTargets = GetAttackPlayer(false);
                 EnemyAttack(GetDanmage(damagePre, HitEffectType.slash));
                 CameraManager.CameraNosieBig();
                 AudioManager.OnAudioPlay("GroundHit", 1f, 1.5f);

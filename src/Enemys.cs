@@ -4,7 +4,6 @@ using UnityEngine;
 using Spine;
 using AnimationState = Spine.AnimationState;
 using Holoville.HOTween;
-using Holoville.HOTween.Core;
 using System;
 /// <summary>
 /// Base enemy that holds the stats, damage, freezing, rage, movement and drops. Subclasses supply

@@ -198,7 +198,7 @@ public class GiftManager : MonoBehaviour
         GiftStatus status )
     {
         // Exactly one state object is active. specialButton is optional and is skipped when null.
-        if (status == GiftStatus.Unlock) //未解锁
+        if (status == GiftStatus.CantReceive) //未解锁
         {
             group.cantReceive.SetActive(true);
             group.canReceive.SetActive(false);

@@ -7,9 +7,9 @@ public class HitProptery {
     public int danmage;
 
     /// <summary>
-    /// Type defaults to MONSTER; flags start false and danmage at 0.
+    /// Type defaults to attack; flags start false and danmage at 0.
     /// </summary>
-    public HitProptery(HitType hitType = HitType.MONSTER) {
+    public HitProptery(HitType hitType = HitType.attack) {
         type = hitType;
     }
 }

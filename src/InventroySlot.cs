@@ -120,13 +120,13 @@ public class InventroySlot : MonoBehaviour, IPointerClickHandler, IPointerDownHa
 	}
 	
 	/// <summary>
-	/// Only a cell whose star sprite is not the empty-grid sprite opens details; enhance mode
+	/// Only a cell whose star sprite is not the empty-grid sprite opens details; dress mode
 	/// selects it as a package item, any other mode as an upgrade-package item.
 	/// </summary>
 	public void Down () {
 		if(star.sprite.name != MySettings.emptyGridName)
 		{
-			if( InvertroyManager.operType == OperType.enhance){
+			if( InvertroyManager.operType == OperType.dress){
 				InvertroyManager.SetSelectSlot(star, SelectItemType.InPackage);
 			}else{
 				InvertroyManager.SetSelectSlot(star, SelectItemType.InEquipUpPackage);

@@ -77,7 +77,7 @@ public class InvertroyManager : MonoBehaviour
 				equip = slt.back.myEquip;
 			}
 		}
-		else if(operType == OperType.enhance && BackpackManager.isPlayerWearEquipIndex(slotIndex)){
+		else if(operType == OperType.dress && BackpackManager.isPlayerWearEquipIndex(slotIndex)){
 			equip = DataRead.getInstance().getPlayerEquipManager().getMyEquipByIndex(character, slotIndex);
 		}
 		else if(operType == OperType.upgrade && DataRead.getInstance().getUpEquipDataManager().isUpSoltsIndex(slotIndex)){
@@ -239,7 +239,7 @@ public class InvertroyManager : MonoBehaviour
 			int targetIndex = System.Convert.ToInt32(targetSlot.name);
 			
 			// Worn slot to backpack: the item is taken off and the character model refreshed.
-			if(operType == OperType.enhance && BackpackManager.isPlayerWearEquipIndex(currentIndex) && BackpackManager.isInBackpack(targetIndex))
+			if(operType == OperType.dress && BackpackManager.isPlayerWearEquipIndex(currentIndex) && BackpackManager.isInBackpack(targetIndex))
 			{
 				if(DataRead.getInstance().getPlayerEquipManager().HasEquip(character, currentIndex)){
 					string putOutEquipId = DataRead.getInstance().getPlayerEquipManager().takeOutEquip(character, currentIndex);
@@ -248,7 +248,7 @@ public class InvertroyManager : MonoBehaviour
 					creator.allSlotsRefrash();
 				}
 			}
-			else if(operType == OperType.enhance && BackpackManager.isPlayerWearEquipIndex(targetIndex) && BackpackManager.isInBackpack(currentIndex))
+			else if(operType == OperType.dress && BackpackManager.isPlayerWearEquipIndex(targetIndex) && BackpackManager.isInBackpack(currentIndex))
 			{
 				InventroySlot btl = selectSlot.gameObject.GetComponentInParent<InventroySlot>();
 				if(btl.back.itemType == ItemType.Equip && btl.back.count > 0){
@@ -280,7 +280,7 @@ public class InvertroyManager : MonoBehaviour
 					}
 				}
 			}
-			else if(operType == OperType.enhance && targetIndex == BackpackManager.getStrengthenEquipIndex())
+			else if(operType == OperType.dress && targetIndex == BackpackManager.getStrengthenEquipIndex())
 			{
 				if(BackpackManager.isPlayerWearEquipIndex(currentIndex) )
 				{
@@ -368,7 +368,7 @@ public class InvertroyManager : MonoBehaviour
 	}
 	//characterPutInEquip
 	public static bool characterPutInEquip(string equipId, EquipType equipType){
-		if(character != Characters.None){
+		if(character != Characters.none){
 			DataRead.getInstance().getPlayerEquipManager().putInEquip(character, equipId, equipType);
 			return true;
 		}

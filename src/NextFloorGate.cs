@@ -1,7 +1,6 @@
 using UnityEngine;
 using Holoville.HOTween;
 using UnityEngine.UI;
-using Holoville.HOTween.Core;
 
 public class NextFloorGate : MonoBehaviour {
 

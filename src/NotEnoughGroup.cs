@@ -23,8 +23,8 @@ public class NotEnoughGroup : MonoBehaviour {
 		{
 			group.SetActive(true);
 
-			// For types other than Gold or Diamonds both groups keep their previous state.
-			if(resourceType == ResourceType.Gold){
+			// For types other than Coins or Diamonds both groups keep their previous state.
+			if(resourceType == ResourceType.Coins){
 
 				goldGroup.SetActive(true);
 				diamondGroup.SetActive(false);

@@ -106,7 +106,7 @@ public class PetSlot : MonoBehaviour
         {
             PetUpData pud = DataRead.getInstance().getPetUpDataManager().getPetUpData(i);
             int value = pud.cost;
-            if (pud.costType == ItemType.Coins)
+            if (pud.costType == ItemType.Gold)
             {
                 _coins += value;                
             }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ES2Types;
 using UnityEngine.UI;
 
 /// <summary>

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Kit.BMTools;
 using Holoville.HOTween;
-using DragonBones;
-using MythLibrary;
 
 
 /// <summary>

@@ -1,9 +1,6 @@
 using UnityEngine;
 
 using Holoville.HOTween;
-using Holoville.HOTween.Core;
-using Holoville.HOTween.Plugins;
-using HoloTools;
 
 /// <summary>
 /// Level 5 tip, shown once a player is unlocked but not yet sent to battle. Both flags use 1 for

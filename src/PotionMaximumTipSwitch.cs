@@ -27,7 +27,7 @@ public class PotionMaximumTipSwitch : MonoBehaviour
 
     void Handle_showSmallTip(SmallTipType tipType)
     {
-        if (tipType == SmallTipType.PotionNumMax)
+        if (tipType == SmallTipType.PotionCount)
         {
             string str = "You can carry " + PlayerData.PotionMaximumLevel().ToString() + " of each potion at most";
 

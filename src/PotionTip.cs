@@ -2,9 +2,6 @@ using UnityEngine;
 using System.Collections;
 
 using Holoville.HOTween;
-using Holoville.HOTween.Core;
-using Holoville.HOTween.Plugins;
-using HoloTools;
 
 /// <summary>
 /// Level 2 potion tutorial. hand1 points at the bag. hand2 slides toward the player, then from the

@@ -30,7 +30,7 @@ public class ServerTimeData {
 
     public void setServerTime(ServerTimeStatus status, DateTime dateTime) {
         isGetTiming = false;
-        if (status == ServerTimeStatus.Success) {
+        if (status == ServerTimeStatus.SUCCESS) {
             DateTime localDateTime = DateTime.Now;
             // Example: local 1000, server 990 gives 10, so getTime later subtracts 10 from the
             // local clock.

@@ -2,9 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using Holoville.HOTween;
-using Holoville.HOTween.Core;
-using Holoville.HOTween.Plugins;
-using HoloTools;
 
 /// <summary>
 /// Points at the level button for levelID, only in the Home scene while the tutorial runs.

@@ -1,7 +1,5 @@
 using UnityEngine;
-using cn.bmob.api;
 using cn.bmob.io;
-using cn.bmob.http;
 using cn.bmob.exception;
 using cn.bmob.response;
 /// <summary>

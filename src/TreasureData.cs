@@ -279,7 +279,7 @@ public class TreasureData {
     /// </summary>
     private void addCurrentItem(ItemType itemType, int itemId, int num) {
         if (!currentAwards.ContainsKey(ItemData.getKey(itemType, itemId))) {
-            ItemData _idata = ItemData.getItem(itemType, itemId);
+            ItemData _idata = ItemData.getItem(itemType, itemId, 0);
             currentAwards[_idata.getKey()] = _idata;
         }
         ItemData idata = currentAwards[ItemData.getKey(itemType, itemId)];
@@ -287,7 +287,7 @@ public class TreasureData {
     }
     private void addHistoryItem(ItemType itemType, int itemId, int num) {
         if (!historyAwards.ContainsKey(ItemData.getKey(itemType, itemId))) {
-            ItemData _idata = ItemData.getItem(itemType, itemId);
+            ItemData _idata = ItemData.getItem(itemType, itemId, 0);
             historyAwards[_idata.getKey()] = _idata;
         }
         ItemData idata = historyAwards[ItemData.getKey(itemType, itemId)];

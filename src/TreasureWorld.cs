@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using System;
-using UnityEngine.SceneManagement;
 
 
 public class TreasureWorld : MonoBehaviour {

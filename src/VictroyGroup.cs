@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using Holoville.HOTween;
-using Holoville.HOTween.Core;
 using System;
 
 //胜利界面脚本  点击 返回地图按钮
@@ -53,7 +52,7 @@ public class VictroyGroup : MonoBehaviour
     }
     void Handle_victroy(victroyType type)
     {
-        if (type == victroyType.showVictroyScreen)
+        if (type == victroyType.none)
         {
             StartCoroutine(Victroy());
         }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Action taken after a victory; none means nothing happens.
+/// Step of the victory sequence; none is the level being won, which starts the victory screen.
 /// </summary>
 public enum victroyType {
 	none,autoPickItem,moveToPos,exp

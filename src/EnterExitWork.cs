@@ -1,0 +1,32 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// Backpack drop area: tracks whether the pointer is over it, so an item dragged off a hero and
+/// released there goes back into the backpack. Registers itself with InvertroyManager while enabled.
+/// </summary>
+public class EnterExitWork : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler {
+
+	bool entered;
+
+	void OnEnable(){
+		entered = false;
+		InvertroyManager.enterExitWork = this;
+	}
+
+	void OnDisable(){
+		entered = false;
+	}
+
+	public void OnPointerEnter(PointerEventData eventData){
+		entered = true;
+	}
+
+	public void OnPointerExit(PointerEventData eventData){
+		entered = false;
+	}
+
+	public bool isEnter(){
+		return entered;
+	}
+}

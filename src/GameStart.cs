@@ -1,0 +1,69 @@
+using UnityEngine;
+using System;
+
+/// <summary>
+/// Boot script of the "Start" scene, next to the UIController that persists from there: makes the
+/// start-up calls the game's classes expect at launch, then loads the hub.
+/// </summary>
+public class GameStart : MonoBehaviour {
+
+	/// <summary>
+	/// Save key holding the day (yyyyMMdd) of the last launch; the daily resets run once per day.
+	/// </summary>
+	const string LoginDayKey = "LoginDay";
+
+	void Awake () {
+		// Coming back here (the no-network restart) finds the old controller still alive with its
+		// screens. They go now, before this scene's controller sets itself as the instance in its
+		// Start.
+		if (UIController.Instance != null) {
+			UIController.Instance.destoryAll ();
+		}
+
+		ReadTables ();
+		AdsManager.Init ();
+		AnalyseUtil.login ();
+
+		// Server time is not synced yet at launch, so this is the device's day.
+		string today = DataRead.getInstance ().getOtherDataManager ().timeData.getTime ().ToString ("yyyyMMdd");
+		if (TactilePlayerData.GetString (LoginDayKey) != today) {
+			TactilePlayerData.SetString (LoginDayKey, today);
+			InfinityBattle.loginInit ();
+			MissionManager.refreshMissionStatus ();
+			HeroGfitManager.resetShowHeroRule ();
+			DailyRewardManager.ClearDailyReward ();
+		}
+	}
+
+	/// <summary>
+	/// Home is loaded at the end of this first frame, once UIController.Start has set the instance
+	/// Home.Start uses.
+	/// </summary>
+	void Start () {
+		LoadingManager.LoadingLevel ("Home");
+	}
+
+	/// <summary>
+	/// Reads every table once at launch, so a broken table shows at start rather than on the
+	/// screen that first needs it.
+	/// </summary>
+	void ReadTables () {
+		DataRead data = DataRead.getInstance ();
+		data.getEquipDataManager ();
+		data.getMonsterDataManager ();
+		data.getPassDataManager ();
+		data.getSkillInfoDataManager ();
+		data.getUpEquipDataManager ();
+		data.getShopDataManager ();
+		data.getSignDataManager ();
+		data.getPotionsDataManager ();
+		data.getGiftDataManager ();
+		data.getPayPackageDataManager ();
+		data.getPetUpDataManager ();
+		data.getPayKeyDataManager ();
+		data.getTaskDataManager ();
+		data.getPetManager ();
+		data.getChestDataManager ();
+		data.getBlackMarketDataManager ();
+	}
+}

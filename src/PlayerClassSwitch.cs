@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Hero class selector on the hero settings screen.
+/// </summary>
+public class PlayerClassSwitch : MonoBehaviour {
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+/// <summary>
+/// Worn equipment on a hero object: one child per slot, named Hat, Body, Weapon, Shield or Ring,
+/// whose SpriteRenderer shows the worn item.
+/// </summary>
+public class PlayerEquips : MonoBehaviour {
+
+	/// <summary>
+	/// Re-dresses one slot from the saved equipment of this hero; refreshData also recomputes the
+	/// hero's stats and tells the hero panels.
+	/// </summary>
+	public void upEquip(EquipType equipType, bool refreshData){
+		Players player = GetComponent<Players>();
+		MyEquip equip = DataRead.getInstance().getPlayerEquipManager().getMyEquipByEquipType(player.character, equipType);
+		Transform slot = transform.Find(PlayerEquipManager.getEquipSlotName(equipType));
+		if (slot != null) {
+			slot.GetComponent<SpriteRenderer>().sprite = equip != null ? equip.getEquipData().getEquipIconSprite() : null;
+		}
+		if (refreshData) {
+			player.player.RefreshData();
+			MenuManager.OnRefreshData(player);
+		}
+	}
+}

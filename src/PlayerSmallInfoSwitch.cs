@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Small hero-info panel on the hero settings screen.
+/// </summary>
+public class PlayerSmallInfoSwitch : MonoBehaviour {
+}
