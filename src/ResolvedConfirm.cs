@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Confirmation of a dismantle. Confirming removes the item from the backpack and gives its
-/// fragmentTotal fragments (the fragment item resolvedFragmentId) and its sellValue in coins.
+/// Confirmation of a dismantle. Confirming removes the item from the backpack and gives a full set of
+/// its fragments (fragmentTotal of its fragment item resolvedFragmentId) and its sellValue in coins.
 /// </summary>
 public class ResolvedConfirm : MonoBehaviour {
 
@@ -21,10 +21,7 @@ public class ResolvedConfirm : MonoBehaviour {
 		EquipData fragment = DataRead.getInstance().getEquipDataManager().getEquipDataById(data.resolvedFragmentId);
 		// Taken out first, so its cell is free for the fragments.
 		DataRead.getInstance().getBackpackManager().takeOut(equip.Id, 1, true);
-		if (data.fragmentTotal > 0) {
-			InvertroyManager.AddItem(fragment, data.fragmentTotal);
-		}
-		InvertroyManager.OnRefreshAllSlots();
+		InvertroyManager.AddItem(fragment, fragment.fragmentTotal);
 		PlayerData.SaveCoins(data.sellValue, 0, GoldCost.Resolved, null);
 		AudioManager.OnAudioPlay("Button01", 1, 1, false, 0);
 		InvertroyManager.ClearSelectSlot();

@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Dismantle panel: what an item breaks down into (its fragments and coins); OK asks for
-/// confirmation.
+/// Dismantle panel: what an item breaks down into (a full set of its fragments and its sell value in
+/// coins); OK asks for confirmation.
 /// </summary>
 public class ResolvedPanel : MonoBehaviour {
 
@@ -18,7 +18,7 @@ public class ResolvedPanel : MonoBehaviour {
 		EquipData data = equip.getEquipData();
 		EquipData fragment = DataRead.getInstance().getEquipDataManager().getEquipDataById(data.resolvedFragmentId);
 		nameText.text = data.name;
-		fragmentText.text = fragment.name + " x" + data.fragmentTotal;
+		fragmentText.text = fragment.name + " x" + fragment.fragmentTotal;
 		coinsText.text = "x" + data.sellValue;
 	}
 

@@ -21,7 +21,7 @@ public class ShowItemAdvanced : MonoBehaviour {
 		EquipData data = equip.getEquipData();
 		nameText.text = data.name;
 		bool isMax = equip.star >= 5;
-		starText.text = isMax ? new string('★', equip.star) : new string('★', equip.star) + " → " + new string('★', equip.star + 1);
+		starText.text = isMax ? equip.star + "星" : equip.star + "星 → " + (equip.star + 1) + "星";
 		goldText.text = isMax ? string.Empty : "x" + equip.advanceCostGold;
 		fragmentText.text = isMax ? string.Empty : getFragmentCount() + "/" + equip.advanceCostFragment;
 		advanceButton.SetActive(!isMax);

@@ -155,8 +155,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random rng = new System.Random();
-        public static void InitState(int seed) => rng = new System.Random(seed);
+        static readonly System.Random rng = new System.Random();
         // int form: max excluded; float form: both bounds included.
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
         public static float Range(float min, float max) => min + (float)Math.Min(1.0, rng.NextDouble() * (1.0 + 1e-7)) * (max - min);
