@@ -4,6 +4,7 @@
 //   click <path>               press and release a button or object
 //   drag <path> <targetPath>   press an object, move the pointer over the target, release
 //   wait <seconds>             let time pass
+//   network on|off             the device's network switch (airplane mode)
 //   show                       the active objects' paths, visible text, sprites and buttons
 //   quit
 using System;
@@ -28,8 +29,6 @@ public static class Scenes
     public static readonly Dictionary<string, string[]> Views = new Dictionary<string, string[]> {
         { "Start", new[] { "Scenes/UIController", "Scenes/GameStart" } },
         { "Home", new[] { "Scenes/MainCamera", "Scenes/Home" } },
-        // The older name of the hub, still loaded by SettingGroup.MenuButton.
-        { "Menu", new[] { "Scenes/MainCamera", "Scenes/Home" } },
         { "Level", new[] { "Scenes/MainCamera", "Scenes/Level" } },
     };
 
@@ -88,12 +87,16 @@ public static class HostCommands
                     return "usage: wait <seconds>";
                 Wait(seconds);
                 return "waited " + words[1] + " s";
+            case "network":
+                if (words.Length != 2 || (words[1] != "on" && words[1] != "off")) return "usage: network on|off";
+                Application.internetReachability = words[1] == "on" ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+                return "network " + words[1];
             case "show":
                 return Show();
             case "quit":
                 return "bye";
             default:
-                return "unknown command: " + words[0] + " (click, drag, wait, show, quit)";
+                return "unknown command: " + words[0] + " (click, drag, wait, network, show, quit)";
             }
         } catch (Exception e) {
             if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
@@ -284,7 +287,7 @@ public static class Program
         });
         reader.IsBackground = true;
         reader.Start();
-        if (!Console.IsInputRedirected) Console.Error.WriteLine("commands: click <path> | drag <path> <targetPath> | wait <seconds> | show | quit");
+        if (!Console.IsInputRedirected) Console.Error.WriteLine("commands: click <path> | drag <path> <targetPath> | wait <seconds> | network on|off | show | quit");
 
         HostCommands.Wait = seconds => {
             double end = clock.Elapsed.TotalSeconds + seconds;

@@ -14,10 +14,10 @@ using Holoville.HOTween;
 public class EffectManager : MonoBehaviour
 {
     // Seconds an effect or hurt text stays before it is removed.
-    public float effectLife = 2f;
-    public float textLife = 1f;
+    const float effectLife = 2f;
+    const float textLife = 1f;
     // Seconds an attack projectile flies.
-    public float attackFlyTime = 0.3f;
+    const float attackFlyTime = 0.3f;
 
     /// <summary>
     /// A following effect becomes a child of target (or of this object without one) and stays until
@@ -112,7 +112,6 @@ public class EffectManager : MonoBehaviour
     public IEnumerator SpawnAttackEffect(AttackEffectType type, Vector3 from, Vector3 to, Action onHit)
     {
         GameObject go = Spawn("FX/Effects/" + type.ToString(), from, transform);
-        go.transform.LookAt(to);
         HOTween.To(go.transform, attackFlyTime, new TweenParms().Prop("position", to).Ease(EaseType.EaseOutQuad));
         yield return new WaitForSeconds(attackFlyTime);
         Destroy(go);

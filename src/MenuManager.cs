@@ -177,12 +177,12 @@ public class MenuManager
     public delegate void StoreOpenHandler(bool isOpen);
     public static event StoreOpenHandler _storeOpen;
     /// <summary>
-    /// The store screen gets the tab and the close callback; _storeOpen listeners only learn
-    /// whether the store opens or closes.
+    /// Only an open reaches the store screen, with the tab and the close callback (the screen
+    /// closes itself and then runs the callback); _storeOpen listeners learn both.
     /// </summary>
     public static void OnStore(bool isOpen, bool isDiamondBtn, Action callback = null)
     {
-        if (_store != null)
+        if (isOpen && _store != null)
         {
             _store(isOpen, isDiamondBtn, callback);
         }

@@ -47,13 +47,8 @@ public class PotionManager : MonoBehaviour
     }
 
     // Potions that may be used in one battle.
-    public int potionTimes = 3;
-    public int curPotionTime;
-
-    void Awake()
-    {
-        curPotionTime = potionTimes;
-    }
+    const int potionTimes = 3;
+    public int curPotionTime = potionTimes;
 
     public void usePotion()
     {

@@ -97,7 +97,7 @@ public class SettingGroup : MonoBehaviour {
 
 	public void MenuButton ()
 	{
-		LoadingManager.LoadingLevel("Menu");
+		LoadingManager.LoadingLevel("Home");
 	}
 
 	public void ReviewButton ()

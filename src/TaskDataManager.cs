@@ -112,16 +112,16 @@ public class TaskDataManager
     {
         timeCheck();
         // A type with no count yet converts from null to 0.
-        int valueNow = Convert.ToInt32(_taskRecordDic[taskType.ToString()]);
+        int valueNow = Convert.ToInt32(_taskRecordDic[taskType]);
         valueNow += addCount;
-        _taskRecordDic[taskType.ToString()] = valueNow;
+        _taskRecordDic[taskType] = valueNow;
         saveRecordData();
     }
 
     public int getTaskRecord(TaskType taskType)
     {
         timeCheck();
-        int valueNow = Convert.ToInt32(_taskRecordDic[taskType.ToString()]);
+        int valueNow = Convert.ToInt32(_taskRecordDic[taskType]);
         return valueNow;
     }
 
@@ -157,12 +157,12 @@ public class TaskDataManager
     /// again each day.
     /// </summary>
     private void resetTaskRecord() {
-        _taskRecordDic[TaskType.Skill_Up.ToString()] = 0;
-        _taskRecordDic[TaskType.Equip_Up.ToString()] = 0;
-        _taskRecordDic[TaskType.Kill_Boss.ToString()] = 0;
-        _taskRecordDic[TaskType.Kill_Pass.ToString()] = 0;
-        _taskRecordDic[TaskType.Pet_Up.ToString()] = 0;
-        _taskRecordDic[TaskType.Use_Potions.ToString()] = 0;
+        _taskRecordDic[TaskType.Skill_Up] = 0;
+        _taskRecordDic[TaskType.Equip_Up] = 0;
+        _taskRecordDic[TaskType.Kill_Boss] = 0;
+        _taskRecordDic[TaskType.Kill_Pass] = 0;
+        _taskRecordDic[TaskType.Pet_Up] = 0;
+        _taskRecordDic[TaskType.Use_Potions] = 0;
         saveRecordData();
 
         _taskOverDic = new Hashtable();
@@ -170,12 +170,14 @@ public class TaskDataManager
     }
 
     public void setTaskAward(int id) {
-        _taskOverDic[id.ToString()] = 1;
+        // The id is stored as an int key; after a JSON round trip the key type may differ, which
+        // would make ContainsKey miss.
+        _taskOverDic[id] = 1;
         saveTaskAward();
     }
 
     public bool hasTaskAward(int id) {
-        if (_taskOverDic.ContainsKey(id.ToString()) && Convert.ToInt32(_taskOverDic[id.ToString()]) == 1)
+        if (_taskOverDic.ContainsKey(id) && Convert.ToInt32(_taskOverDic[id]) == 1)
         {
             return true;
         }

@@ -144,7 +144,7 @@ public class DataTests : GameTest
         LevelInfos infinity = new LevelInfos();
         infinity.PreInit(99999);
         infinity.Init(99999);
-        int[] stones = Data.getEquipDataManager().getEquipTypeIdList(EquipType.Strengthen);
+        int[] stones = { 1501, 1502, 1503 };
         for (int difficulty = 0; difficulty <= 2; difficulty++)
         {
             Manager.difficultyLevel = difficulty;

@@ -1,0 +1,113 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Issue 7: the start. Each test boots the "Start" scene as the host does and plays through the
+/// host's commands.
+/// </summary>
+public class StartTests : GameTest
+{
+    public StartTests()
+    {
+        Home.target = JumpHomeTarget.Default;
+        Manager.isToCamp = false;
+        LoadingManager.fromLevel = null;
+        SlashTools.cancelTutorial = false;
+    }
+
+    static string Run(string command)
+    {
+        return HostCommands.Run(command);
+    }
+
+    /// <summary>Starts the game on a save that has reached targetLevel.</summary>
+    static void Boot(int targetLevel)
+    {
+        TactilePlayerData.SetInt("targetLevel", targetLevel);
+        Scenes.Boot();
+        Run("wait 1");
+    }
+
+    /// <summary>Enters a battle of level 1, as the level screen's fight button does.</summary>
+    static void EnterBattle()
+    {
+        LoadingManager.LoadingLevel("Level");
+        Run("wait 1");
+        Assert.Equal("Level", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void J01_StartShowsHeroesCoinsAndDiamonds()
+    {
+        TactilePlayerData.SetInt("MyCoins", 150);
+        TactilePlayerData.SetInt("MyDiamonds", 7);
+        Boot(2);
+        string screen = Run("show");
+        Assert.Equal("Home", Application.loadedLevelName);
+        foreach (string hero in new[] { "Warrior", "Mage", "Archer", "Assassin" })
+            Assert.Contains("PlayerSelectCamera(Clone)/PlayerCreator/" + hero + "\n", screen);
+        Assert.Contains("TopBarCamera(Clone)/Canvas/Coins  \"150\"", screen);
+        Assert.Contains("TopBarCamera(Clone)/Canvas/Diamonds  \"7\"", screen);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void J02_LostBattleJumpsToTheHeroEquipment()
+    {
+        Boot(6);
+        EnterBattle();
+        // What the battle raises when its last hero falls.
+        Manager.Level.OnGameOver();
+        Run("wait 1");
+        Assert.StartsWith("clicked", Run("click BattleUICamera(Clone)/Canvas/Victroy/FailGround/Equip"));
+        Run("wait 1");
+        Assert.Equal("Home", Application.loadedLevelName);
+        Assert.NotNull(HostCommands.Find("PlayerInfoCamera(Clone)/Canvas/CharacterEquip"));
+        Assert.Null(HostCommands.Find("PlayerInfoCamera(Clone)/Canvas/CharacterSkill"));
+        Assert.Null(HostCommands.Find("PlayerSelectCamera(Clone)"));
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void J19_SettingsRestartTheBattleThenLeaveIt()
+    {
+        Boot(6);
+        EnterBattle();
+        GameObject hud = HostCommands.Find("BattleUICamera(Clone)");
+        Run("click BattleUICamera(Clone)/Canvas/Option");
+        Assert.StartsWith("clicked", Run("click BattleUICamera(Clone)/Canvas/SettingGroup/Group/Restart"));
+        Run("wait 1");
+        Assert.Equal("Level", Application.loadedLevelName);
+        Assert.True(hud == null && HostCommands.Find("BattleUICamera(Clone)") != null);
+        Assert.Null(HostCommands.Find("BattleUICamera(Clone)/Canvas/SettingGroup/Group"));
+        Run("click BattleUICamera(Clone)/Canvas/Option");
+        Assert.StartsWith("clicked", Run("click BattleUICamera(Clone)/Canvas/SettingGroup/Group/Menu"));
+        Run("wait 1");
+        Assert.Equal("Home", Application.loadedLevelName);
+        Assert.NotNull(HostCommands.Find("LevelCamera(Clone)"));
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void J53_NoNetworkDialogRestartsTheGame()
+    {
+        Boot(6);
+        EnterBattle();
+        UIController first = UIController.Instance;
+        Run("click BattleUICamera(Clone)/Canvas/Option");
+        Run("click BattleUICamera(Clone)/Canvas/SettingGroup/Group/Name");
+        Run("network off");
+        Run("click BattleUICamera(Clone)/Canvas/SettingGroup/Group/ChangeName/OK");
+        Assert.Contains("NotNetDialog  \"No network connection\"", Run("show"));
+        Assert.StartsWith("clicked", Run("click SmallTipCamera(Clone)/Canvas/NetLoading/Group/NotNetDialog/Close"));
+        Run("wait 1");
+        Assert.Equal("Home", Application.loadedLevelName);
+        Assert.Equal("Start", LoadingManager.fromLevel);
+        UIController controller = Assert.Single(Object.FindObjectsOfType<UIController>());
+        Assert.True(first == null && UIController.Instance == controller);
+        Assert.NotNull(HostCommands.Find("PlayerSelectCamera(Clone)/PlayerCreator/Warrior"));
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+}
