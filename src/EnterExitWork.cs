@@ -3,20 +3,11 @@ using UnityEngine.EventSystems;
 
 /// <summary>
 /// Backpack drop area: tracks whether the pointer is over it, so an item dragged off a hero and
-/// released there goes back into the backpack. Registers itself with InvertroyManager while enabled.
+/// released there goes back into the backpack.
 /// </summary>
 public class EnterExitWork : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler {
 
 	bool entered;
-
-	void OnEnable(){
-		entered = false;
-		InvertroyManager.enterExitWork = this;
-	}
-
-	void OnDisable(){
-		entered = false;
-	}
 
 	public void OnPointerEnter(PointerEventData eventData){
 		entered = true;

@@ -8,7 +8,8 @@ using System;
 public class GameStart : MonoBehaviour {
 
 	/// <summary>
-	/// Save key holding the day (yyyyMMdd) of the last launch; the daily resets run once per day.
+	/// Save key holding the day (yyyyMMdd) of the last launch. The daily resets do not look at the
+	/// date themselves, so they run only on the first launch of a day.
 	/// </summary>
 	const string LoginDayKey = "LoginDay";
 

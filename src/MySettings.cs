@@ -14,9 +14,11 @@ public static class MySettings
     public const float NormalScale = 1f;
 
     /// <summary>
-    /// Sprite name InventroySlot.upSlot gives the star image of an empty cell.
+    /// Name of the empty-grid sprite, which no backpack cell's star image shows: upSlot gives the star
+    /// of an empty cell and of an unstarred item alike the sprite "0", so "0" here would make new
+    /// items unselectable. Empty cells are passed over by InvertroyManager.SetSelectSlot (count 0).
     /// </summary>
-    public const string emptyGridName = "0";
+    public const string emptyGridName = "emptyGrid";
 
     /// <summary>
     /// 背包4*5: cells in the backpack.

@@ -1,15 +1,7 @@
 using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.EventSystems;
 
 /// <summary>
-/// A worn-equipment slot on the hero panel. Its Image is named after the slot index (10000 + the
-/// EquipType, 10005 for the strengthen slot); a click selects the item worn there.
+/// A worn-equipment slot on the hero panel (the tutorial hand points at the strengthen slot).
 /// </summary>
-public class PlayerEquipSlot : MonoBehaviour, IPointerClickHandler {
-
-	public void OnPointerClick(PointerEventData eventData){
-		InvertroyManager.SetSelectSlot(GetComponent<Image>(), SelectItemType.InHero);
-		MenuManager.OnTapEquip(true);
-	}
+public class PlayerEquipSlot : MonoBehaviour {
 }
