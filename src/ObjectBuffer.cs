@@ -8,16 +8,38 @@ using System.Collections.Generic;
 /// </summary>
 public class ObjectBuffer
 {
+    static Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
     static Dictionary<string, GameObject> buffer = new Dictionary<string, GameObject>();
 
     /// <summary>
-    /// isActive false gives a hidden copy that has run Awake, for callers that only read its
-    /// components (TreasureData, TreasureSelect).
+    /// The buffered object of that name: the one made by an earlier call while it is not destroyed,
+    /// else a new copy. So the lineup's heroes are one object each, whichever screen asks for them
+    /// (PlayerCreatorManager.addPlayers then FindPlayers, TreasureSelect). isActive false hides it,
+    /// for callers that only read its components (TreasureData, TreasureSelect).
     /// </summary>
     public static GameObject InstantiateObject(string name, bool isActive)
     {
+        GameObject go;
+        if (!buffer.TryGetValue(name, out go) || go == null)
+        {
+            go = CloneObject(name);
+            if (go == null)
+            {
+                return null;
+            }
+            buffer[name] = go;
+        }
+        go.SetActive(isActive);
+        return go;
+    }
+
+    /// <summary>
+    /// Always a new copy (the heroes of a battle, a dialog).
+    /// </summary>
+    public static GameObject CloneObject(string name)
+    {
         GameObject prefab;
-        if (!buffer.TryGetValue(name, out prefab) || prefab == null)
+        if (!prefabs.TryGetValue(name, out prefab) || prefab == null)
         {
             prefab = Resources.Load<GameObject>(name);
             if (prefab == null)
@@ -25,19 +47,10 @@ public class ObjectBuffer
                 Debug.LogError("ObjectBuffer: no prefab named " + name + " in Resources");
                 return null;
             }
-            buffer[name] = prefab;
+            prefabs[name] = prefab;
         }
         GameObject go = Object.Instantiate(prefab) as GameObject;
         go.name = name;
-        if (!isActive)
-        {
-            go.SetActive(false);
-        }
         return go;
-    }
-
-    public static GameObject CloneObject(string name)
-    {
-        return InstantiateObject(name, true);
     }
 }

@@ -8,7 +8,7 @@ public class PlayerEquips : MonoBehaviour {
 
 	/// <summary>
 	/// Re-dresses one slot from the saved equipment of this hero; refreshData also recomputes the
-	/// hero's stats and tells the hero panels.
+	/// hero's stats with the bonuses of what it now wears and tells the hero panels.
 	/// </summary>
 	public void upEquip(EquipType equipType, bool refreshData){
 		Players player = GetComponent<Players>();
@@ -18,7 +18,7 @@ public class PlayerEquips : MonoBehaviour {
 			slot.GetComponent<SpriteRenderer>().sprite = equip != null ? equip.getEquipData().getEquipIconSprite() : null;
 		}
 		if (refreshData) {
-			player.player.RefreshData();
+			player.player.LoadExtraProperty();
 			MenuManager.OnRefreshData(player);
 		}
 	}

@@ -21,7 +21,7 @@ public class PromptView : MonoBehaviour
 
     public static void promptTo(string title, string content, string okText, string cancelText = null, promptCallBack callBack = null, object data = null)
     {
-        PromptView view = ObjectBuffer.InstantiateObject("PromptView", true).GetComponent<PromptView>();
+        PromptView view = ObjectBuffer.CloneObject("PromptView").GetComponent<PromptView>();
         view.titleText.text = title;
         view.contentText.text = content;
         view.okText.text = okText;

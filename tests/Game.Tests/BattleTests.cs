@@ -28,13 +28,15 @@ public class BattleTests : GameTest
     }
 
     /// <summary>
-    /// Boots a save that has reached targetLevel (its lineup is the first-run Warrior), then picks
-    /// levelId on the map and fights it: LevelButton builds the level's infos,
-    /// LevelInfosManager.Handle_levelInfo keeps them and FightButton loads the battle.
+    /// Boots a save that has reached targetLevel (its lineup is the first-run Warrior unless heroes
+    /// are named for the slots), then picks levelId on the map and fights it: LevelButton builds the
+    /// level's infos, LevelInfosManager.Handle_levelInfo keeps them and FightButton loads the battle.
+    /// Returns the hero in the first slot.
     /// </summary>
-    static Players EnterLevel(int targetLevel, int levelId)
+    static Players EnterLevel(int targetLevel, int levelId, params string[] lineup)
     {
         TactilePlayerData.SetInt("targetLevel", targetLevel);
+        for (int i = 0; i < lineup.Length; i++) TactilePlayerData.SetString("PlayerCreator" + (i + 1), lineup[i]);
         Scenes.Boot();
         Run("wait 1");
         LevelInfos info = new LevelInfos();
@@ -45,7 +47,12 @@ public class BattleTests : GameTest
         LoadingManager.LoadingLevel("Level");
         Run("wait 0.5");
         Assert.Equal("Level", Application.loadedLevelName);
-        return HostCommands.Find(Hero).GetComponent<Players>();
+        return HeroIn(1, lineup.Length > 0 ? lineup[0] : "Warrior");
+    }
+
+    static Players HeroIn(int slot, string name)
+    {
+        return HostCommands.Find("Level/PlayerCreator/PlayerCreator" + slot + "/" + name).GetComponent<Players>();
     }
 
     static Enemys[] Living()
@@ -141,6 +148,164 @@ public class BattleTests : GameTest
         Assert.True(Manager.coins > 0);
         Assert.Equal(coins + Manager.coins, PlayerData.MyCoins);
         Assert.Contains("BattleUICamera(Clone)/Canvas/Victroy/RewardGround/Gold  \"+" + Manager.coins + "\"", Run("show"));
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void MageArcherAndAssassinFightALevelToItsEnd()
+    {
+        EnterLevel(6, 1, "Mage", "Archer", "Assassin");
+        Players[] heroes = { HeroIn(1, "Mage"), HeroIn(2, "Archer"), HeroIn(3, "Assassin") };
+        PlayerManager manager = HostCommands.Find("Level/PlayerManager").GetComponent<PlayerManager>();
+        Assert.Equal(heroes.Select(h => h.gameObject), manager.playerActivates);
+        int[] actions = new int[3];
+        for (int step = 0; step < 600 && HostCommands.Find("BattleUICamera(Clone)/Canvas/Victroy/VictoryGround") == null; step++) {
+            for (int i = 0; i < 3; i++) {
+                Enemys enemy = Living().FirstOrDefault();
+                if (enemy == null || heroes[i].isActioning || !manager.playerActivates.Contains(heroes[i].gameObject)) continue;
+                Run("drag " + PathOf(heroes[i].transform) + " " + PathOf(enemy.transform));
+                if (heroes[i].isActioning) actions[i]++;
+            }
+            Run("wait 0.1");
+        }
+        Assert.Contains("BattleUICamera(Clone)/Canvas/Victroy/VictoryGround  \"VICTORY\"", Run("show"));
+        Assert.All(actions, n => Assert.True(n > 0));
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void DraggingAHeroOntoAnAllyShieldsOrHealsIt()
+    {
+        Players warrior = EnterLevel(6, 4, "Warrior", "Mage");
+        Players mage = HeroIn(2, "Mage");
+        warrior.player.hp = 10;
+
+        Assert.StartsWith("dragged", Run("drag " + Hero + " " + PathOf(mage.transform)));
+        WaitUntil(() => mage.shield > 0);
+        Assert.Equal(0.25f, mage.shield);
+        Assert.NotNull(mage.transform.Find("shield"));
+
+        Assert.StartsWith("dragged", Run("drag " + PathOf(mage.transform) + " " + Hero));
+        WaitUntil(() => warrior.player.hp > 10);
+        Assert.Contains("Level/EffectManager/HurtText  \"+" + (warrior.player.hp - 10) + "\"", Run("show"));
+        // Both heroes have acted, so the Orc answers and the turn comes back to them.
+        WaitUntil(() => !mage.isActioning && !warrior.isActioning);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void DraggingAHeroWithFullSpOntoItsSkillUsesTheSkill()
+    {
+        Players warrior = EnterLevel(6, 4);
+        Enemys orc = Living().Single();
+        Transform panel = HostCommands.Find("Level/SkillBar/SkillManager").transform;
+        Vector3 hidden = panel.position;
+        warrior.player.sp = 100f;
+
+        // The skill bar slides in while the hero is held; Skill01 comes to rest on the bar's anchor.
+        Assert.StartsWith("dragged", Run("drag " + Hero + " Level/SkillBar"));
+        Assert.True(warrior.isActioning);
+        Run("wait 0.1");
+        Assert.Equal(hidden, panel.position);
+        WaitUntil(() => warrior.ani.state.ToString() == "Skill01");
+        WaitUntil(() => orc.hp < 60);
+        Assert.Equal(0f, warrior.player.sp);
+        WaitUntil(() => !warrior.isActioning);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void DraggingAnHpPotionOntoAHeroHealsItAndUsesThePotion()
+    {
+        TactilePlayerData.SetInt("PotionCountHpPotion", 2);
+        Players warrior = EnterLevel(6, 4);
+        warrior.player.hp = 10;
+        Assert.StartsWith("clicked", Run("click BattleUICamera(Clone)/Canvas/PotionBag"));
+
+        // Down, Drag and Up are the potion button's pointer-down, drag and pointer-up handlers;
+        // the host's drag only sends the mouse messages of 2D colliders, so they are called here.
+        PotionButton potion = HostCommands.Find("Level/UiManager/PotionButton/HpPotion").GetComponent<PotionButton>();
+        potion.Down();
+        Assert.Contains("Level/UiManager/PotionButton/PotionTip/Text  \"Heals a hero\"", Run("show"));
+        Input.mousePosition = Camera.main.WorldToScreenPoint(warrior.targetPos());
+        potion.Drag();
+        Assert.Same(warrior.gameObject, potion.targetPlayer);
+        potion.Up();
+
+        Assert.Equal(60f, warrior.player.hp);
+        Assert.Equal(1, PotionManager.GetPotionCount(PotionType.HpPotion));
+        Assert.Equal(2, potion.potionManager.curPotionTime);
+        Assert.Equal(1, PlayerData.getMissionProgressByType(TaskType.Use_Potions));
+        Assert.Contains("Level/UiManager/PotionButton/HpPotion/Count  \"x1\"", Run("show"));
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void AutoFightWinsWithoutInputWhileSpeedAndPauseSetTheClock()
+    {
+        EnterLevel(6, 1);
+        Enemys wolf = Living().Single();
+        Assert.Equal(2f, Time.timeScale);
+        Assert.StartsWith("clicked", Run("click Level/UiManager/Pause"));
+        Assert.Equal(0f, Time.timeScale);
+        Assert.StartsWith("clicked", Run("click Level/UiManager/AutoFight"));
+        Assert.True(PlayerData.getAutoFight());
+        Assert.NotNull(HostCommands.Find("Level/UiManager/CancelAutoFight"));
+        Run("wait 3");
+        Assert.Equal(30, wolf.hp);
+
+        Assert.StartsWith("clicked", Run("click Level/UiManager/PauseGroup/Continue"));
+        Assert.Equal(2f, Time.timeScale);
+        Assert.StartsWith("clicked", Run("click Level/UiManager/Speed"));
+        Assert.Equal(3f, Time.timeScale);
+        Assert.Equal(2, TactilePlayerData.GetInt("defaulSpeed"));
+        Assert.Contains("Level/UiManager/Speed  sprite X2", Run("show"));
+
+        WaitUntil(() => HostCommands.Find("BattleUICamera(Clone)/Canvas/Victroy/VictoryGround") != null);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void LosingTheLastHeroEndsTheLevelInDefeat()
+    {
+        Players warrior = EnterLevel(6, 4);
+        Enemys orc = Living().Single();
+        warrior.player.hp = 1;
+        for (int turn = 0; turn < 10 && warrior.player.hp > 0; turn++) Attack(warrior, orc);
+        Assert.Equal("Dead", warrior.tag);
+        Assert.Equal(2, Manager.star);
+
+        WaitUntil(() => HostCommands.Find("BattleUICamera(Clone)/Canvas/Victroy/FailGround") != null);
+        Assert.Contains("BattleUICamera(Clone)/Canvas/Victroy/FailGround  \"DEFEAT\"", Run("show"));
+        Assert.Equal((int)ShowPanelRuleStatus.CanShow, TactilePlayerData.GetInt("ShowHeroGiftWhenFightFailPerDay"));
+        Assert.Equal(6, Manager.TargetLevel);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void TheBattlePetAttacksAfterTheEnemiesAndHandsTheTurnBack()
+    {
+        PetManager pets = DataRead.getInstance().getPetManager();
+        pets.addPetFragment(101, 10);
+        pets.recruitPet(101);
+        pets.setToBattle(pets.getUserPetData(101));
+        Players warrior = EnterLevel(6, 4);
+        Assert.NotNull(HostCommands.Find("Level/PetCreator/WolfBabe(Clone)"));
+        Enemys orc = Living().Single();
+        PlayerManager manager = HostCommands.Find("Level/PlayerManager").GetComponent<PlayerManager>();
+
+        int hpAtPetTurn = -1;
+        PetsManager.PetsTurnHandler record = () => hpAtPetTurn = orc.hp;
+        PetsManager._petTurn += record;
+        try {
+            Attack(warrior, orc);
+        } finally {
+            PetsManager._petTurn -= record;
+        }
+        // The wolf pup bites for its skill value at level 1, ceil(10 + 2 * 1), doubled on a crit.
+        Assert.True(hpAtPetTurn > 0);
+        Assert.Contains(hpAtPetTurn - orc.hp, new[] { 12, 24 });
+        Assert.Contains(warrior.gameObject, manager.playerActivates);
         Assert.Empty(EngineLoop.Exceptions);
     }
 }

@@ -1,0 +1,150 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// Wave 2, game modes (J20-J23): each test boots the game past the tutorial and plays the mode
+/// from the hub through the host's commands.
+/// </summary>
+public class ModeTests : GameTest
+{
+    static DataRead Data { get { return DataRead.getInstance(); } }
+
+    public ModeTests()
+    {
+        Home.target = JumpHomeTarget.Default;
+        Manager.isToCamp = false;
+        Manager.difficultyLevel = 0;
+        LoadingManager.fromLevel = null;
+        SlashTools.cancelTutorial = false;
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+    }
+
+    static string Run(string command)
+    {
+        return HostCommands.Run(command);
+    }
+
+    static void Click(string path)
+    {
+        Assert.StartsWith("clicked", Run("click " + path));
+    }
+
+    static string TextAt(string path)
+    {
+        GameObject go = HostCommands.Find(path);
+        Assert.True(go != null, "no active object at " + path);
+        return go.GetComponent<Text>().text;
+    }
+
+    /// <summary>Starts a save past the tutorial on the hub and lets the server time arrive (2 s after start).</summary>
+    static void Boot()
+    {
+        TactilePlayerData.SetInt("targetLevel", 6);
+        Scenes.Boot();
+        Run("wait 3");
+        Assert.NotNull(HostCommands.Find("UICamera(Clone)/Canvas"));
+    }
+
+    [Fact]
+    public void J20_InfinityBattleRunsFromTheHubAndItsBoxesPayTheReachedStep()
+    {
+        Boot();
+        Click("UICamera(Clone)/Canvas/Infinity");
+        Click("UICamera(Clone)/Canvas/InfinityBattle/Group/Start");
+        Run("wait 1");
+        Assert.Equal("Level", Application.loadedLevelName);
+        Assert.Equal(LevelInfos.LevelType.Infinity, Manager.levelInfo.levelType);
+        Assert.Equal(1, PlayerData.getCurInfinityBattleStep());
+        Assert.Equal(0, PlayerData.getToadyLeftInfinityBattleTimes());
+
+        Manager.Level.OnGameOver(); // what the battle raises when its last hero falls
+        Run("wait 1");
+        Click("BattleUICamera(Clone)/Canvas/Victroy/FailGround/Infinity");
+        Run("wait 1");
+        Assert.Equal("Home", Application.loadedLevelName);
+        Assert.Equal("继续挑战", TextAt("UICamera(Clone)/Canvas/InfinityBattle/Group/Start"));
+
+        Click("UICamera(Clone)/Canvas/InfinityBattle/Group/Rewards");
+        Click("UICamera(Clone)/Canvas/InfinityBattle/Group/ReceiveAward/Receive");
+        Assert.InRange(PlayerData.MyCoins, 20, 29); // step 1: Random(20, 30) gold
+        Assert.Equal(2, PlayerData.MyDiamonds);
+        Assert.InRange(Data.getBackpackManager().getPropCount(ItemType.Equip, 1501), 1, 10);
+        Run("wait 2");
+        Assert.Equal(0, PlayerData.getCurInfinityBattleStep());
+        Assert.NotNull(HostCommands.Find("UICamera(Clone)/Canvas/InfinityBattle/Group/NoTries"));
+        Assert.Null(HostCommands.Find("UICamera(Clone)/Canvas/InfinityBattle/Group/Start"));
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void J21_TowerFloorOpensTheLevelInfoAndItsFightUsesADailyTry()
+    {
+        Boot();
+        Click("UICamera(Clone)/Canvas/Tower"); // the tower panel opens over the level map
+        Assert.Null(HostCommands.Find("TowerCamera(Clone)/Canvas/Tower2/Fight")); // team level 1 < 5
+        Assert.Equal("3/3", TextAt("TowerCamera(Clone)/Canvas/Tower1/Count"));
+        Click("TowerCamera(Clone)/Canvas/Tower1/Fight");
+        Run("wait 0.5");
+        Assert.Null(HostCommands.Find("TowerCamera(Clone)"));
+        Assert.Equal("Level 10001", TextAt("LevelCamera(Clone)/Canvas/LevelInfos/Info/Name"));
+
+        Click("LevelCamera(Clone)/Canvas/LevelInfos/Info/Fight");
+        Run("wait 1");
+        Assert.Equal("Level", Application.loadedLevelName);
+        Assert.Equal(LevelInfos.LevelType.Tower, Manager.levelInfo.levelType);
+        Assert.Equal(10001, Manager.levelId);
+        Assert.Equal(2, Data.getOtherDataManager().towerFightCountData.getValue());
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void J22_ArenaOpensOnTheServerTimeAndItsLevelCostsDiamondsAndATry()
+    {
+        TactilePlayerData.SetInt("MyDiamonds", 20);
+        Boot();
+        Run("network off");
+        Click("UICamera(Clone)/Canvas/Arena");
+        Assert.Null(HostCommands.Find("UICamera(Clone)/Canvas/ArenaGroup/Group"));
+        Run("network on");
+        Click("UICamera(Clone)/Canvas/Arena");
+        Assert.Equal("3", TextAt("UICamera(Clone)/Canvas/ArenaGroup/Group/Arena2/Times"));
+
+        Click("UICamera(Clone)/Canvas/ArenaGroup/Group/Arena2");
+        Run("wait 1");
+        Assert.Equal("Level", Application.loadedLevelName);
+        Assert.Equal(20002, Manager.levelId);
+        Assert.Equal(10, PlayerData.MyDiamonds);
+        Assert.Equal(2, PlayerData.GetChallengeTimes("Arena2"));
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void J23_TreasureHuntSendsAnIdleHeroAndPaysItsAwardsWhenItEnds()
+    {
+        TactilePlayerData.SetInt("MageisUnlock", 1);
+        Boot();
+        Click("UICamera(Clone)/Canvas/Treasure");
+        Click("TreasureCamera(Clone)/Canvas/PlayerSelect");
+        Assert.NotNull(HostCommands.Find("TreasureCamera(Clone)/Canvas/Select/Mage/selected"));
+        Assert.Null(HostCommands.Find("TreasureCamera(Clone)/Canvas/Select/Warrior")); // in the lineup
+        Click("TreasureCamera(Clone)/Canvas/Select/OK");
+        Assert.NotNull(HostCommands.Find("TreasureCamera(Clone)/Canvas/PlayerPosition/Mage"));
+        Click("TreasureCamera(Clone)/Canvas/Work");
+        TreasureData hunt = Data.getOtherDataManager().treasureData;
+        Assert.Equal(TreasureData.TreasureStatus.Working, hunt.workStatus);
+        int gold = hunt.getCurrentItem(ItemType.Gold);
+        Assert.True(gold > 0);
+
+        // Six hours pass: the hunt started that long ago on the server clock.
+        TactilePlayerData.SetInt("treasure_workStartTime", TactilePlayerData.GetInt("treasure_workStartTime") - 6 * 3600);
+        Run("wait 0.5");
+        Assert.Equal(TreasureData.TreasureStatus.Settlement, hunt.workStatus);
+        Click("TreasureCamera(Clone)/Canvas/Work");
+        Click("TreasureCamera(Clone)/Canvas/Get/Collect");
+        Assert.Equal(TreasureData.TreasureStatus.Free, hunt.workStatus);
+        Assert.Equal(gold, PlayerData.MyCoins);
+        Assert.Equal(gold.ToString(), TextAt("TreasureCamera(Clone)/Canvas/History/Gold"));
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+}
