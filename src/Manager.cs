@@ -328,9 +328,9 @@ public class Manager
             }
             if (type == victroyType.exp)
             {
-                // The unlocked level only moves forward; replaying an older level leaves it as it
-                // is.
-                if (Manager.TargetLevel <= levelId)
+                // Winning the unlocked level opens the next; an older level, or a tower, arena or
+                // infinity level, leaves it as it is.
+                if (Manager.TargetLevel == levelId)
                 {
                     Manager.TargetLevel = levelId + 1;
                 }

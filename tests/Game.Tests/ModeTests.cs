@@ -95,6 +95,9 @@ public class ModeTests : GameTest
         Assert.Equal(LevelInfos.LevelType.Tower, Manager.levelInfo.levelType);
         Assert.Equal(10001, Manager.levelId);
         Assert.Equal(2, Data.getOtherDataManager().towerFightCountData.getValue());
+        int target = Manager.TargetLevel;
+        Manager.Level.OnVictroy(victroyType.exp); // a won tower floor leaves the campaign where it was
+        Assert.Equal(target, Manager.TargetLevel);
         Assert.Empty(EngineLoop.Exceptions);
     }
 
