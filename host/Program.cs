@@ -180,13 +180,17 @@ public static class HostCommands
         if (camera == null) camera = Camera.main;
         Input.mousePosition = ScreenPoint(camera, go);
         Message(go, "OnMouseDown");
+        foreach (IPointerDownHandler h in Own(go).OfType<IPointerDownHandler>()) h.OnPointerDown(new PointerEventData(Input.mousePosition));
         Input.mousePosition = ScreenPoint(camera, target);
         for (int i = 0; i < 6; i++) {
             EngineLoop.Tick(Frame);
             if (go == null) break;
             Message(go, "OnMouseDrag");
+            foreach (IDragHandler h in Own(go).OfType<IDragHandler>()) h.OnDrag(new PointerEventData(Input.mousePosition));
         }
-        if (go != null) Message(go, "OnMouseUp");
+        if (go == null) return "dragged " + path + " onto " + targetPath;
+        Message(go, "OnMouseUp");
+        foreach (IPointerUpHandler h in Own(go).OfType<IPointerUpHandler>()) h.OnPointerUp(new PointerEventData(Input.mousePosition));
         return "dragged " + path + " onto " + targetPath;
     }
 

@@ -9,6 +9,7 @@ namespace UnityEngine.EventSystems
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
     public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
     public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
+    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
 
     public class PointerEventData
     {
@@ -26,5 +27,18 @@ namespace UnityEngine.EventSystems
         {
             return isActiveAndEnabled;
         }
+    }
+
+    // The inspector's event trigger: a prefab wires a script's press, drag and release methods
+    // (e.g. PotionButton.Down/Drag/Up) to these events.
+    public class EventTrigger : MonoBehaviour, IPointerDownHandler, IDragHandler, IPointerUpHandler
+    {
+        public Events.UnityEvent pointerDown = new Events.UnityEvent();
+        public Events.UnityEvent drag = new Events.UnityEvent();
+        public Events.UnityEvent pointerUp = new Events.UnityEvent();
+
+        public void OnPointerDown(PointerEventData eventData) { pointerDown.Invoke(); }
+        public void OnDrag(PointerEventData eventData) { drag.Invoke(); }
+        public void OnPointerUp(PointerEventData eventData) { pointerUp.Invoke(); }
     }
 }

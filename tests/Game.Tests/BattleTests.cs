@@ -222,15 +222,8 @@ public class BattleTests : GameTest
         warrior.player.hp = 10;
         Assert.StartsWith("clicked", Run("click BattleUICamera(Clone)/Canvas/PotionBag"));
 
-        // Down, Drag and Up are the potion button's pointer-down, drag and pointer-up handlers;
-        // the host's drag only sends the mouse messages of 2D colliders, so they are called here.
         PotionButton potion = HostCommands.Find("Level/UiManager/PotionButton/HpPotion").GetComponent<PotionButton>();
-        potion.Down();
-        Assert.Contains("Level/UiManager/PotionButton/PotionTip/Text  \"Heals a hero\"", Run("show"));
-        Input.mousePosition = Camera.main.WorldToScreenPoint(warrior.targetPos());
-        potion.Drag();
-        Assert.Same(warrior.gameObject, potion.targetPlayer);
-        potion.Up();
+        Assert.StartsWith("dragged", Run("drag Level/UiManager/PotionButton/HpPotion Level/PlayerCreator/PlayerCreator1/Warrior"));
 
         Assert.Equal(60f, warrior.player.hp);
         Assert.Equal(1, PotionManager.GetPotionCount(PotionType.HpPotion));
