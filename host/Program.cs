@@ -8,13 +8,11 @@
 //   show                       the active objects' paths, visible text, sprites and buttons
 //   quit
 using System;
-using System.Collections;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using System.Threading;
 using UnityEngine;
@@ -26,13 +24,13 @@ using UnityEngine.UI;
 /// </summary>
 public static class Scenes
 {
-    public static readonly Dictionary<string, string[]> Views = new Dictionary<string, string[]> {
+    static readonly Dictionary<string, string[]> Views = new Dictionary<string, string[]> {
         { "Start", new[] { "Scenes/UIController", "Scenes/GameStart" } },
         { "Home", new[] { "Scenes/MainCamera", "Scenes/Home" } },
         { "Level", new[] { "Scenes/MainCamera", "Scenes/Level" } },
     };
 
-    public static void Build(string scene)
+    static void Build(string scene)
     {
         string[] paths;
         if (!Views.TryGetValue(scene, out paths)) throw new ArgumentException("no scene named " + scene);
@@ -66,11 +64,6 @@ public static class HostCommands
     /// </summary>
     public static Action<float> Wait = seconds => EngineLoop.Run(seconds, Frame);
 
-    public static bool IsQuit(string line)
-    {
-        return line != null && line.Trim() == "quit";
-    }
-
     public static string Run(string line)
     {
         string[] words = (line ?? "").Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
@@ -99,7 +92,6 @@ public static class HostCommands
                 return "unknown command: " + words[0] + " (click, drag, wait, network, show, quit)";
             }
         } catch (Exception e) {
-            if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
             return "error: " + e;
         }
     }
@@ -114,7 +106,7 @@ public static class HostCommands
             if (root.name != names[0]) continue;
             Transform t = root;
             for (int i = 1; i < names.Length && t != null; i++) t = t.Find(names[i]);
-            if (t != null && IsActive(t)) return t.gameObject;
+            if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
         }
         return null;
     }
@@ -124,46 +116,31 @@ public static class HostCommands
         return UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).ToList();
     }
 
-    static bool IsActive(Transform t)
-    {
-        for (; t != null; t = t.parent) {
-            if (!t.gameObject.activeSelf) return false;
-        }
-        return true;
-    }
-
-    static List<MonoBehaviour> Own(GameObject go)
-    {
-        return go.GetComponentsInChildren<MonoBehaviour>(true).Where(b => b.gameObject == go).ToList();
-    }
-
     static bool Interactable(Button button)
     {
-        PropertyInfo p = button.GetType().GetProperty("interactable");
-        return button.enabled && (p == null || (bool)p.GetValue(button));
+        return button.enabled && button.interactable;
     }
 
+    /// <summary>
+    /// Press and release on the object: its pointer handlers (a button's click among them), or the mouse
+    /// messages when it has none.
+    /// </summary>
     static string Click(string path)
     {
         GameObject go = Find(path);
         if (go == null) return "no active object at " + path;
-        List<MonoBehaviour> own = Own(go);
         Button button = go.GetComponent<Button>();
         if (button != null && !Interactable(button)) return "button not interactable: " + path;
-        List<IPointerClickHandler> clicks = own.Where(b => !(b is Button)).OfType<IPointerClickHandler>().ToList();
-        if (button == null && clicks.Count == 0 && !own.OfType<IPointerDownHandler>().Any() && !own.OfType<IPointerUpHandler>().Any()) {
-            Message(go, "OnMouseDown");
-            Message(go, "OnMouseUp");
-            Message(go, "OnMouseUpAsButton");
+        MonoBehaviour[] own = go.GetComponents<MonoBehaviour>();
+        if (!own.Any(b => b is IPointerDownHandler || b is IPointerUpHandler || b is IPointerClickHandler)) {
+            EngineLoop.SendMessage(go, "OnMouseDown");
+            EngineLoop.SendMessage(go, "OnMouseUp");
+            EngineLoop.SendMessage(go, "OnMouseUpAsButton");
             return "touched " + path;
         }
         foreach (IPointerDownHandler h in own.OfType<IPointerDownHandler>()) h.OnPointerDown(new PointerEventData());
         foreach (IPointerUpHandler h in own.OfType<IPointerUpHandler>()) h.OnPointerUp(new PointerEventData());
-        if (button != null) {
-            button.onClick.Invoke();
-        } else {
-            foreach (IPointerClickHandler h in clicks) h.OnPointerClick(new PointerEventData());
-        }
+        foreach (IPointerClickHandler h in own.OfType<IPointerClickHandler>()) h.OnPointerClick(new PointerEventData());
         return "clicked " + path;
     }
 
@@ -179,56 +156,34 @@ public static class HostCommands
         Camera camera = go.GetComponentInParent<Camera>();
         if (camera == null) camera = Camera.main;
         Input.mousePosition = ScreenPoint(camera, go);
-        Message(go, "OnMouseDown");
-        foreach (IPointerDownHandler h in Own(go).OfType<IPointerDownHandler>()) h.OnPointerDown(new PointerEventData(Input.mousePosition));
+        EngineLoop.SendMessage(go, "OnMouseDown");
+        foreach (IPointerDownHandler h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(new PointerEventData());
         Input.mousePosition = ScreenPoint(camera, target);
         for (int i = 0; i < 6; i++) {
             EngineLoop.Tick(Frame);
             if (go == null) break;
-            Message(go, "OnMouseDrag");
-            foreach (IDragHandler h in Own(go).OfType<IDragHandler>()) h.OnDrag(new PointerEventData(Input.mousePosition));
+            EngineLoop.SendMessage(go, "OnMouseDrag");
+            foreach (IDragHandler h in go.GetComponents<IDragHandler>()) h.OnDrag(new PointerEventData());
         }
         if (go == null) return "dragged " + path + " onto " + targetPath;
-        Message(go, "OnMouseUp");
-        foreach (IPointerUpHandler h in Own(go).OfType<IPointerUpHandler>()) h.OnPointerUp(new PointerEventData(Input.mousePosition));
+        EngineLoop.SendMessage(go, "OnMouseUp");
+        foreach (IPointerUpHandler h in go.GetComponents<IPointerUpHandler>()) h.OnPointerUp(new PointerEventData());
         return "dragged " + path + " onto " + targetPath;
     }
 
     /// <summary>
-    /// The screen point over an object (its collider's centre, else its position), found by
-    /// inverting the camera's screen-to-world mapping.
+    /// The screen point over an object (its collider's centre, else its position).
     /// </summary>
     static Vector3 ScreenPoint(Camera camera, GameObject go)
     {
         Collider2D collider = go.GetComponent<Collider2D>();
         Vector3 world = collider != null ? collider.bounds.center : go.transform.position;
         if (camera == null) return world;
-        Vector3 o = camera.ScreenToWorldPoint(Vector3.zero);
-        Vector3 ex = camera.ScreenToWorldPoint(new Vector3(1, 0, 0)) - o;
-        Vector3 ey = camera.ScreenToWorldPoint(new Vector3(0, 1, 0)) - o;
-        float det = ex.x * ey.y - ey.x * ex.y;
-        if (det == 0) return world;
-        float dx = world.x - o.x, dy = world.y - o.y;
-        return new Vector3((dx * ey.y - ey.x * dy) / det, (ex.x * dy - dx * ex.y) / det, 0);
+        Vector3 screen = camera.WorldToScreenPoint(world);
+        return new Vector3(screen.x, screen.y, 0);
     }
 
-    /// <summary>
-    /// Calls a mouse message on every script of the object, private ones too, as Unity does.
-    /// </summary>
-    static void Message(GameObject go, string name)
-    {
-        foreach (MonoBehaviour b in Own(go)) {
-            for (Type t = b.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType) {
-                MethodInfo m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-                if (m == null) continue;
-                object result = m.Invoke(b, null);
-                if (result is IEnumerator) b.StartCoroutine((IEnumerator)result);
-                break;
-            }
-        }
-    }
-
-    public static string Show()
+    static string Show()
     {
         StringBuilder sb = new StringBuilder();
         foreach (Transform root in Roots()) Describe(root, root.name, sb);
@@ -308,7 +263,7 @@ public static class Program
             if (lines.TryTake(out line, 15)) {
                 string answer = HostCommands.Run(line);
                 if (answer.Length > 0) Console.WriteLine(answer);
-                if (HostCommands.IsQuit(line)) return;
+                if (line.Trim() == "quit") return;
             } else if (lines.IsCompleted) {
                 return;
             }

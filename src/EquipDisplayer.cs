@@ -27,7 +27,7 @@ public class EquipDisplayer : MonoBehaviour {
 	/// Shows the item with every button hidden; ShowSelectPackageItem and ShowSelectHeroItem then
 	/// add the buttons.
 	/// </summary>
-	public void Display(MyEquip _equip, bool isDressed = false){
+	public void Display(MyEquip _equip, bool isDressed){
 		equip = _equip;
 		EquipData data = equip.getEquipData();
 		nameText.text = data.name;

@@ -1,23 +1,11 @@
-using UnityEngine;
-
 /// <summary>
-/// First-recharge gift tab (payPackage pack FirstRecharge). groups[i] is the button of the pack's
-/// index i + 1; its receive button calls receive(i + 1).
+/// First-recharge gift tab (payPackage pack FirstRecharge).
 /// </summary>
-public class FirstRechargeGift : MonoBehaviour {
+public class FirstRechargeGift : GiftTab {
 
-	public GiftButtonGroup[] groups;
+	protected override GiftId giftId { get { return GiftId.FirstRecharge; } }
 
 	public static bool hasCanReceive(){
-		return GiftButtonGroup.hasCanReceive(GiftId.FirstRecharge);
-	}
-
-	void OnEnable(){
-		GiftButtonGroup.refresh(GiftId.FirstRecharge, groups);
-	}
-
-	public void receive(int index){
-		GiftButtonGroup.receive(GiftId.FirstRecharge, index);
-		GiftButtonGroup.refresh(GiftId.FirstRecharge, groups);
+		return hasAnyCanReceive(GiftId.FirstRecharge);
 	}
 }

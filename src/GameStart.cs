@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 
 /// <summary>
 /// Boot script of the "Start" scene, next to the UIController that persists from there: makes the
@@ -21,7 +20,6 @@ public class GameStart : MonoBehaviour {
 			UIController.Instance.destoryAll ();
 		}
 
-		ReadTables ();
 		AdsManager.Init ();
 		AnalyseUtil.login ();
 
@@ -42,29 +40,5 @@ public class GameStart : MonoBehaviour {
 	/// </summary>
 	void Start () {
 		LoadingManager.LoadingLevel ("Home");
-	}
-
-	/// <summary>
-	/// Reads every table once at launch, so a broken table shows at start rather than on the
-	/// screen that first needs it.
-	/// </summary>
-	void ReadTables () {
-		DataRead data = DataRead.getInstance ();
-		data.getEquipDataManager ();
-		data.getMonsterDataManager ();
-		data.getPassDataManager ();
-		data.getSkillInfoDataManager ();
-		data.getUpEquipDataManager ();
-		data.getShopDataManager ();
-		data.getSignDataManager ();
-		data.getPotionsDataManager ();
-		data.getGiftDataManager ();
-		data.getPayPackageDataManager ();
-		data.getPetUpDataManager ();
-		data.getPayKeyDataManager ();
-		data.getTaskDataManager ();
-		data.getPetManager ();
-		data.getChestDataManager ();
-		data.getBlackMarketDataManager ();
 	}
 }

@@ -1,23 +1,11 @@
-using UnityEngine;
-
 /// <summary>
-/// Daily-login gift tab (payPackage pack Login), received once a day. groups[i] is the button of the pack's
-/// index i + 1; its receive button calls receive(i + 1).
+/// Daily-login gift tab (payPackage pack Login), received once a day.
 /// </summary>
-public class LoginGift : MonoBehaviour {
+public class LoginGift : GiftTab {
 
-	public GiftButtonGroup[] groups;
+	protected override GiftId giftId { get { return GiftId.Login; } }
 
 	public static bool hasCanReceive(){
-		return GiftButtonGroup.hasCanReceive(GiftId.Login);
-	}
-
-	void OnEnable(){
-		GiftButtonGroup.refresh(GiftId.Login, groups);
-	}
-
-	public void receive(int index){
-		GiftButtonGroup.receive(GiftId.Login, index);
-		GiftButtonGroup.refresh(GiftId.Login, groups);
+		return hasAnyCanReceive(GiftId.Login);
 	}
 }

@@ -29,14 +29,8 @@ public class MenuManager
     }
 
     public delegate void PlayerSetUp(string characterName);
+    // PlayerCreatorTrigger listens; nothing in the project raises it.
     public static event PlayerSetUp _playerSetUp;
-    public static void OnPlayerSetUp(string characterName)
-    {
-        if (_playerSetUp != null)
-        {
-            _playerSetUp(characterName);
-        }
-    }
 
     public delegate void SetPlayerToBattle();
     public static event SetPlayerToBattle _setPlayerToBattle;

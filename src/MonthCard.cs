@@ -1,23 +1,11 @@
-using UnityEngine;
-
 /// <summary>
-/// Month card gift tab (payPackage pack MonthCard), received once a day. groups[i] is the button of the pack's
-/// index i + 1; its receive button calls receive(i + 1).
+/// Month card gift tab (payPackage pack MonthCard), received once a day.
 /// </summary>
-public class MonthCard : MonoBehaviour {
+public class MonthCard : GiftTab {
 
-	public GiftButtonGroup[] groups;
+	protected override GiftId giftId { get { return GiftId.MonthCard; } }
 
 	public static bool hasCanReceive(){
-		return GiftButtonGroup.hasCanReceive(GiftId.MonthCard);
-	}
-
-	void OnEnable(){
-		GiftButtonGroup.refresh(GiftId.MonthCard, groups);
-	}
-
-	public void receive(int index){
-		GiftButtonGroup.receive(GiftId.MonthCard, index);
-		GiftButtonGroup.refresh(GiftId.MonthCard, groups);
+		return hasAnyCanReceive(GiftId.MonthCard);
 	}
 }

@@ -1,23 +1,11 @@
-using UnityEngine;
-
 /// <summary>
-/// Newcomer gift tab (payPackage pack NewPlayer). groups[i] is the button of the pack's
-/// index i + 1; its receive button calls receive(i + 1).
+/// Newcomer gift tab (payPackage pack NewPlayer).
 /// </summary>
-public class NewPlayerGift : MonoBehaviour {
+public class NewPlayerGift : GiftTab {
 
-	public GiftButtonGroup[] groups;
+	protected override GiftId giftId { get { return GiftId.NewPlayer; } }
 
 	public static bool hasCanReceive(){
-		return GiftButtonGroup.hasCanReceive(GiftId.NewPlayer);
-	}
-
-	void OnEnable(){
-		GiftButtonGroup.refresh(GiftId.NewPlayer, groups);
-	}
-
-	public void receive(int index){
-		GiftButtonGroup.receive(GiftId.NewPlayer, index);
-		GiftButtonGroup.refresh(GiftId.NewPlayer, groups);
+		return hasAnyCanReceive(GiftId.NewPlayer);
 	}
 }

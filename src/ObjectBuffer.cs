@@ -2,13 +2,12 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Instantiates the prefabs at the root of Resources by name. Each prefab is loaded once and kept.
-/// Copies carry the prefab's own name without "(Clone)", because heroes are saved and found again by
-/// their object name (PlayerCreatorManager.SaveSelectPlayer, Manager.players).
+/// Instantiates the prefabs at the root of Resources by name. Copies carry the prefab's own name
+/// without "(Clone)", because heroes are saved and found again by their object name
+/// (PlayerCreatorManager.SaveSelectPlayer, Manager.players).
 /// </summary>
 public class ObjectBuffer
 {
-    static Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
     static Dictionary<string, GameObject> buffer = new Dictionary<string, GameObject>();
 
     /// <summary>
@@ -38,16 +37,11 @@ public class ObjectBuffer
     /// </summary>
     public static GameObject CloneObject(string name)
     {
-        GameObject prefab;
-        if (!prefabs.TryGetValue(name, out prefab) || prefab == null)
+        GameObject prefab = Resources.Load<GameObject>(name);
+        if (prefab == null)
         {
-            prefab = Resources.Load<GameObject>(name);
-            if (prefab == null)
-            {
-                Debug.LogError("ObjectBuffer: no prefab named " + name + " in Resources");
-                return null;
-            }
-            prefabs[name] = prefab;
+            Debug.LogError("ObjectBuffer: no prefab named " + name + " in Resources");
+            return null;
         }
         GameObject go = Object.Instantiate(prefab) as GameObject;
         go.name = name;

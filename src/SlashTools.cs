@@ -18,7 +18,7 @@ public static class SlashTools
     const float fadeTime = 0.25f;
 
     /// <summary>
-    /// Looks the name up like DataRead.getImageSprite (equip and monster models, then
+    /// Looks the name up with DataRead.getImageSprite (equip and monster models, then
     /// Resources/Images); other names load the sprite of that name from Resources.
     /// </summary>
     public static void SetSprite(this Image image, string spriteName)

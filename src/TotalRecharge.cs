@@ -1,23 +1,11 @@
-using UnityEngine;
-
 /// <summary>
-/// Cumulative-recharge gift tab (payPackage pack TotalRecharge). groups[i] is the button of the pack's
-/// index i + 1; its receive button calls receive(i + 1).
+/// Cumulative-recharge gift tab (payPackage pack TotalRecharge).
 /// </summary>
-public class TotalRecharge : MonoBehaviour {
+public class TotalRecharge : GiftTab {
 
-	public GiftButtonGroup[] groups;
+	protected override GiftId giftId { get { return GiftId.TotalRecharge; } }
 
 	public static bool hasCanReceive(){
-		return GiftButtonGroup.hasCanReceive(GiftId.TotalRecharge);
-	}
-
-	void OnEnable(){
-		GiftButtonGroup.refresh(GiftId.TotalRecharge, groups);
-	}
-
-	public void receive(int index){
-		GiftButtonGroup.receive(GiftId.TotalRecharge, index);
-		GiftButtonGroup.refresh(GiftId.TotalRecharge, groups);
+		return hasAnyCanReceive(GiftId.TotalRecharge);
 	}
 }

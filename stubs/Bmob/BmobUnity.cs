@@ -10,19 +10,9 @@ namespace cn.bmob.api {
 
     public class BmobUnity {
         /// <summary>
-        /// While true the stand-in answers every request with a BmobException, as the SDK does
-        /// when the server can't be reached.
-        /// </summary>
-        public bool isOffline;
-
-        /// <summary>
         /// Answers at once with the current Unix time in seconds.
         /// </summary>
         public void Timestamp(BmobCallback<TimeStampCallbackData> callback) {
-            if (isOffline) {
-                callback(null, new BmobException("Bmob server unreachable"));
-                return;
-            }
             TimeStampCallbackData data = new TimeStampCallbackData();
             data.S = new BmobInt((int)DateTimeOffset.UtcNow.ToUnixTimeSeconds());
             callback(data, null);

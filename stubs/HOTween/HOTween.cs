@@ -11,6 +11,11 @@ namespace Holoville.HOTween
     {
         static readonly List<Tweener> tweens = new List<Tweener>();
 
+        static HOTween()
+        {
+            EngineLoop.Updaters += Tick;
+        }
+
         public static Tweener To(object target, float duration, TweenParms parms)
         {
             return Add(new Tweener(target, duration, parms, false, 0f));
@@ -26,7 +31,7 @@ namespace Holoville.HOTween
         /// swinging every period seconds and dying out over the duration. The game's amplitudes
         /// (0.1) are below the swings it shakes, so the swing itself is the amplitude.
         /// </summary>
-        public static Tweener Shake(object target, float duration, TweenParms parms, float amplitude = 0.1f, float period = 0.12f)
+        public static Tweener Shake(object target, float duration, TweenParms parms, float amplitude, float period)
         {
             return Add(new Tweener(target, duration, parms, true, period));
         }
@@ -57,9 +62,6 @@ namespace Holoville.HOTween
             if (!tweener.HasProps)
                 return null;
             tweens.Add(tweener);
-            // Re-subscribing keeps exactly one subscription, even after the loop was reset.
-            EngineLoop.Updaters -= Tick;
-            EngineLoop.Updaters += Tick;
             return tweener;
         }
 

@@ -18,7 +18,7 @@ public class HttpData {
             return;
         }
         playerName = name;
-        callBack(WWW.Answer("changeNewName", name));
+        callBack(new WWW());
     }
 
     /// <summary>

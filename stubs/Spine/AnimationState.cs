@@ -27,11 +27,6 @@ namespace Spine
             this.animation = animation;
             this.loop = loop;
         }
-
-        public override string ToString()
-        {
-            return name;
-        }
     }
 
     public class AnimationState

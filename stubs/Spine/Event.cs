@@ -2,35 +2,20 @@
 // it: ToString() is the event name, Int and String its payloads.
 namespace Spine
 {
-    public class EventData
-    {
-        public string Name { get; private set; }
-
-        public EventData(string name)
-        {
-            Name = name;
-        }
-
-        public override string ToString()
-        {
-            return Name;
-        }
-    }
-
     public class Event
     {
-        public EventData Data { get; private set; }
+        readonly string name;
         public int Int { get; set; }
         public string String { get; set; }
 
-        public Event(EventData data)
+        public Event(string name)
         {
-            Data = data;
+            this.name = name;
         }
 
         public override string ToString()
         {
-            return Data.Name;
+            return name;
         }
     }
 }

@@ -50,13 +50,14 @@ public class SkeletonAnimation : SkeletonRenderer
         }
     }
 
+    static SkeletonAnimation()
+    {
+        EngineLoop.Updaters += Tick;
+    }
+
     void Awake()
     {
-        if (!animations.Contains(this))
-            animations.Add(this);
-        // Re-subscribing keeps exactly one subscription, even after the loop was reset.
-        EngineLoop.Updaters -= Tick;
-        EngineLoop.Updaters += Tick;
+        animations.Add(this);
     }
 
     static void Tick(float deltaTime)

@@ -54,7 +54,7 @@ namespace Spine
             {
                 foreach (JsonElement e in value.EnumerateArray())
                 {
-                    Event ev = new Event(new EventData(e.GetProperty("name").GetString()));
+                    Event ev = new Event(e.GetProperty("name").GetString());
                     JsonElement field;
                     if (e.TryGetProperty("int", out field))
                         ev.Int = field.GetInt32();

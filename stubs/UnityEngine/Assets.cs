@@ -1,5 +1,5 @@
-// Plain stand-in for the Unity engine (UnityEngine): asset types. Sprites, clips, fonts, textures, shaders and
-// materials are named blank placeholders (nothing is drawn or played); TextAsset carries a file's text.
+// Plain stand-in for the Unity engine (UnityEngine): asset types. Sprites, clips, fonts, shaders and materials are
+// named blank placeholders (nothing is drawn or played); TextAsset carries a file's text.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,7 +7,6 @@ namespace UnityEngine
     public class Sprite : Object { }
     public class AudioClip : Object { }
     public class Font : Object { }
-    public class Texture : Object { }
 
     public class TextAsset : Object
     {
@@ -21,7 +20,7 @@ namespace UnityEngine
         static readonly Dictionary<string, Shader> shaders = new Dictionary<string, Shader>();
         public static Shader Find(string name)
         {
-            if (!shaders.TryGetValue(name, out var s) || !s) shaders[name] = s = new Shader { name = name };
+            if (!shaders.TryGetValue(name, out var s)) shaders[name] = s = new Shader { name = name };
             return s;
         }
     }
@@ -29,7 +28,6 @@ namespace UnityEngine
     public class Material : Object
     {
         readonly Dictionary<string, object> properties = new Dictionary<string, object>();
-        Material() : this(Shader.Find("UI/Default")) { }
         public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
         public Shader shader { get; set; }
         public void SetInt(string name, int value) => properties[name] = value;

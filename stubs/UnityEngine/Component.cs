@@ -1,8 +1,6 @@
 // Plain stand-in for the Unity engine (UnityEngine): Component, Behaviour and MonoBehaviour.
 // Messages (Awake, OnEnable, Start, Update, OnDisable, OnDestroy) are called by EngineLoop through reflection.
-using System;
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -17,12 +15,10 @@ namespace UnityEngine
         public override string name { get => go != null ? go.name : base.name; set { if (go != null) go.name = value; else base.name = value; } }
 
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
         public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
         public bool CompareTag(string tag) => go.CompareTag(tag);
-        public void SendMessage(string methodName, object value = null) => go.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component
@@ -49,7 +45,6 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) => EngineLoop.AddInvoke(this, methodName, time);
         public void CancelInvoke(string methodName) => EngineLoop.CancelInvoke(this, methodName);
-        public void CancelInvoke() => EngineLoop.CancelInvoke(this, null);
 
         public static void print(object message) => Debug.Log(message);
     }

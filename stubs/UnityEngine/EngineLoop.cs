@@ -98,14 +98,16 @@ namespace UnityEngine
             Time.deltaTime = 0f;
             Application.loadedLevelName = "";
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-            Application.systemLanguage = SystemLanguage.English;
-            Application.platform = RuntimePlatform.Android;
             Resources.ClearCache();
             Exceptions.Clear();
         }
 
-        /// <summary>Sends a message (e.g. "OnMouseDown") to every component of the object, as Unity's input does.</summary>
-        public static void SendMessage(GameObject target, string methodName) => target.SendMessage(methodName);
+        /// <summary>Calls a message (e.g. "OnMouseDown") on every component of the object, private ones too, as Unity's
+        /// input does; a coroutine it returns is started.</summary>
+        public static void SendMessage(GameObject target, string methodName)
+        {
+            foreach (var c in target.components.ToArray()) Message(c, methodName);
+        }
 
         // ---- messages ----
         internal static MethodInfo FindMethod(Type type, string name, int paramCount)
@@ -265,7 +267,7 @@ namespace UnityEngine
             invokes.Add(new InvokeEntry { owner = owner, method = method, at = time + delay, frame = frame });
 
         internal static void CancelInvoke(MonoBehaviour owner, string method) =>
-            invokes.RemoveAll(e => e.owner == (object)owner && (method == null || e.method == method));
+            invokes.RemoveAll(e => e.owner == (object)owner && e.method == method);
 
         static void RunInvokes()
         {

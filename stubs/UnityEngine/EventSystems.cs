@@ -3,22 +3,15 @@
 // handlers of the object under it; there is no event system object.
 namespace UnityEngine.EventSystems
 {
-    public interface IEventSystemHandler { }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
-    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
-    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+    public interface IPointerDownHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IPointerEnterHandler { void OnPointerEnter(PointerEventData eventData); }
+    public interface IPointerExitHandler { void OnPointerExit(PointerEventData eventData); }
+    public interface IDragHandler { void OnDrag(PointerEventData eventData); }
 
-    public class PointerEventData
-    {
-        // Screen position of the pointer.
-        public Vector2 position;
-
-        public PointerEventData() { }
-        public PointerEventData(Vector2 position) { this.position = position; }
-    }
+    // The handlers take it but no caller reads it (the pointer's position is Input.mousePosition).
+    public class PointerEventData { }
 
     public abstract class UIBehaviour : MonoBehaviour
     {

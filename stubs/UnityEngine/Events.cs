@@ -10,21 +10,15 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
 
-    public abstract class UnityEventBase
-    {
-        // Removes the runtime listeners only.
-        public abstract void RemoveAllListeners();
-    }
-
-    public class UnityEvent : UnityEventBase
+    public class UnityEvent
     {
         readonly List<UnityAction> persistent = new List<UnityAction>();
         [NonSerialized] readonly List<UnityAction> calls = new List<UnityAction>();
 
         public void AddPersistentListener(UnityAction call) { persistent.Add(call); }
         public void AddListener(UnityAction call) { calls.Add(call); }
-        public void RemoveListener(UnityAction call) { calls.Remove(call); }
-        public override void RemoveAllListeners() { calls.Clear(); }
+        // Removes the runtime listeners only.
+        public void RemoveAllListeners() { calls.Clear(); }
 
         public void Invoke()
         {
@@ -33,20 +27,16 @@ namespace UnityEngine.Events
         }
     }
 
-    public class UnityEvent<T0> : UnityEventBase
+    // Slider.onValueChanged: only views wire it.
+    public class UnityEvent<T0>
     {
         readonly List<UnityAction<T0>> persistent = new List<UnityAction<T0>>();
-        [NonSerialized] readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
 
         public void AddPersistentListener(UnityAction<T0> call) { persistent.Add(call); }
-        public void AddListener(UnityAction<T0> call) { calls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
-        public override void RemoveAllListeners() { calls.Clear(); }
 
         public void Invoke(T0 arg0)
         {
             foreach (var call in persistent.ToArray()) call(arg0);
-            foreach (var call in calls.ToArray()) call(arg0);
         }
     }
 }

@@ -40,18 +40,6 @@ namespace UnityEngine
             EngineLoop.RefreshTree(this);
         }
 
-        public void SendMessage(string methodName, object value = null)
-        {
-            if (!activeInHierarchy) return;
-            foreach (var c in components.ToArray())
-            {
-                if (c.destroyed) continue;
-                var m = value == null ? EngineLoop.FindMethod(c.GetType(), methodName, 0) ?? EngineLoop.FindMethod(c.GetType(), methodName, 1)
-                                      : EngineLoop.FindMethod(c.GetType(), methodName, 1) ?? EngineLoop.FindMethod(c.GetType(), methodName, 0);
-                if (m != null) EngineLoop.Call(c, m, m.GetParameters().Length == 0 ? null : new[] { value });
-            }
-        }
-
         // ---- components ----
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
@@ -121,7 +109,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject FindGameObjectWithTag(string tag) => Active().FirstOrDefault(g => g._tag == tag);
         public static GameObject[] FindGameObjectsWithTag(string tag) => Active().Where(g => g._tag == tag).ToArray();
     }

@@ -1,30 +1,17 @@
 // Plain stand-in for the Unity engine (UnityEngine): WWW and the Android bridge. No network address is ever
-// contacted and there is no Android device. A WWW made from a URL answers with an error at once; a local service
-// stand-in makes its answer with WWW.Answer. AndroidJavaClass/AndroidJavaObject throw on construction, as the
-// analytics calls in src (all inside try/catch) expect off the device.
+// contacted and there is no Android device. A WWW is a finished request that a local service stand-in
+// (stubs/Services) answered. AndroidJavaClass/AndroidJavaObject throw on construction, as the analytics calls in src
+// (all inside try/catch) expect off the device.
 using System;
 
 namespace UnityEngine
 {
-    public class WWW : IDisposable
+    public class WWW
     {
-        public string url { get; }
-        public string text { get; private set; } = "";
-        public string error { get; private set; }
-        public bool isDone => true;
+        // Answered locally, so it never failed (src reads only error).
+        public string error => null;
 
-        public WWW(string url)
-        {
-            this.url = url;
-            error = "No network in this stand-in: " + url + " was not requested";
-        }
-
-        WWW(string url, string text, string error) { this.url = url; this.text = text ?? ""; this.error = error; }
-
-        // A finished request with this body (error null), for the local stand-ins of the game's services.
-        public static WWW Answer(string url, string text) => new WWW(url, text, null);
-
-        public void Dispose() { }
+        internal WWW() { }
     }
 
     public class AndroidJavaObject : IDisposable

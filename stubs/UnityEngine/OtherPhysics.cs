@@ -13,11 +13,9 @@ namespace UnityEngine
 
         public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
 
-        public Vector3 size { get => extents * 2f; set => extents = value * 0.5f; }
+        public Vector3 size => extents * 2f;
         public Vector3 min => center - extents;
         public Vector3 max => center + extents;
-
-        public override string ToString() => "Center: " + center + ", Extents: " + extents;
     }
 
     // 3D collider: src only switches it off.
@@ -58,7 +56,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
         public Transform transform => collider != null ? collider.transform : null;
 
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
@@ -81,7 +78,7 @@ namespace UnityEngine
             a.min.x <= b.max.x && a.max.x >= b.min.x && a.min.y <= b.max.y && a.max.y >= b.min.y;
 
         // The collider whose bounds contain the point; of several, the smallest (the most specific target).
-        public static Collider2D OverlapPoint(Vector2 point)
+        static Collider2D OverlapPoint(Vector2 point)
         {
             Collider2D best = null;
             float bestArea = float.MaxValue;
@@ -99,7 +96,7 @@ namespace UnityEngine
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction)
         {
             var c = OverlapPoint(origin);
-            return c == null ? default : new RaycastHit2D { collider = c, point = origin };
+            return new RaycastHit2D { collider = c };
         }
 
         // Each frame (after Update): trigger messages for the pairs of overlapping 2D colliders where one is a

@@ -1,22 +1,18 @@
-// Plain stand-in for the Unity engine (UnityEngine): Renderer, SpriteRenderer, Camera, Screen, CanvasGroup and
+// Plain stand-in for the Unity engine (UnityEngine): SpriteRenderer, Camera, Screen, CanvasGroup and
 // ParticleSystem. Nothing is drawn; they keep the state the code reads. Cameras are orthographic: a screen point
 // maps to the world through the camera position and orthographicSize.
 namespace UnityEngine
 {
     public static class Screen
     {
-        // A fixed landscape phone screen (iPhone 5, 16:9); the host or a test may change it.
-        public static int width { get; set; } = 1136;
-        public static int height { get; set; } = 640;
+        // A fixed landscape phone screen (iPhone 5, 16:9).
+        public static int width => 1136;
+        public static int height => 640;
     }
 
-    public class Renderer : Component
+    public class SpriteRenderer : Component
     {
         public bool enabled { get; set; } = true;
-    }
-
-    public class SpriteRenderer : Renderer
-    {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
     }
@@ -24,7 +20,7 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float depth { get; set; }
-        public float orthographicSize { get; set; } = 5f;
+        const float OrthographicSize = 5f;
 
         // The first enabled camera tagged "MainCamera", else the first enabled camera.
         public static Camera main
@@ -42,7 +38,7 @@ namespace UnityEngine
             }
         }
 
-        float UnitsPerPixel => 2f * orthographicSize / Screen.height;
+        static float UnitsPerPixel => 2f * OrthographicSize / Screen.height;
 
         // Screen x/y in pixels (origin bottom left); z is the distance in front of the camera.
         public Vector3 ScreenToWorldPoint(Vector3 position)
@@ -62,34 +58,19 @@ namespace UnityEngine
         }
     }
 
-    // Fades and gates a UI subtree: Selectable.IsInteractable reads interactable; the host skips objects under a
-    // group that does not block raycasts.
+    // Plain state: src's net-loading view sets blocksRaycasts; the host's commands do not read it.
     public class CanvasGroup : Behaviour
     {
-        public float alpha { get; set; } = 1f;
-        public bool interactable { get; set; } = true;
         public bool blocksRaycasts { get; set; } = true;
-        public bool ignoreParentGroups { get; set; }
     }
 
+    // Nothing is drawn; the system keeps whether it plays.
     public class ParticleSystem : Component
     {
         [System.NonSerialized] bool playing;
 
         public bool isPlaying => playing;
-
-        // As in Unity, Play and Stop include the child particle systems by default.
-        public void Play(bool withChildren = true)
-        {
-            foreach (var ps in Systems(withChildren)) ps.playing = true;
-        }
-
-        public void Stop(bool withChildren = true)
-        {
-            foreach (var ps in Systems(withChildren)) ps.playing = false;
-        }
-
-        ParticleSystem[] Systems(bool withChildren) =>
-            withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
+        public void Play() { playing = true; }
+        public void Stop() { playing = false; }
     }
 }

@@ -1,6 +1,6 @@
 // Plain stand-in for the Unity engine (UnityEngine): Resources.Load from the Resources folder beside the program.
-// "<path>.prefab.json" is a view (see ViewLoader); "<path>.txt|.bytes|.json|<path>" is a TextAsset; sprites, clips,
-// fonts, materials, shaders and textures are blank placeholders named after the path's last part.
+// "<path>.prefab.json" is a view (see ViewLoader); "<path>.txt|.bytes|.json|<path>" is a TextAsset; sprites, clips
+// and fonts are blank placeholders named after the path's last part.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,9 +1,9 @@
 // Plain stand-in for the Unity engine (UnityEngine): builds prefabs ("views") from "<path>.prefab.json" files under
 // Resources/, in place of Unity's serialized prefabs. Format (see the team plan):
-//   { "name", "active", "tag", "layer", "position", "localScale", "eulerAngles",
+//   { "name", "active", "tag", "layer", "position", "localScale",
 //     "components": [ { "type": "Simple", "enabled": true, "fields": { "f": value, ... }, "onClick": [ call, ... ] } ],
 //     "children": [ node, ..., { "prefab": "Views/Other", "name": "Renamed" } ] }
-// Values: numbers, strings, bools, arrays (arrays, List<>, or Vector/Color/Quaternion constructor arguments), objects
+// Values: numbers, strings, bools, arrays (arrays, List<>, or Vector/Color constructor arguments), objects
 // (fields of a [Serializable] class), {"ref": "a/b", "type": "T"} (object at a path under the view root, "" = root),
 // {"asset": "Path"} (Resources.Load of the field's type), a string into an asset field (placeholder of that name).
 // Event calls: { "target": "path", "type": "T", "method": "OnFoo", "arg": value } added with the event's
@@ -79,9 +79,8 @@ namespace UnityEngine
                     case "active": go._active = p.Value.GetBoolean(); break;
                     case "tag": go.tag = p.Value.GetString(); break;
                     case "layer": go.layer = p.Value.GetInt32(); break;
-                    case "position": case "localPosition": t.lp = (Vector3)Convert(p.Value, typeof(Vector3), ctx); break;
+                    case "position": t.lp = (Vector3)Convert(p.Value, typeof(Vector3), ctx); break;
                     case "localScale": t.ls = (Vector3)Convert(p.Value, typeof(Vector3), ctx); break;
-                    case "eulerAngles": case "rotation": t.lr = Quaternion.Euler((Vector3)Convert(p.Value, typeof(Vector3), ctx)); break;
                 }
             }
             if (n.TryGetProperty("components", out var comps))
@@ -218,7 +217,6 @@ namespace UnityEngine
                     foreach (var item in items) list.Add(Convert(item, t.GetGenericArguments()[0], ctx));
                     return list;
                 }
-                if (t == typeof(Quaternion) && items.Count == 3) return Quaternion.Euler((Vector3)Convert(v, typeof(Vector3), ctx));
                 var ctor = t.GetConstructors().FirstOrDefault(c => c.GetParameters().Length == items.Count && c.GetParameters().All(p => p.ParameterType.IsPrimitive))
                            ?? throw Error(ctx, "cannot make a " + t.Name + " from " + v.GetRawText());
                 return ctor.Invoke(ctor.GetParameters().Select((p, i) => Convert(items[i], p.ParameterType, ctx)).ToArray());

@@ -13,20 +13,6 @@ public class BattleTests : GameTest
 {
     const string Hero = "Level/PlayerCreator/PlayerCreator1/Warrior";
 
-    public BattleTests()
-    {
-        Home.target = JumpHomeTarget.Default;
-        Manager.isToCamp = false;
-        Manager.difficultyLevel = 0;
-        LoadingManager.fromLevel = null;
-        SlashTools.cancelTutorial = false;
-    }
-
-    static string Run(string command)
-    {
-        return HostCommands.Run(command);
-    }
-
     /// <summary>
     /// Boots a save that has reached targetLevel (its lineup is the first-run Warrior unless heroes
     /// are named for the slots), then picks levelId on the map and fights it: LevelButton builds the
@@ -35,10 +21,8 @@ public class BattleTests : GameTest
     /// </summary>
     static Players EnterLevel(int targetLevel, int levelId, params string[] lineup)
     {
-        TactilePlayerData.SetInt("targetLevel", targetLevel);
         for (int i = 0; i < lineup.Length; i++) TactilePlayerData.SetString("PlayerCreator" + (i + 1), lineup[i]);
-        Scenes.Boot();
-        Run("wait 1");
+        Boot(targetLevel);
         LevelInfos info = new LevelInfos();
         info.PreInit(levelId);
         info.Init(levelId);
@@ -52,7 +36,7 @@ public class BattleTests : GameTest
 
     static Players HeroIn(int slot, string name)
     {
-        return HostCommands.Find("Level/PlayerCreator/PlayerCreator" + slot + "/" + name).GetComponent<Players>();
+        return Find<Players>("Level/PlayerCreator/PlayerCreator" + slot + "/" + name);
     }
 
     static Enemys[] Living()
@@ -156,7 +140,7 @@ public class BattleTests : GameTest
     {
         EnterLevel(6, 1, "Mage", "Archer", "Assassin");
         Players[] heroes = { HeroIn(1, "Mage"), HeroIn(2, "Archer"), HeroIn(3, "Assassin") };
-        PlayerManager manager = HostCommands.Find("Level/PlayerManager").GetComponent<PlayerManager>();
+        PlayerManager manager = Find<PlayerManager>("Level/PlayerManager");
         Assert.Equal(heroes.Select(h => h.gameObject), manager.playerActivates);
         int[] actions = new int[3];
         for (int step = 0; step < 600 && HostCommands.Find("BattleUICamera(Clone)/Canvas/Victroy/VictoryGround") == null; step++) {
@@ -220,9 +204,9 @@ public class BattleTests : GameTest
         TactilePlayerData.SetInt("PotionCountHpPotion", 2);
         Players warrior = EnterLevel(6, 4);
         warrior.player.hp = 10;
-        Assert.StartsWith("clicked", Run("click BattleUICamera(Clone)/Canvas/PotionBag"));
+        Click("BattleUICamera(Clone)/Canvas/PotionBag");
 
-        PotionButton potion = HostCommands.Find("Level/UiManager/PotionButton/HpPotion").GetComponent<PotionButton>();
+        PotionButton potion = Find<PotionButton>("Level/UiManager/PotionButton/HpPotion");
         Assert.StartsWith("dragged", Run("drag Level/UiManager/PotionButton/HpPotion Level/PlayerCreator/PlayerCreator1/Warrior"));
 
         Assert.Equal(60f, warrior.player.hp);
@@ -239,17 +223,17 @@ public class BattleTests : GameTest
         EnterLevel(6, 1);
         Enemys wolf = Living().Single();
         Assert.Equal(2f, Time.timeScale);
-        Assert.StartsWith("clicked", Run("click Level/UiManager/Pause"));
+        Click("Level/UiManager/Pause");
         Assert.Equal(0f, Time.timeScale);
-        Assert.StartsWith("clicked", Run("click Level/UiManager/AutoFight"));
+        Click("Level/UiManager/AutoFight");
         Assert.True(PlayerData.getAutoFight());
         Assert.NotNull(HostCommands.Find("Level/UiManager/CancelAutoFight"));
         Run("wait 3");
         Assert.Equal(30, wolf.hp);
 
-        Assert.StartsWith("clicked", Run("click Level/UiManager/PauseGroup/Continue"));
+        Click("Level/UiManager/PauseGroup/Continue");
         Assert.Equal(2f, Time.timeScale);
-        Assert.StartsWith("clicked", Run("click Level/UiManager/Speed"));
+        Click("Level/UiManager/Speed");
         Assert.Equal(3f, Time.timeScale);
         Assert.Equal(2, TactilePlayerData.GetInt("defaulSpeed"));
         Assert.Contains("Level/UiManager/Speed  sprite X2", Run("show"));
@@ -285,7 +269,7 @@ public class BattleTests : GameTest
         Players warrior = EnterLevel(6, 4);
         Assert.NotNull(HostCommands.Find("Level/PetCreator/WolfBabe(Clone)"));
         Enemys orc = Living().Single();
-        PlayerManager manager = HostCommands.Find("Level/PlayerManager").GetComponent<PlayerManager>();
+        PlayerManager manager = Find<PlayerManager>("Level/PlayerManager");
 
         int hpAtPetTurn = -1;
         PetsManager.PetsTurnHandler record = () => hpAtPetTurn = orc.hp;

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Xunit;
@@ -9,21 +8,6 @@ using Xunit;
 /// </summary>
 public class DataTests : GameTest
 {
-    static DataRead Data { get { return DataRead.getInstance(); } }
-
-    /// <summary>Drops the cached tables and the loaded save, as a restart of the game does.</summary>
-    static void Restart()
-    {
-        TactilePlayerData.CloseAutoSave(true);
-        Data.ClearAll();
-    }
-
-    public DataTests()
-    {
-        Manager.difficultyLevel = 0;
-        SlashTools.cancelTutorial = false;
-    }
-
     // ---- tables
 
     [Fact]
@@ -184,15 +168,6 @@ public class DataTests : GameTest
         Clock.setServerTime(ServerTimeStatus.SUCCESS, DateTime.Now.AddDays(1));
         Assert.Equal(3, Data.getOtherDataManager().towerFightCountData.getValue());
         Assert.Equal(5, PlayerData.EnergyRecoverTimes.GetTimes());
-    }
-
-    [Fact]
-    public void ServerTimeCoroutineSyncsTheClock()
-    {
-        IEnumerator fetch = UnixTime.GetServerTime(Clock.setServerTime);
-        while (fetch.MoveNext()) { }
-        Assert.True(Clock.isGetSeverTime);
-        Assert.InRange(Math.Abs((Clock.getTime() - DateTime.Now).TotalSeconds), 0, 5);
     }
 
     // ---- money, missions, skills

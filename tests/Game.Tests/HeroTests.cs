@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -12,32 +11,10 @@ public class HeroTests : GameTest
     const string Info = "PlayerInfoCamera(Clone)/Canvas/";
     const string Bag = Info + "CharacterEquip/Bag/";
 
-    public HeroTests()
-    {
-        Home.target = JumpHomeTarget.Default;
-        Manager.isToCamp = false;
-        LoadingManager.fromLevel = null;
-        SlashTools.cancelTutorial = false;
-        TactilePlayerData.SetInt("targetLevel", 6); // past the tutorial
-    }
-
-    static DataRead Data { get { return DataRead.getInstance(); } }
-
-    static void Click(string path)
-    {
-        Assert.StartsWith("clicked", HostCommands.Run("click " + path));
-    }
-
-    static string Text(string path)
-    {
-        return HostCommands.Find(path).GetComponent<Text>().text;
-    }
-
     /// <summary>Starts the game on the hub and opens the hero screen (on its equipment tab).</summary>
     static void OpenHeroScreen()
     {
-        Scenes.Boot();
-        HostCommands.Run("wait 1");
+        Boot();
         Click("UICamera(Clone)/Canvas/Character");
     }
 
@@ -46,7 +23,7 @@ public class HeroTests : GameTest
     {
         for (int i = 0; i < MySettings.gridTotal; i++) {
             string path = bag + "Backpack/Slot" + i;
-            if (HostCommands.Find(path).GetComponent<InventroySlot>().icon.sprite.name == model) return path;
+            if (Find<InventroySlot>(path).icon.sprite.name == model) return path;
         }
         return null;
     }
@@ -60,9 +37,8 @@ public class HeroTests : GameTest
     public void J24_DraggedHeroJoinsTheLineupAndEachHeroStaysOneObject()
     {
         TactilePlayerData.SetInt("MageisUnlock", 1);
-        Scenes.Boot();
-        HostCommands.Run("wait 1");
-        HostCommands.Run("drag PlayerSelectCamera(Clone)/PlayerCreator/Mage PlayerSelectCamera(Clone)/PlayerCreator/PlayerCreator2");
+        Boot();
+        Run("drag PlayerSelectCamera(Clone)/PlayerCreator/Mage PlayerSelectCamera(Clone)/PlayerCreator/PlayerCreator2");
         Assert.Equal("Mage", TactilePlayerData.GetString("PlayerCreator2"));
         Assert.Equal("Warrior", TactilePlayerData.GetString("PlayerCreator1"));
 
@@ -80,11 +56,11 @@ public class HeroTests : GameTest
         Assert.NotNull(HostCommands.Find(Info + "CharacterEquip"));
         Click(Info + "Info");
         Assert.Null(HostCommands.Find(Info + "CharacterEquip"));
-        Assert.Equal("12", Text(Info + "CharacterInfo/Sta"));
+        Assert.Equal("12", TextAt(Info + "CharacterInfo/Sta"));
         Click(Info + "Skill");
         Assert.NotNull(HostCommands.Find(Info + "CharacterSkill/Skill1"));
         Click(Info + "Hero/Right");
-        Assert.Equal("Mage", Text(Info + "Hero/Name"));
+        Assert.Equal("Mage", TextAt(Info + "Hero/Name"));
         Assert.Equal(Characters.Mage, InvertroyManager.character);
         Assert.NotNull(HostCommands.Find("PlayerInfoCamera(Clone)/Display/Mage"));
         Assert.Null(HostCommands.Find("PlayerInfoCamera(Clone)/Display/Warrior"));
@@ -102,7 +78,7 @@ public class HeroTests : GameTest
         OpenHeroScreen();
         Click(Info + "Info");
         Click(Info + "Hero/Right");
-        Assert.Equal("2000", Text(Info + "CharacterInfo/Unlock/Price"));
+        Assert.Equal("2000", TextAt(Info + "CharacterInfo/Unlock/Price"));
         Click(Info + "CharacterInfo/Unlock");
         Click("PromptView/OkButton");
 
@@ -111,7 +87,7 @@ public class HeroTests : GameTest
         Assert.Null(HostCommands.Find(Info + "CharacterInfo/Unlock"));
         Click(Info + "Back");
         Assert.Null(HostCommands.Find("PlayerSelectCamera(Clone)/PlayerCreator/Mage/Locked"));
-        Assert.NotNull(HostCommands.Find("PlayerSelectCamera(Clone)/PlayerCreator/Mage").GetComponent<PlayerCreatorTrigger>());
+        Assert.NotNull(Find<PlayerCreatorTrigger>("PlayerSelectCamera(Clone)/PlayerCreator/Mage"));
         Assert.Empty(EngineLoop.Exceptions);
     }
 
@@ -124,14 +100,14 @@ public class HeroTests : GameTest
         OpenHeroScreen();
         Click(Info + "Info");
         Click(Info + "CharacterInfo/Add/Str");
-        Assert.Equal("11", Text(Info + "CharacterInfo/Str"));
-        Assert.Equal("1", Text(Info + "CharacterInfo/Points"));
+        Assert.Equal("11", TextAt(Info + "CharacterInfo/Str"));
+        Assert.Equal("1", TextAt(Info + "CharacterInfo/Points"));
 
         Click(Info + "CharacterInfo/ResetSp");
         Click("PromptView/OkButton");
         Assert.Equal(10, PlayerData.MyDiamonds);
-        Assert.Equal("10", Text(Info + "CharacterInfo/Str"));
-        Assert.Equal("2", Text(Info + "CharacterInfo/Points"));
+        Assert.Equal("10", TextAt(Info + "CharacterInfo/Str"));
+        Assert.Equal("2", TextAt(Info + "CharacterInfo/Points"));
         Assert.Equal(0, TactilePlayerData.GetInt("Warriorstr"));
         Assert.Empty(EngineLoop.Exceptions);
     }
@@ -149,8 +125,8 @@ public class HeroTests : GameTest
         Click(panel + "Upgrade");
 
         Assert.Equal(15, PlayerData.MyDiamonds);
-        Assert.Equal("Lv.01", Text(panel + "Level"));
-        Assert.Equal("x 20", Text(panel + "Cost/Count"));
+        Assert.Equal("Lv.01", TextAt(panel + "Level"));
+        Assert.Equal("x 20", TextAt(panel + "Cost/Count"));
         Click(panel + "Default");
         Assert.Equal((int)SkillType.Skill03, PlayerData.DefaultSkill(Characters.Warrior));
         Assert.Equal(1, TactilePlayerData.GetInt("WarriorSkill03Level"));
@@ -163,18 +139,18 @@ public class HeroTests : GameTest
         Data.AddResource(ItemType.Equip, 1001, 1); // a weapon the Warrior may wear
         OpenHeroScreen();
         Click(Bag + "Backpack/Slot0");
-        Assert.Equal("Equip 1001", Text(Bag + "ItemInfos/PackageTip/Name"));
+        Assert.Equal("Equip 1001", TextAt(Bag + "ItemInfos/PackageTip/Name"));
         Click(Bag + "ItemInfos/PackageTip/Dress");
 
-        Assert.Equal("Equip1001", HostCommands.Find(Info + "CharacterEquip/Worn/Weapon").GetComponent<PlayerEquipSlot>().icon.sprite.name);
+        Assert.Equal("Equip1001", Find<PlayerEquipSlot>(Info + "CharacterEquip/Worn/Weapon").icon.sprite.name);
         Assert.Equal(0, Data.getBackpackManager().getPropCount(ItemType.Equip, 1001));
         Click(Info + "Info");
-        Assert.Equal("38", Text(Info + "CharacterInfo/Power")); // 30, strength 1, damage up to 7 at level 1
+        Assert.Equal("38", TextAt(Info + "CharacterInfo/Power")); // 30, strength 1, damage up to 7 at level 1
 
         Click(Info + "Equip");
         Click(Info + "CharacterEquip/Worn/Weapon");
         Click(Bag + "ItemInfos/PackageTip/DressOff");
-        Assert.Equal("0", HostCommands.Find(Info + "CharacterEquip/Worn/Weapon").GetComponent<PlayerEquipSlot>().icon.sprite.name);
+        Assert.Equal("0", Find<PlayerEquipSlot>(Info + "CharacterEquip/Worn/Weapon").icon.sprite.name);
         Assert.Equal(1, Data.getBackpackManager().getPropCount(ItemType.Equip, 1001));
         Assert.Null(Data.getPlayerEquipManager().getMyEquipByEquipType(Characters.Warrior, EquipType.Weapon));
         Assert.Empty(EngineLoop.Exceptions);
@@ -189,12 +165,12 @@ public class HeroTests : GameTest
         OpenHeroScreen();
         Click(SlotOf(Bag, "Equip1046"));
         Click(Bag + "ItemInfos/PackageTip/Upgrade");
-        HostCommands.Run("wait 0.2");
+        Run("wait 0.2");
         const string up = "EquipUpCamera(Clone)/Canvas/";
         Assert.Null(HostCommands.Find("PlayerInfoCamera(Clone)"));
         Click(SlotOf(up + "Bag/", "Equip1101"));
         Click(up + "UpEquip/Feed0");
-        Assert.Equal("+10", Text(up + "UpEquip/Exp"));
+        Assert.Equal("+10", TextAt(up + "UpEquip/Exp"));
         Click(up + "UpEquip/Upgrade");
 
         Assert.Equal(90, PlayerData.MyCoins);
@@ -216,14 +192,14 @@ public class HeroTests : GameTest
         OpenHeroScreen();
         Click(SlotOf(Bag, "Equip1325"));
         Click(Bag + "ItemInfos/PackageTip/Advance");
-        Assert.Equal("10/10", Text(Bag + "ItemInfos/ShowItemAdvanced/Fragment"));
+        Assert.Equal("10/10", TextAt(Bag + "ItemInfos/ShowItemAdvanced/Fragment"));
         Click(Bag + "ItemInfos/ShowItemAdvanced/Advance");
 
         Assert.Equal(200, PlayerData.MyCoins);
         Assert.Equal(0, Data.getBackpackManager().getPropCount(ItemType.Equip, 1601));
         string id = Data.getBackpackManager().getPropListById(ItemType.Equip, 1325).Single();
         Assert.Equal(1, Data.getEquipDataManager().getMyEquip(id).star);
-        Assert.Equal("0/20", Text(Bag + "ItemInfos/ShowItemAdvanced/Fragment"));
+        Assert.Equal("0/20", TextAt(Bag + "ItemInfos/ShowItemAdvanced/Fragment"));
         Assert.Empty(EngineLoop.Exceptions);
     }
 
@@ -231,17 +207,16 @@ public class HeroTests : GameTest
     public void J33_EquipmentGuideShowsWhereAnItemDropsAndLeadsToThatLevel()
     {
         Data.getPassDataManager().setClear(1, Manager.difficultyLevel, 3);
-        Scenes.Boot();
-        HostCommands.Run("wait 1");
+        Boot();
         Click("UICamera(Clone)/Canvas/EquipGuide");
         const string guide = "EquipGuideCamera(Clone)/Canvas/";
-        Assert.Equal("在Level 4掉落", Text(guide + "Info/From")); // opens on 1046
+        Assert.Equal("在Level 4掉落", TextAt(guide + "Info/From")); // opens on 1046
         Assert.NotNull(HostCommands.Find(guide + "Info/Buy")); // not reached: offered in a gift pack
         Click(guide + "Tabs/Cap");
         Click(guide + "Items/Cap/1101");
-        Assert.Equal("在Level 1掉落", Text(guide + "Info/From"));
+        Assert.Equal("在Level 1掉落", TextAt(guide + "Info/From"));
         Click(guide + "Info/Fight");
-        HostCommands.Run("wait 0.5");
+        Run("wait 0.5");
 
         Assert.Null(HostCommands.Find("EquipGuideCamera(Clone)"));
         Assert.Equal(1, Manager.levelId);

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -115,25 +114,6 @@ public class HubTests : GameTest
         Assert.Empty(EngineLoop.Exceptions);
     }
 
-    [Fact]
-    public void LoadingLevelLoadsTheSceneAndRemembersTheOneLeft()
-    {
-        Action<string> builder = EngineLoop.SceneBuilder;
-        var built = new List<string>();
-        EngineLoop.SceneBuilder = name => built.Add(name);
-        try
-        {
-            EngineLoop.LoadScene("Level");
-            new GameObject().AddComponent<Settings>().MenuButton();
-            EngineLoop.Tick(0.02f);
-            Assert.Equal("Home", Application.loadedLevelName);
-            Assert.Equal("Level", LoadingManager.fromLevel);
-            Assert.Equal(new[] { "Level", "Home" }, built);
-            Assert.Empty(EngineLoop.Exceptions);
-        }
-        finally { EngineLoop.SceneBuilder = builder; }
-    }
-
     static void Click(PromptView prompt, string button)
     {
         prompt.transform.Find(button).GetComponent<Button>().OnPointerClick(new PointerEventData());
@@ -143,7 +123,7 @@ public class HubTests : GameTest
     [Fact]
     public void PromptChoiceReachesPetSlotsCallback()
     {
-        TreasureData treasure = DataRead.getInstance().getOtherDataManager().treasureData;
+        TreasureData treasure = Data.getOtherDataManager().treasureData;
         treasure.workStatus = TreasureData.TreasureStatus.Working;
         treasure.petSelect = PetSlotType.PetSlot1.ToString();
         PetSlot slot = Make<PetSlot>(s => { s.slotType = PetSlotType.PetSlot1; s.lockMask = new GameObject(); });

@@ -10,39 +10,15 @@ public class MapTests : GameTest
     const string Map = "LevelCamera(Clone)/Canvas/";
     const string Info = Map + "LevelInfos/Info/";
 
-    public MapTests()
-    {
-        Home.target = JumpHomeTarget.Default;
-        Manager.isToCamp = false;
-        Manager.difficultyLevel = 0;
-        LoadingManager.fromLevel = null;
-        SlashTools.cancelTutorial = false;
-    }
-
-    /// <summary>The difficulty is static; J03 changes it, and it must not follow other tests.</summary>
-    public override void Dispose()
-    {
-        Manager.difficultyLevel = 0;
-        base.Dispose();
-    }
-
-    static string Run(string command)
-    {
-        return HostCommands.Run(command);
-    }
-
     /// <summary>
     /// Starts a save that has reached targetLevel with levels 1, 2, ... cleared at the given stars
     /// (difficulty 0), then opens the map from the hub's Level button when past the tutorial.
     /// </summary>
     static void OpenMap(int targetLevel, params int[] stars)
     {
-        TactilePlayerData.SetInt("targetLevel", targetLevel);
-        for (int i = 0; i < stars.Length; i++)
-            DataRead.getInstance().getPassDataManager().setClear(i + 1, 0, stars[i]);
-        Scenes.Boot();
-        Run("wait 1");
-        if (targetLevel >= 6) Assert.StartsWith("clicked", Run("click UICamera(Clone)/Canvas/Level"));
+        for (int i = 0; i < stars.Length; i++) Data.getPassDataManager().setClear(i + 1, 0, stars[i]);
+        Boot(targetLevel);
+        if (targetLevel >= 6) Click("UICamera(Clone)/Canvas/Level");
         Run("wait 0.5");
     }
 
@@ -58,7 +34,7 @@ public class MapTests : GameTest
         Assert.Null(HostCommands.Find(Map + "Back"));
         Assert.StartsWith("button not interactable", Run("click " + Map + "Map/2"));
 
-        Assert.StartsWith("clicked", Run("click " + Map + "Map/1"));
+        Click(Map + "Map/1");
         screen = Run("show");
         Assert.DoesNotContain("StartLevel1  sprite hand", screen);
         Assert.Contains(Info + "Name  \"Level 1\"", screen);
@@ -78,14 +54,12 @@ public class MapTests : GameTest
     [Fact]
     public void J49_ModeHelpShowsOverTheHubUntilClosed()
     {
-        TactilePlayerData.SetInt("targetLevel", 7);
-        Scenes.Boot();
-        Run("wait 1");
+        Boot(7);
         Run("click UICamera(Clone)/Canvas/Infinity");
-        Assert.StartsWith("clicked", Run("click UICamera(Clone)/Canvas/InfinityBattle/Group/Help"));
+        Click("UICamera(Clone)/Canvas/InfinityBattle/Group/Help");
         Assert.Contains("SmallTipCamera(Clone)/Canvas/HelpTips/InfinityHelp  \"Infinity battle help\"", Run("show"));
         Assert.Null(HostCommands.Find("SmallTipCamera(Clone)/Canvas/HelpTips/XunbaoHelp"));
-        Assert.StartsWith("clicked", Run("click SmallTipCamera(Clone)/Canvas/HelpTips/InfinityHelp/Close"));
+        Click("SmallTipCamera(Clone)/Canvas/HelpTips/InfinityHelp/Close");
         Assert.Null(HostCommands.Find("SmallTipCamera(Clone)/Canvas/HelpTips/InfinityHelp"));
         Assert.Empty(EngineLoop.Exceptions);
     }
@@ -97,7 +71,7 @@ public class MapTests : GameTest
         Assert.Null(HostCommands.Find("UICamera(Clone)"));
         Assert.StartsWith("button not interactable", Run("click " + Map + "Map/8"));
 
-        Assert.StartsWith("clicked", Run("click " + Map + "Map/3"));
+        Click(Map + "Map/3");
         string screen = Run("show");
         Assert.Contains(Info + "Name  \"Level 3\"", screen);
         Assert.Contains(Info + "Energy  \"- 5\"", screen);
@@ -167,7 +141,7 @@ public class MapTests : GameTest
         OpenMap(7, 3, 3, 3, 3, 3, 3);
         int coins = PlayerData.MyCoins;
         Run("click " + Map + "Map/1");
-        Assert.StartsWith("clicked", Run("click " + Info + "FastFight"));
+        Click(Info + "FastFight");
         Run("wait 0.5");
         Assert.Equal("Home", Application.loadedLevelName);
         // 30 exp (three wolves) lift the lone Warrior one level, and the team level-up adds 30
@@ -191,10 +165,10 @@ public class MapTests : GameTest
         OpenMap(6, 3, 3, 3, 3, 3);
         int coins = PlayerData.MyCoins;
         Assert.Contains(Map + "Map/6  sprite pass_Arena  [button]", Run("show"));
-        Assert.StartsWith("clicked", Run("click " + Map + "Map/6"));
+        Click(Map + "Map/6");
         Assert.Equal(coins + 1000, PlayerData.MyCoins);
         Assert.Equal(2, PotionManager.GetPotionCount(PotionType.HpPotion));
-        Assert.Equal(3, DataRead.getInstance().getPassDataManager().getLevelStar(6, 0));
+        Assert.Equal(3, Data.getPassDataManager().getLevelStar(6, 0));
         Assert.Equal(3, Object.FindObjectsOfType<ChestRewardAnimation>().Length);
         Assert.Contains(Map + "Map/6  sprite pass_Arena_open  [button, not interactable]", Run("show"));
         Run("wait 3");
@@ -211,7 +185,7 @@ public class MapTests : GameTest
         EngineLoop.Reset();
         OpenMap(7, 3, 3, 3);
         Assert.Contains(Map + "Map/Chest1  sprite SmallChest  [button]", Run("show"));
-        Assert.StartsWith("clicked", Run("click " + Map + "Map/Chest1"));
+        Click(Map + "Map/Chest1");
         Assert.Equal(1, TactilePlayerData.GetInt("Chest10"));
         Assert.Contains(Map + "Map/Chest1  sprite SmallChestOpen  [button, not interactable]", Run("show"));
 
@@ -233,7 +207,7 @@ public class MapTests : GameTest
         Assert.Null(HostCommands.Find(Map + "DifficultySelector/Group/Hard1/Lock"));
         Assert.StartsWith("button not interactable", Run("click " + Map + "DifficultySelector/Group/Hard2"));
 
-        Assert.StartsWith("clicked", Run("click " + Map + "DifficultySelector/Group/Hard1"));
+        Click(Map + "DifficultySelector/Group/Hard1");
         Run("wait 0.5");
         Assert.Equal(1, Manager.difficultyLevel);
         string screen = Run("show");

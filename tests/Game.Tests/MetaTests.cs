@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -7,41 +8,14 @@ using Xunit;
 /// </summary>
 public class MetaTests : GameTest
 {
-    public MetaTests()
-    {
-        Home.target = JumpHomeTarget.Default;
-        Manager.isToCamp = false;
-        LoadingManager.fromLevel = null;
-        SlashTools.cancelTutorial = false;
-    }
-
-    static string Run(string command)
-    {
-        return HostCommands.Run(command);
-    }
-
-    /// <summary>Starts past the tutorial and lets the first server time fetch (2 s after start) finish.</summary>
-    static void Boot()
-    {
-        TactilePlayerData.SetInt("targetLevel", 6);
-        Scenes.Boot();
-        Run("wait 3");
-    }
-
-    static T Find<T>(string path) where T : Component
-    {
-        GameObject go = HostCommands.Find(path);
-        return go == null ? null : go.GetComponent<T>();
-    }
-
     const string Daily = "TipCamera(Clone)/Canvas/DailyReward/Group";
 
     [Fact]
     public void J43_DailyRewardIsClaimedOncePerServerDay()
     {
-        Boot();
-        Assert.StartsWith("clicked", Run("click UICamera(Clone)/Canvas/DailyReward"));
-        Assert.StartsWith("clicked", Run("click " + Daily + "/Reward"));
+        BootOnHub();
+        Click("UICamera(Clone)/Canvas/DailyReward");
+        Click(Daily + "/Reward");
         Assert.Equal(500, PlayerData.MyCoins); // day 1 of the sign table
         Assert.Equal(1, TactilePlayerData.GetInt("DailyID"));
         Assert.True(DailyRewardManager.HasDailyRewardFinidhed());
@@ -62,14 +36,14 @@ public class MetaTests : GameTest
     [Fact]
     public void J44_MissionIsClaimedThenGoToOpensItsScreen()
     {
-        Boot();
+        BootOnHub();
         PlayerData.SaveCoins(1000);
         PlayerData.SaveCoins(0, 1000, GoldCost.UNKNOWN, null); // spending completes "Spend gold"
         Run("click UICamera(Clone)/Canvas/Mission");
         Run("wait 0.1");
         // Claimable missions come first.
-        Assert.Equal("Spend gold", Find<Text>(Row + "/Desc").text);
-        Assert.StartsWith("clicked", Run("click " + Row + "/Receive"));
+        Assert.Equal("Spend gold", TextAt(Row + "/Desc"));
+        Click(Row + "/Receive");
         Assert.Equal(200, PlayerData.MyCoins);
         Assert.Equal(5, PlayerData.MyDiamonds);
         Assert.Equal((int)TaskStatus.HasReceive, PlayerData.getMissionStatusByType(TaskType.Cost_Gold));
@@ -82,8 +56,8 @@ public class MetaTests : GameTest
         Assert.Null(HostCommands.Find("MissionCamera(Clone)"));
         Run("click UICamera(Clone)/Canvas/Mission");
         Run("wait 0.1");
-        Assert.Equal("0/1", Find<Text>(Row + "/Progress").text);
-        Assert.StartsWith("clicked", Run("click " + Row + "/Goto")); // "Upgrade a skill"
+        Assert.Equal("0/1", TextAt(Row + "/Progress"));
+        Click(Row + "/Goto"); // "Upgrade a skill"
         Run("wait 0.1");
         Assert.Null(HostCommands.Find("MissionCamera(Clone)"));
         Assert.Null(HostCommands.Find("UICamera(Clone)"));
@@ -96,16 +70,16 @@ public class MetaTests : GameTest
     [Fact]
     public void J45_PetScreenOpensAtTeamLevelSixAndAsksBeforeARelease()
     {
-        Boot();
+        BootOnHub();
         Run("click UICamera(Clone)/Canvas/Pet");
-        Assert.Equal("队伍等级达到6级开启", Find<Text>("UICamera(Clone)/Canvas/ButtonTips/Group").text);
+        Assert.Equal("队伍等级达到6级开启", TextAt("UICamera(Clone)/Canvas/ButtonTips/Group"));
         Assert.Null(HostCommands.Find("PetCamera(Clone)"));
 
         TeamLevelManager.SetTeamLevel(6); // as a hero's level-up does
-        Assert.StartsWith("clicked", Run("click UICamera(Clone)/Canvas/Pet"));
+        Click("UICamera(Clone)/Canvas/Pet");
         Run("wait 0.1");
         Assert.NotNull(HostCommands.Find(Pets + "/PetsGroup/Slot1/Lock")); // no pet recruited
-        Assert.StartsWith("clicked", Run("click " + Pets + "/PetsGroup/Slot1/Delete"));
+        Click(Pets + "/PetsGroup/Slot1/Delete");
         Assert.NotNull(HostCommands.Find(Pets + "/PetDeleteGroup/Group/OK"));
         Assert.Null(HostCommands.Find("PetCamera(Clone)/Pets"));
         Run("click " + Pets + "/PetDeleteGroup/Group/Cancel");
@@ -119,11 +93,10 @@ public class MetaTests : GameTest
     [Fact]
     public void J47_SettingsChangeHeadNameAndVolume()
     {
-        Boot();
-        LoadingManager.LoadingLevel("Level");
-        Run("wait 1");
+        BootOnHub();
+        EnterBattle();
         Run("click BattleUICamera(Clone)/Canvas/Option");
-        Assert.StartsWith("clicked", Run("click " + Setting + "/Head"));
+        Click(Setting + "/Head");
         Run("click " + Setting + "/ChangeHead/Archer");
         Assert.NotNull(HostCommands.Find(Setting + "/ChangeHead/Archer/Light"));
         Assert.Null(HostCommands.Find(Setting + "/ChangeHead/Warrior/Light"));
@@ -136,7 +109,7 @@ public class MetaTests : GameTest
         Find<Text>(Setting + "/ChangeName/Input/Text").text = "Hero"; // typed
         Run("click " + Setting + "/ChangeName/OK");
         Assert.Equal("Hero", PlayerData.user.name);
-        Assert.Equal("Hero", Find<Text>(Setting + "/Name").text);
+        Assert.Equal("Hero", TextAt(Setting + "/Name"));
 
         Find<Slider>(Setting + "/Music").value = 0.25f; // dragged
         Assert.Equal(0.25f, TactilePlayerData.GetFloat("MusicVolume", 1f));
@@ -146,18 +119,18 @@ public class MetaTests : GameTest
     [Fact]
     public void J48_RankShowsTheReportedPowerAfterAHeroChanges()
     {
-        Boot();
+        BootOnHub();
         Assert.True(CombatPowerManager.GetCombatPower() > 0);
         Assert.Equal(CombatPowerManager.GetCombatPower(), MyGameCenter.fightingCapacity);
-        Assert.StartsWith("clicked", Run("click UICamera(Clone)/Canvas/Rank"));
+        Click("UICamera(Clone)/Canvas/Rank");
         Assert.Equal("main_ui_head_warrior", Find<Image>("RankCamera(Clone)/Canvas/Head").sprite.name);
 
         int before = CombatPowerManager.GetCombatPower();
         TactilePlayerData.SetInt("Warriorstr", 10); // a spent stat point
         HostCommands.Find("PlayerSelectCamera(Clone)/PlayerCreator/Warrior").GetComponent<Players>().player.RefreshData();
-        Assert.Equal((before + 10).ToString(), Find<Text>("RankCamera(Clone)/Canvas/Power").text);
+        Assert.Equal((before + 10).ToString(), TextAt("RankCamera(Clone)/Canvas/Power"));
         Assert.Equal(before + 10, MyGameCenter.fightingCapacity);
-        Assert.StartsWith("clicked", Run("click RankCamera(Clone)/Canvas/Leaderboard"));
+        Click("RankCamera(Clone)/Canvas/Leaderboard");
         Assert.Empty(EngineLoop.Exceptions);
     }
 
@@ -165,8 +138,8 @@ public class MetaTests : GameTest
     public void J51_ServerTimeIsFetchedAgainOnceTheNetworkIsBack()
     {
         Run("network off");
-        Boot();
-        ServerTimeData clock = DataRead.getInstance().getOtherDataManager().timeData;
+        BootOnHub();
+        ServerTimeData clock = Data.getOtherDataManager().timeData;
         Assert.False(clock.isGetSeverTime);
         Run("click UICamera(Clone)/Canvas/DailyReward"); // needs server time
         Assert.Null(HostCommands.Find(Daily));
@@ -174,6 +147,7 @@ public class MetaTests : GameTest
         Run("network on");
         Run("wait 5"); // retried after 120 idle frames
         Assert.True(clock.isGetSeverTime);
+        Assert.InRange(Math.Abs((clock.getTime() - DateTime.Now).TotalSeconds), 0, 5);
         Run("click UICamera(Clone)/Canvas/DailyReward");
         Assert.NotNull(HostCommands.Find(Daily + "/Reward"));
         Assert.Empty(EngineLoop.Exceptions);

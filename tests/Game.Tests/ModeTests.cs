@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -8,48 +7,10 @@ using Xunit;
 /// </summary>
 public class ModeTests : GameTest
 {
-    static DataRead Data { get { return DataRead.getInstance(); } }
-
-    public ModeTests()
-    {
-        Home.target = JumpHomeTarget.Default;
-        Manager.isToCamp = false;
-        Manager.difficultyLevel = 0;
-        LoadingManager.fromLevel = null;
-        SlashTools.cancelTutorial = false;
-        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-    }
-
-    static string Run(string command)
-    {
-        return HostCommands.Run(command);
-    }
-
-    static void Click(string path)
-    {
-        Assert.StartsWith("clicked", Run("click " + path));
-    }
-
-    static string TextAt(string path)
-    {
-        GameObject go = HostCommands.Find(path);
-        Assert.True(go != null, "no active object at " + path);
-        return go.GetComponent<Text>().text;
-    }
-
-    /// <summary>Starts a save past the tutorial on the hub and lets the server time arrive (2 s after start).</summary>
-    static void Boot()
-    {
-        TactilePlayerData.SetInt("targetLevel", 6);
-        Scenes.Boot();
-        Run("wait 3");
-        Assert.NotNull(HostCommands.Find("UICamera(Clone)/Canvas"));
-    }
-
     [Fact]
     public void J20_InfinityBattleRunsFromTheHubAndItsBoxesPayTheReachedStep()
     {
-        Boot();
+        BootOnHub();
         Click("UICamera(Clone)/Canvas/Infinity");
         Click("UICamera(Clone)/Canvas/InfinityBattle/Group/Start");
         Run("wait 1");
@@ -58,8 +19,7 @@ public class ModeTests : GameTest
         Assert.Equal(1, PlayerData.getCurInfinityBattleStep());
         Assert.Equal(0, PlayerData.getToadyLeftInfinityBattleTimes());
 
-        Manager.Level.OnGameOver(); // what the battle raises when its last hero falls
-        Run("wait 1");
+        LoseBattle();
         Click("BattleUICamera(Clone)/Canvas/Victroy/FailGround/Infinity");
         Run("wait 1");
         Assert.Equal("Home", Application.loadedLevelName);
@@ -80,7 +40,7 @@ public class ModeTests : GameTest
     [Fact]
     public void J21_TowerFloorOpensTheLevelInfoAndItsFightUsesADailyTry()
     {
-        Boot();
+        BootOnHub();
         Click("UICamera(Clone)/Canvas/Tower"); // the tower panel opens over the level map
         Assert.Null(HostCommands.Find("TowerCamera(Clone)/Canvas/Tower2/Fight")); // team level 1 < 5
         Assert.Equal("3/3", TextAt("TowerCamera(Clone)/Canvas/Tower1/Count"));
@@ -105,7 +65,7 @@ public class ModeTests : GameTest
     public void J22_ArenaOpensOnTheServerTimeAndItsLevelCostsDiamondsAndATry()
     {
         TactilePlayerData.SetInt("MyDiamonds", 20);
-        Boot();
+        BootOnHub();
         Run("network off");
         Click("UICamera(Clone)/Canvas/Arena");
         Assert.Null(HostCommands.Find("UICamera(Clone)/Canvas/ArenaGroup/Group"));
@@ -126,7 +86,7 @@ public class ModeTests : GameTest
     public void J23_TreasureHuntSendsAnIdleHeroAndPaysItsAwardsWhenItEnds()
     {
         TactilePlayerData.SetInt("MageisUnlock", 1);
-        Boot();
+        BootOnHub();
         Click("UICamera(Clone)/Canvas/Treasure");
         Click("TreasureCamera(Clone)/Canvas/PlayerSelect");
         Assert.NotNull(HostCommands.Find("TreasureCamera(Clone)/Canvas/Select/Mage/selected"));

@@ -10,28 +10,14 @@ using Xunit;
 /// </summary>
 public class ShopTests : GameTest
 {
-    static DataRead Data { get { return DataRead.getInstance(); } }
-
-    public ShopTests()
+    static bool Shown(string path)
     {
-        Home.target = JumpHomeTarget.Default;
-        Manager.isToCamp = false;
-        LoadingManager.fromLevel = null;
-        SlashTools.cancelTutorial = false;
+        return HostCommands.Find(path) != null;
     }
 
-    static string Click(string path)
+    static int BackpackItems()
     {
-        string answer = HostCommands.Run("click " + path);
-        Assert.StartsWith("clicked", answer);
-        return answer;
-    }
-
-    /// <summary>Drops the loaded save and tables, as a restart of the game does.</summary>
-    static void Restart()
-    {
-        TactilePlayerData.CloseAutoSave(true);
-        Data.ClearAll();
+        return Data.getBackpackManager().getAllBackInfoList().Sum(b => b.count);
     }
 
     [Fact]
@@ -45,12 +31,12 @@ public class ShopTests : GameTest
 
         Click("CharacterEquip/Backpack/Slot0");
         Click("CharacterEquip/ItemInfos/PackageTip/Resolve");
-        Assert.Equal("Equip 1601 x10", HostCommands.Find("CharacterEquip/ItemInfos/ResolvedPanel/Fragment").GetComponent<Text>().text);
+        Assert.Equal("Equip 1601 x10", TextAt("CharacterEquip/ItemInfos/ResolvedPanel/Fragment"));
         Click("CharacterEquip/ItemInfos/ResolvedPanel/Ok");
         Click("CharacterEquip/ItemInfos/ResolvedConfirm/Confirm");
 
         Assert.Null(HostCommands.Find("CharacterEquip/ItemInfos/ResolvedConfirm"));
-        Assert.Equal("10", HostCommands.Find("CharacterEquip/Backpack/Slot0/Count").GetComponent<Text>().text);
+        Assert.Equal("10", TextAt("CharacterEquip/Backpack/Slot0/Count"));
         Assert.Empty(EngineLoop.Exceptions);
         Restart();
         Assert.Equal(0, Data.getBackpackManager().getPropCount(ItemType.Equip, 1325));
@@ -77,34 +63,6 @@ public class ShopTests : GameTest
         Assert.Equal(6, PlayerData.getPlayerTotalRecharge());
     }
 
-    static string Run(string command)
-    {
-        return HostCommands.Run(command);
-    }
-
-    /// <summary>Starts the game as the host does, on a save past the tutorial.</summary>
-    static void Boot()
-    {
-        TactilePlayerData.SetInt("targetLevel", 6);
-        Scenes.Boot();
-        Run("wait 1");
-    }
-
-    static bool Shown(string path)
-    {
-        return HostCommands.Find(path) != null;
-    }
-
-    static string TextAt(string path)
-    {
-        return HostCommands.Find(path).GetComponent<Text>().text;
-    }
-
-    static int BackpackItems()
-    {
-        return Data.getBackpackManager().getAllBackInfoList().Sum(b => b.count);
-    }
-
     [Fact]
     public void J09_MapEquipShopLightsOnceTheLevelBeforeItIsCleared()
     {
@@ -112,14 +70,14 @@ public class ShopTests : GameTest
         Click("UICamera(Clone)/Canvas/Level");
         Run("wait 0.5");
         const string shop = "LevelCamera(Clone)/Canvas/Map/EquipShop";
-        Assert.False(HostCommands.Find(shop).GetComponent<Button>().enabled);
+        Assert.False(Find<Button>(shop).enabled);
         Assert.False(Shown(shop + "/Glow"));
 
         Data.getPassDataManager().setClear(5, (int)MapDifficulty.Normal, 3); // as winning level 5 does
         Click("LevelCamera(Clone)/Canvas/Difficulty"); // closing the difficulty panel refreshes the map
         Click("LevelCamera(Clone)/Canvas/DifficultySelector/Group/Close");
         Run("wait 0.5");
-        Assert.True(HostCommands.Find(shop).GetComponent<Button>().enabled);
+        Assert.True(Find<Button>(shop).enabled);
         Assert.True(Shown(shop + "/Glow"));
         Assert.Empty(EngineLoop.Exceptions);
     }
@@ -129,10 +87,8 @@ public class ShopTests : GameTest
     {
         TactilePlayerData.SetInt("MyCoins", 9000);
         Boot();
-        LoadingManager.LoadingLevel("Level");
-        Run("wait 1");
-        Manager.Level.OnGameOver(); // what the battle raises when its last hero falls
-        Run("wait 1");
+        EnterBattle();
+        LoseBattle();
         Click("BattleUICamera(Clone)/Canvas/Victroy/FailGround/Chest");
         Run("wait 1");
         Assert.Equal("Home", Application.loadedLevelName);

@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -8,35 +7,6 @@ using Xunit;
 /// </summary>
 public class StartTests : GameTest
 {
-    public StartTests()
-    {
-        Home.target = JumpHomeTarget.Default;
-        Manager.isToCamp = false;
-        LoadingManager.fromLevel = null;
-        SlashTools.cancelTutorial = false;
-    }
-
-    static string Run(string command)
-    {
-        return HostCommands.Run(command);
-    }
-
-    /// <summary>Starts the game on a save that has reached targetLevel.</summary>
-    static void Boot(int targetLevel)
-    {
-        TactilePlayerData.SetInt("targetLevel", targetLevel);
-        Scenes.Boot();
-        Run("wait 1");
-    }
-
-    /// <summary>Enters a battle of level 1, as the level screen's fight button does.</summary>
-    static void EnterBattle()
-    {
-        LoadingManager.LoadingLevel("Level");
-        Run("wait 1");
-        Assert.Equal("Level", Application.loadedLevelName);
-    }
-
     [Fact]
     public void J01_StartShowsHeroesCoinsAndDiamonds()
     {
@@ -55,12 +25,10 @@ public class StartTests : GameTest
     [Fact]
     public void J02_LostBattleJumpsToTheHeroEquipment()
     {
-        Boot(6);
+        Boot();
         EnterBattle();
-        // What the battle raises when its last hero falls.
-        Manager.Level.OnGameOver();
-        Run("wait 1");
-        Assert.StartsWith("clicked", Run("click BattleUICamera(Clone)/Canvas/Victroy/FailGround/Equip"));
+        LoseBattle();
+        Click("BattleUICamera(Clone)/Canvas/Victroy/FailGround/Equip");
         Run("wait 1");
         Assert.Equal("Home", Application.loadedLevelName);
         Assert.NotNull(HostCommands.Find("PlayerInfoCamera(Clone)/Canvas/CharacterEquip"));
@@ -73,19 +41,20 @@ public class StartTests : GameTest
     [Fact]
     public void J19_SettingsRestartTheBattleThenLeaveIt()
     {
-        Boot(6);
+        Boot();
         EnterBattle();
         GameObject hud = HostCommands.Find("BattleUICamera(Clone)");
         Run("click BattleUICamera(Clone)/Canvas/Option");
-        Assert.StartsWith("clicked", Run("click BattleUICamera(Clone)/Canvas/SettingGroup/Group/Restart"));
+        Click("BattleUICamera(Clone)/Canvas/SettingGroup/Group/Restart");
         Run("wait 1");
         Assert.Equal("Level", Application.loadedLevelName);
         Assert.True(hud == null && HostCommands.Find("BattleUICamera(Clone)") != null);
         Assert.Null(HostCommands.Find("BattleUICamera(Clone)/Canvas/SettingGroup/Group"));
         Run("click BattleUICamera(Clone)/Canvas/Option");
-        Assert.StartsWith("clicked", Run("click BattleUICamera(Clone)/Canvas/SettingGroup/Group/Menu"));
+        Click("BattleUICamera(Clone)/Canvas/SettingGroup/Group/Menu");
         Run("wait 1");
         Assert.Equal("Home", Application.loadedLevelName);
+        Assert.Equal("Level", LoadingManager.fromLevel);
         Assert.NotNull(HostCommands.Find("LevelCamera(Clone)"));
         Assert.Empty(EngineLoop.Exceptions);
     }
@@ -93,7 +62,7 @@ public class StartTests : GameTest
     [Fact]
     public void J53_NoNetworkDialogRestartsTheGame()
     {
-        Boot(6);
+        Boot();
         EnterBattle();
         UIController first = UIController.Instance;
         Run("click BattleUICamera(Clone)/Canvas/Option");
@@ -101,7 +70,7 @@ public class StartTests : GameTest
         Run("network off");
         Run("click BattleUICamera(Clone)/Canvas/SettingGroup/Group/ChangeName/OK");
         Assert.Contains("NotNetDialog  \"No network connection\"", Run("show"));
-        Assert.StartsWith("clicked", Run("click SmallTipCamera(Clone)/Canvas/NetLoading/Group/NotNetDialog/Close"));
+        Click("SmallTipCamera(Clone)/Canvas/NetLoading/Group/NotNetDialog/Close");
         Run("wait 1");
         Assert.Equal("Home", Application.loadedLevelName);
         Assert.Equal("Start", LoadingManager.fromLevel);

@@ -23,20 +23,16 @@ namespace UnityEngine.UI
         }
     }
 
-    public abstract class MaskableGraphic : Graphic { }
-
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         [SerializeField] string m_Text = "";
         [SerializeField] Font m_Font;
-        [SerializeField] int m_FontSize = 14;
 
         public virtual string text { get => m_Text; set => m_Text = value ?? ""; }
         public Font font { get => m_Font; set => m_Font = value; }
-        public int fontSize { get => m_FontSize; set => m_FontSize = value; }
     }
 
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         [SerializeField] Sprite m_Sprite;
         [SerializeField] float m_FillAmount = 1f;
@@ -51,13 +47,9 @@ namespace UnityEngine.UI
         public Color32 color;
     }
 
-    public interface IVertexModifier
-    {
-        void ModifyVertices(List<UIVertex> verts);
-    }
-
-    // Unity 5.1's vertex effect base: a component beside a Graphic that rewrites its vertices.
-    public abstract class BaseVertexEffect : UIBehaviour, IVertexModifier
+    // Unity 5.1's vertex effect base: a component beside a Graphic that rewrites its vertices (nothing is drawn,
+    // so nothing asks it to).
+    public abstract class BaseVertexEffect : UIBehaviour
     {
         public abstract void ModifyVertices(List<UIVertex> verts);
     }

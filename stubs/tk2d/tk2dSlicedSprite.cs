@@ -2,13 +2,9 @@
 // (nothing is drawn). TargetIcon sets and tweens a sliced sprite's color and dimensions.
 using UnityEngine;
 
-public class tk2dBaseSprite : MonoBehaviour
+public class tk2dSlicedSprite : MonoBehaviour
 {
     public Color color = Color.white;
-}
-
-public class tk2dSlicedSprite : tk2dBaseSprite
-{
     public Vector2 dimensions = new Vector2(1f, 1f);
 }
 
