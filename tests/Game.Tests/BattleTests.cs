@@ -220,7 +220,8 @@ public class BattleTests : GameTest
     [Fact]
     public void AutoFightWinsWithoutInputWhileSpeedAndPauseSetTheClock()
     {
-        EnterLevel(6, 1);
+        Players warrior = EnterLevel(6, 1);
+        warrior.player.hpMax = warrior.player.hp = 1000; // the wolves' random bites must not decide the fight
         Enemys wolf = Living().Single();
         Assert.Equal(2f, Time.timeScale);
         Click("Level/UiManager/Pause");
