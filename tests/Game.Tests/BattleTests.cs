@@ -118,6 +118,7 @@ public class BattleTests : GameTest
     public void WinningTheLastFloorRaisesTheVictoryScreen()
     {
         Players warrior = EnterLevel(1, 1);
+        warrior.player.hpMax = warrior.player.hp = 1000; // the wolves' random bites must not decide the fight
         int coins = PlayerData.MyCoins;
         for (int turn = 0; turn < 40 && Manager.floorNum < 2; turn++) {
             WaitUntil(() => Living().Length > 0 || Manager.floorNum >= 2);
@@ -140,6 +141,7 @@ public class BattleTests : GameTest
     {
         EnterLevel(6, 1, "Mage", "Archer", "Assassin");
         Players[] heroes = { HeroIn(1, "Mage"), HeroIn(2, "Archer"), HeroIn(3, "Assassin") };
+        foreach (Players hero in heroes) hero.player.hpMax = hero.player.hp = 1000; // the wolves' random bites must not decide the fight
         PlayerManager manager = Find<PlayerManager>("Level/PlayerManager");
         Assert.Equal(heroes.Select(h => h.gameObject), manager.playerActivates);
         int[] actions = new int[3];
