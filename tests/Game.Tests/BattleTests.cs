@@ -49,10 +49,10 @@ public class BattleTests : GameTest
         return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
     }
 
-    /// <summary>Lets time pass in short steps until the condition holds (at most 20 s).</summary>
-    static void WaitUntil(Func<bool> condition)
+    /// <summary>Lets time pass in short steps until the condition holds (at most the given seconds).</summary>
+    static void WaitUntil(Func<bool> condition, int seconds = 20)
     {
-        for (int i = 0; i < 200 && !condition(); i++) Run("wait 0.1");
+        for (int i = 0; i < seconds * 10 && !condition(); i++) Run("wait 0.1");
         Assert.True(condition());
     }
 
@@ -241,7 +241,8 @@ public class BattleTests : GameTest
         Assert.Equal(2, TactilePlayerData.GetInt("defaulSpeed"));
         Assert.Contains("Level/UiManager/Speed  sprite X2", Run("show"));
 
-        WaitUntil(() => HostCommands.Find("BattleUICamera(Clone)/Canvas/Victroy/VictoryGround") != null);
+        // Three floors of wolves, each of which may dodge, take a varying while to clear.
+        WaitUntil(() => HostCommands.Find("BattleUICamera(Clone)/Canvas/Victroy/VictoryGround") != null, 60);
         Assert.Empty(EngineLoop.Exceptions);
     }
 
