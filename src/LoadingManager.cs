@@ -1,7 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Every scene change goes through here, so fromLevel always names the scene the player left.
+/// Every scene change goes through here, so fromLevel always names the scene the player left, and
+/// each scene starts at normal speed: Time.timeScale is global and survives a load, and only the
+/// battle (EnemyManager.Awake) sets its own.
 /// </summary>
 public class LoadingManager
 {
@@ -10,6 +12,7 @@ public class LoadingManager
     public static void LoadingLevel(string levelName)
     {
         fromLevel = Application.loadedLevelName;
+        Time.timeScale = MySettings.NormalScale;
         Application.LoadLevel(levelName);
     }
 }

@@ -60,6 +60,23 @@ public class StartTests : GameTest
     }
 
     [Fact]
+    public void J19_LeavingAPausedBattleRunsTheMapAtNormalSpeed()
+    {
+        Boot();
+        EnterBattle();
+        Click("Level/UiManager/Pause");
+        Assert.Equal(0f, Time.timeScale);
+        Run("click BattleUICamera(Clone)/Canvas/Option");
+        Click("BattleUICamera(Clone)/Canvas/SettingGroup/Group/Menu");
+        Run("wait 1");
+        Assert.Equal("Home", Application.loadedLevelName);
+        float before = Time.time;
+        Run("wait 1");
+        Assert.Equal(1f, Time.time - before, 1);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
     public void J53_NoNetworkDialogRestartsTheGame()
     {
         Boot();
