@@ -30,6 +30,9 @@ public class CombatGroup : MonoBehaviour
         // The portrait is set on enable because the head may have changed while the panel was
         // inactive.
         SlashTools.SetSprite(headIcon, "main_ui_head_" + PlayerData.getPlayerHead());
+        // Power and level likewise, as their refresh may have been raised before the panel was
+        // enabled.
+        Handle_refreshCombatPower();
 
         // Subscriptions are paired with the removals in OnDisable so a disabled panel stops
         // receiving updates.

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 /// <summary>
 /// Boot script of the "Start" scene, next to the UIController that persists from there: makes the
@@ -35,10 +36,17 @@ public class GameStart : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Home is loaded at the end of this first frame, once UIController.Start has set the instance
-	/// Home.Start uses.
+	/// After the first frame, once UIController.Start has set the instance Home.Start uses, asks for
+	/// the server time and loads Home when its answer (or its failure) is in, so the hub's screens
+	/// (the daily sign-in among them) judge the day on server time from the start.
 	/// </summary>
-	void Start () {
+	IEnumerator Start () {
+		yield return null;
+		ServerTimeData timeData = DataRead.getInstance ().getOtherDataManager ().timeData;
+		UIController.Instance.refreshServerTime ();
+		while (timeData.isGetTiming) {
+			yield return null;
+		}
 		LoadingManager.LoadingLevel ("Home");
 	}
 }

@@ -124,16 +124,13 @@ public class LevelInfosManager : MonoBehaviour
                 {
                     PetData data = DataRead.getInstance().getPetManager().getPetData(int.Parse(reward.itemId));
                     rewardTips[i].transform.FindChild("icon").GetComponent<Image>().SetSprite(data.head);
-                    // The tip object takes its own sprite's name, and LevelRewardTipButton looks
-                    // the item up by that name, so it must match an equipment model or "slot".
-                    rewardTips[i].gameObject.name = rewardTips[i].sprite.name;
+                    rewardTips[i].gameObject.name = rewardTips[i].transform.FindChild("icon").GetComponent<Image>().sprite.name;
                     rewardTips[i].transform.FindChild("fragment").gameObject.SetActive(true);
                 }
                 else if (reward.type == ItemType.Equip)
                 {
                     EquipData data = DataRead.getInstance().getEquipDataManager().getEquipDataById(Convert.ToInt32(reward.itemId));
                     rewardTips[i].transform.FindChild("icon").GetComponent<Image>().sprite = data.getEquipIconSprite();
-                    rewardTips[i].gameObject.name = rewardTips[i].sprite.name;
                     if (data.equipType == EquipType.Fragment)
                     {
                         rewardTips[i].transform.FindChild("fragment").gameObject.SetActive(true);
@@ -145,6 +142,8 @@ public class LevelInfosManager : MonoBehaviour
                     {
                         rewardTips[i].transform.FindChild("fragment").gameObject.SetActive(false);
                     }
+                    // LevelRewardTipButton looks the item up by the slot's name as a model.
+                    rewardTips[i].gameObject.name = rewardTips[i].transform.FindChild("icon").GetComponent<Image>().sprite.name;
                 }
             }
             else

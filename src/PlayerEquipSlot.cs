@@ -46,13 +46,21 @@ public class PlayerEquipSlot : MonoBehaviour, IPointerClickHandler {
 	}
 
 	/// <summary>
-	/// Blocked during the tutorial except when the target level is 2, as the backpack cells are.
+	/// Blocked during the tutorial except when the target level is 2, as the backpack cells are. The
+	/// strengthen slot (BackpackManager.getStrengthenEquipIndex) holds nothing to select: it takes
+	/// the selected item as the upgrade target (InvertroyManager.moveItemOver).
 	/// </summary>
 	public void OnPointerClick(PointerEventData eventData){
 		if (Manager.TargetLevel != 2 && DataRead.getInstance().getOtherDataManager().isTutorial()) {
 			return;
 		}
-		if (InvertroyManager.character != Characters.none) {
+		if (equipType == EquipType.Strengthen) {
+			if (InvertroyManager.selectSlot != null) {
+				InvertroyManager.SetTargetSlot(icon);
+				InvertroyManager.moveItemOver();
+				InvertroyManager.ClearSelectSlot();
+			}
+		} else if (InvertroyManager.character != Characters.none) {
 			InvertroyManager.SetSelectSlot(icon, SelectItemType.InHero);
 			MenuManager.OnTapEquip(true);
 		}

@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -46,6 +47,15 @@ public class HeroTests : GameTest
         Click(Info + "Back");
         Assert.Equal(4, Heroes().Length);
         Assert.All(Heroes(), p => Assert.Equal("PlayerCreator", p.transform.parent.name));
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void J24_TeamLevelShowsOnEnteringTheHub()
+    {
+        TactilePlayerData.SetInt("Warriorlv", 5); // level 6
+        Boot();
+        Assert.Equal("6", TextAt("PlayerSelectCamera(Clone)/Canvas/TeamLevelText"));
         Assert.Empty(EngineLoop.Exceptions);
     }
 
@@ -180,6 +190,22 @@ public class HeroTests : GameTest
         Assert.NotNull(SlotOf(Bag, "Equip1046")); // back in the backpack
         string id = Data.getBackpackManager().getPropListById(ItemType.Equip, 1046).Single();
         Assert.Equal(10, Data.getEquipDataManager().getMyEquip(id).upExp);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void J31_AnItemPutOnTheStrengthenSlotBecomesTheUpgradeTarget()
+    {
+        Data.AddResource(ItemType.Equip, 1046, 1);
+        OpenHeroScreen();
+        Run("click " + Info + "CharacterEquip/Worn/Strengthen"); // nothing selected: stays
+        Assert.NotNull(HostCommands.Find(Info + "CharacterEquip"));
+        Click(SlotOf(Bag, "Equip1046"));
+        Click(Info + "CharacterEquip/Worn/Strengthen");
+        Run("wait 0.2");
+        Assert.Null(HostCommands.Find("PlayerInfoCamera(Clone)"));
+        Assert.Equal("Equip1046", Find<Image>("EquipUpCamera(Clone)/Canvas/UpEquip/Target").sprite.name);
+        Assert.Equal(0, Data.getBackpackManager().getPropCount(ItemType.Equip, 1046));
         Assert.Empty(EngineLoop.Exceptions);
     }
 

@@ -91,6 +91,18 @@ public class MapTests : GameTest
     }
 
     [Fact]
+    public void J04_PressingARewardIconShowsItsItem()
+    {
+        OpenMap(7, 3, 3);
+        Click(Map + "Map/3");
+        Click(Info + "Rewards/Equip1002");
+        EquipDisplayer tip = Find<LevelRewardTipButton>(Info + "Rewards/Equip1002").displayer;
+        Assert.Equal("Equip 1002", tip.nameText.text);
+        Assert.False(tip.gameObject.activeSelf); // shown while pressed
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
     public void J05_FightSpendsTheLevelsEnergyAndEntersTheBattle()
     {
         OpenMap(7, 3, 3, 3, 3, 3, 3);

@@ -31,6 +31,15 @@ public class MetaTests : GameTest
         Assert.Empty(EngineLoop.Exceptions);
     }
 
+    [Fact]
+    public void J43_SignInPanelOpensAtLaunchOnANewServerDay()
+    {
+        TactilePlayerData.SetString("DailyLastDate", DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss"));
+        Boot();
+        Assert.NotNull(HostCommands.Find(Daily + "/Reward"));
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
     const string Row = "MissionCamera(Clone)/Canvas/Content/Mission(Clone)";
 
     [Fact]
@@ -131,6 +140,17 @@ public class MetaTests : GameTest
         Assert.Equal((before + 10).ToString(), TextAt("RankCamera(Clone)/Canvas/Power"));
         Assert.Equal(before + 10, MyGameCenter.fightingCapacity);
         Click("RankCamera(Clone)/Canvas/Leaderboard");
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void J48_RankShowsPowerAndTeamLevelAsItOpens()
+    {
+        TactilePlayerData.SetInt("Warriorlv", 5); // level 6
+        Boot();
+        Click("UICamera(Clone)/Canvas/Rank");
+        Assert.Equal(CombatPowerManager.GetCombatPower().ToString(), TextAt("RankCamera(Clone)/Canvas/Power"));
+        Assert.Equal("6", TextAt("RankCamera(Clone)/Canvas/TeamLevel"));
         Assert.Empty(EngineLoop.Exceptions);
     }
 
