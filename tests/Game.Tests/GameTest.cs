@@ -68,7 +68,7 @@ public abstract class GameTest : IDisposable
         Run("wait " + wait);
     }
 
-    /// <summary>Starts past the tutorial on the hub and lets the first server time fetch (2 s after start) finish.</summary>
+    /// <summary>Starts past the tutorial on the hub and lets the controller's own server time fetch (2 s after start) finish.</summary>
     protected static void BootOnHub()
     {
         Boot(wait: 3);
