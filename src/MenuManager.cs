@@ -171,12 +171,12 @@ public class MenuManager
     public delegate void StoreOpenHandler(bool isOpen);
     public static event StoreOpenHandler _storeOpen;
     /// <summary>
-    /// Only an open reaches the store screen, with the tab and the close callback (the screen
-    /// closes itself and then runs the callback); _storeOpen listeners learn both.
+    /// An open brings the tab and the close callback (the store screen closes itself and then
+    /// runs the callback); _store and _storeOpen listeners learn both.
     /// </summary>
     public static void OnStore(bool isOpen, bool isDiamondBtn, Action callback = null)
     {
-        if (isOpen && _store != null)
+        if (_store != null)
         {
             _store(isOpen, isDiamondBtn, callback);
         }

@@ -57,5 +57,11 @@ public class PetDeleteGroup : MonoBehaviour {
 	/// </summary>
 	public void OkButton()
 	{
+		// The slot refunds and removes its model; the pet's data goes with it.
+		PetsManager.OnPetDelete(slotType,true);
+		PetManager pm=DataRead.getInstance().getPetManager();
+		pm.dropUserPetData(pm.getAllRecuritPet()[(int)slotType-1].petId);
+		CloseButton();
+		PetsManager.OnRefreshData();
 	}
 }

@@ -309,10 +309,10 @@ public class PetManager
     /// </summary>
     public void dropUserPetData(int petId)
     {
-        // Throws if petId is absent. The removal is not saved, so it lasts only until the next
-        // save.
+        // Throws if petId is absent.
         UserPetData upd = _userPetDic[petId];
         _userPetDic.Remove(petId);
         _userPetList.Remove(upd);
+        saveUserPetData();
     }
 }

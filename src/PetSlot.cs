@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using System.Collections.Generic;
 
 /// <summary>
 /// One pet slot in the panel: shows the pet, sends it to battle, or releases it for a partial
@@ -31,6 +32,7 @@ public class PetSlot : MonoBehaviour
     public Transform petPos;
 
     private int petLevel;
+    private int petId;
 
     private void Start()
     {
@@ -75,10 +77,55 @@ public class PetSlot : MonoBehaviour
     //刷新视图
     void RefreshData()
     {
+        PetManager pm = DataRead.getInstance().getPetManager();
+        List<UserPetData> recruited = pm.getAllRecuritPet();
+        int index = (int)slotType - 1;
+        if (index >= recruited.Count)
+        {
+            petType = PetsType.None;
+            petId = 0;
+            text_petName.text = text_level.text = text_maxLevel.text = text_petInfo.text = text_nextLevel.text = text_skillStone.text = "";
+            if (myPet)
+            {
+                Destroy(myPet);
+            }
+            return;
+        }
+        UserPetData upd = recruited[index];
+        PetData pd = pm.getPetData(upd.petId);
+        petType = pd.petsType;
+        petLevel = upd.level;
+        petId = upd.petId;
+        // One model a slot, named after its model so PetSelectLine can find it.
+        if (myPet && myPet.name != pd.model)
+        {
+            Destroy(myPet);
+        }
+        if (!myPet)
+        {
+            if (pets == null)
+            {
+                pets = GameObject.Find("Pets");
+            }
+            myPet = Instantiate(Resources.Load<GameObject>("Pets/" + pd.model), petPos.position, Quaternion.identity) as GameObject;
+            myPet.transform.SetParent(pets.transform);
+            myPet.name = pd.model;
+        }
+        PetUpData pud = DataRead.getInstance().getPetUpDataManager().getPetUpData(petLevel);
+        text_petName.text = pd.name;
+        text_petName.color = colors[(int)pd.color];
+        text_level.text = petLevel.ToString();
+        text_maxLevel.text = pm.getLevelLimit(upd.star).ToString();
+        text_petInfo.text = pd.skillName + " " + upd.getSkillValue();
+        text_nextLevel.text = Mathf.CeilToInt((float)pd.baseValue + (float)pd.valueGrowth * (petLevel + 1)).ToString();
+        text_skillStone.text = pud.cost.ToString();
+        costType.SetSprite(ItemData.getImageName(pud.costType));
     }
 
     void CheckBattleButton()
     {
+        battleButton.SetActive(petType != PetsType.None && !DataRead.getInstance().getPetManager().isBattle(petId));
+        deleteButton.SetActive(petType != PetsType.None);
     }
 
     void CheckLock()
@@ -123,6 +170,32 @@ public class PetSlot : MonoBehaviour
 
     public void UpgradeButton()
     {
+        PetManager pm = DataRead.getInstance().getPetManager();
+        UserPetData upd = pm.getUserPetData(petType);
+        if (upd == null || upd.level >= pm.getLevelLimit(upd.star))
+        {
+            return;
+        }
+        // Row L of the table is the step from level L to L+1.
+        PetUpData pud = DataRead.getInstance().getPetUpDataManager().getPetUpData(upd.level);
+        if (!PlayerData.isResourceEnough(pud.cost, pud.costType))
+        {
+            SmallTipsManager.OnShowNotEnoughGroup(pud.costType == ItemType.Diamond ? ResourceType.Diamonds : ResourceType.Coins, true);
+            return;
+        }
+        if (pud.costType == ItemType.Gold)
+        {
+            PlayerData.SaveCoins(0, pud.cost, GoldCost.UpgradePet, null);
+        }
+        else
+        {
+            PlayerData.SaveDiamonds(0, pud.cost, DiamondCost.UpgradePet, null);
+        }
+        pm.addUserPetLevel(upd);
+        PetLevelUpEffectPlay();
+        MissionManager.addMissionProgress(TaskType.Pet_Up, 1);
+        PetsManager.OnRefreshData();
+        AudioManager.OnAudioPlay("Button01", 1f, 1f, false, 0f);
     }
     public void BattleButton()
     {
@@ -136,7 +209,16 @@ public class PetSlot : MonoBehaviour
     }
     void sureBattle(bool isSure, object data = null)
     {
-
+        if (isSure)
+        {
+            // Going to battle goes ahead only once the hunt has been cleared.
+            if (clearTreasure())
+            {
+                PetManager pm = DataRead.getInstance().getPetManager();
+                pm.setToBattle(pm.getUserPetData(petId));
+                PetsManager.OnPetToBattle();
+            }
+        }
     }
     /// <summary>
     /// Returns true when a confirmation prompt was shown, meaning the caller must wait for the
@@ -146,7 +228,7 @@ public class PetSlot : MonoBehaviour
     {
         if (DataRead.getInstance().getOtherDataManager().treasureData.workStatus == TreasureData.TreasureStatus.Working)
         {
-            if (DataRead.getInstance().getOtherDataManager().treasureData.petSelect == slotType.ToString() ||DataRead.getInstance().getOtherDataManager().treasureData.petSelect2==slotType.ToString())
+            if (DataRead.getInstance().getOtherDataManager().treasureData.petSelect == petId.ToString() ||DataRead.getInstance().getOtherDataManager().treasureData.petSelect2==petId.ToString())
             {
                 PromptView.promptTo("提示", "该宠物正在寻宝中,继续该操作将中断寻宝", "继 续", "取 消", callBack);
                 return true;
@@ -162,7 +244,7 @@ public class PetSlot : MonoBehaviour
     {
         if (DataRead.getInstance().getOtherDataManager().treasureData.workStatus == TreasureData.TreasureStatus.Working)
         {
-            if (DataRead.getInstance().getOtherDataManager().treasureData.petSelect == slotType.ToString() ||DataRead.getInstance().getOtherDataManager().treasureData.petSelect2==slotType.ToString())
+            if (DataRead.getInstance().getOtherDataManager().treasureData.petSelect == petId.ToString() ||DataRead.getInstance().getOtherDataManager().treasureData.petSelect2==petId.ToString())
             {
                 if (DataRead.getInstance().getOtherDataManager().timeData.isGetSeverTime)
                 {
@@ -177,10 +259,10 @@ public class PetSlot : MonoBehaviour
         }
         // Frees the hunt slot even when no hunt is running, so an idle reference to this pet is
         // also cleared.
-        if(DataRead.getInstance().getOtherDataManager().treasureData.petSelect == slotType.ToString())
+        if(DataRead.getInstance().getOtherDataManager().treasureData.petSelect == petId.ToString())
         {
             DataRead.getInstance().getOtherDataManager().treasureData.petSelect = "-1";
-        }else if(DataRead.getInstance().getOtherDataManager().treasureData.petSelect2==slotType.ToString()){
+        }else if(DataRead.getInstance().getOtherDataManager().treasureData.petSelect2==petId.ToString()){
             DataRead.getInstance().getOtherDataManager().treasureData.petSelect2 = "-1";
         }        
         return true;

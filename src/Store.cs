@@ -68,6 +68,8 @@ public class StoreGroup : MonoBehaviour
 
     void Handle_store(bool isOpen,bool isDiamondBtn,System.Action callback)
     {
+        // A close reaches here too; only an open shows the store and keeps its close callback.
+        if (!isOpen) return;
 		content.SetActive (true);
 
         SelectButtonTab(isDiamondBtn);

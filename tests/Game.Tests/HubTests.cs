@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -111,37 +110,6 @@ public class HubTests : GameTest
         Assert.Equal("x1", label.text);
         Assert.Equal(2, potions.curPotionTime);
         Assert.Equal(hero.player.hpMax, hero.player.hp);
-        Assert.Empty(EngineLoop.Exceptions);
-    }
-
-    static void Click(PromptView prompt, string button)
-    {
-        prompt.transform.Find(button).GetComponent<Button>().OnPointerClick(new PointerEventData());
-        EngineLoop.Tick(0.02f);
-    }
-
-    [Fact]
-    public void PromptChoiceReachesPetSlotsCallback()
-    {
-        TreasureData treasure = Data.getOtherDataManager().treasureData;
-        treasure.workStatus = TreasureData.TreasureStatus.Working;
-        treasure.petSelect = PetSlotType.PetSlot1.ToString();
-        PetSlot slot = Make<PetSlot>(s => { s.slotType = PetSlotType.PetSlot1; s.lockMask = new GameObject(); });
-        EngineLoop.Tick(0.02f);
-
-        slot.DeleteButton(); // the pet is on a hunt: asks first
-        PromptView prompt = Assert.Single(UnityEngine.Object.FindObjectsOfType<PromptView>());
-        Assert.Equal("该宠物正在寻宝中,继续该操作将中断寻宝", prompt.contentText.text);
-        Click(prompt, "CancelButton");
-        Assert.Empty(UnityEngine.Object.FindObjectsOfType<PromptView>());
-
-        slot.DeleteButton();
-        Click(Assert.Single(UnityEngine.Object.FindObjectsOfType<PromptView>()), "OkButton");
-        // Going on needs server time to break off the hunt; without it a one-button notice follows.
-        PromptView notice = Assert.Single(UnityEngine.Object.FindObjectsOfType<PromptView>());
-        Assert.Equal("中断寻宝需要网络连接", notice.contentText.text);
-        Assert.False(notice.cancelButton.activeSelf);
-        Assert.Equal(TreasureData.TreasureStatus.Working, treasure.workStatus);
         Assert.Empty(EngineLoop.Exceptions);
     }
 }

@@ -68,7 +68,7 @@ public class MetaTests : GameTest
     const string Pets = "PetCamera(Clone)/Canvas";
 
     [Fact]
-    public void J45_PetScreenOpensAtTeamLevelSixAndAsksBeforeARelease()
+    public void J45_PetScreenOpensAtTeamLevelSixWithEmptySlotsLocked()
     {
         BootOnHub();
         Run("click UICamera(Clone)/Canvas/Pet");
@@ -79,12 +79,7 @@ public class MetaTests : GameTest
         Click("UICamera(Clone)/Canvas/Pet");
         Run("wait 0.1");
         Assert.NotNull(HostCommands.Find(Pets + "/PetsGroup/Slot1/Lock")); // no pet recruited
-        Click(Pets + "/PetsGroup/Slot1/Delete");
-        Assert.NotNull(HostCommands.Find(Pets + "/PetDeleteGroup/Group/OK"));
-        Assert.Null(HostCommands.Find("PetCamera(Clone)/Pets"));
-        Run("click " + Pets + "/PetDeleteGroup/Group/Cancel");
-        Assert.Null(HostCommands.Find(Pets + "/PetDeleteGroup/Group"));
-        Assert.NotNull(HostCommands.Find("PetCamera(Clone)/Pets"));
+        Assert.Null(HostCommands.Find(Pets + "/PetsGroup/Slot1/Delete"));
         Assert.Empty(EngineLoop.Exceptions);
     }
 
