@@ -62,6 +62,7 @@ public class EquipTipHand : MonoBehaviour
 	
 	void OnEnable()
 	{
+		MenuManager._tapEquip += Handle_tapEquip;
 	}
 	
 	void Handle_tapEquip (bool isDown)
@@ -72,6 +73,7 @@ public class EquipTipHand : MonoBehaviour
 	
 	void OnDisable()
 	{
+		MenuManager._tapEquip -= Handle_tapEquip;
 	}
 	
 	void TipHand()
