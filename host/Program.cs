@@ -2,11 +2,19 @@
 // objects from views in Resources/, runs the frame loop in real time and delivers what a touch
 // screen gives the player as typed commands on standard input, one a line:
 //   click <path>               press and release a button or object
-//   drag <path> <targetPath>   press an object, move the pointer over the target, release
+//   drag <path> <targetPath>   press an object, keep the pointer over the target while it moves, release
+//   slide <path> <value>       move a slider to a value from 0 to 1 (its change event runs)
+//   type <path> <text>         type the text into an input field (the rest of the line)
 //   wait <seconds>             let time pass
 //   network on|off             the device's network switch (airplane mode)
-//   show                       the active objects' paths, visible text, sprites and buttons
+//   show                       the objects on the screen: paths, visible text, sprites, fills below 1,
+//                              slider values, input text and buttons
 //   quit
+// A path is the names from a root down; "Name#2" is the second of the siblings called Name. Only what a
+// player sees can be touched: an object scaled to zero or outside the screen is neither shown nor hit,
+// and a touch on an object that an image lies over goes to what lies on top. What is under a view's
+// "Canvas" (Unity's screen-space canvas) is placed in pixels from the screen's centre; anything else is
+// seen through its camera.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -74,6 +82,15 @@ public static class HostCommands
                 return words.Length == 2 ? Click(words[1]) : "usage: click <path>";
             case "drag":
                 return words.Length == 3 ? Drag(words[1], words[2]) : "usage: drag <path> <targetPath>";
+            case "slide":
+                float value;
+                if (words.Length != 3 || !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+                    return "usage: slide <path> <value>";
+                return Slide(words[1], value);
+            case "type":
+                if (words.Length < 2) return "usage: type <path> <text>";
+                string rest = line.TrimStart().Substring(words[0].Length).TrimStart();
+                return Type(words[1], rest.Substring(words[1].Length).Trim());
             case "wait":
                 float seconds;
                 if (words.Length != 2 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds) || seconds < 0)
@@ -89,7 +106,7 @@ public static class HostCommands
             case "quit":
                 return "bye";
             default:
-                return "unknown command: " + words[0] + " (click, drag, wait, network, show, quit)";
+                return "unknown command: " + words[0] + " (click, drag, slide, type, wait, network, show, quit)";
             }
         } catch (Exception e) {
             return "error: " + e;
@@ -97,7 +114,8 @@ public static class HostCommands
     }
 
     /// <summary>
-    /// The active object at a path of names from a scene root, e.g. "UICamera(Clone)/Canvas/Start".
+    /// The active object at a path of names from a scene root, e.g. "UICamera(Clone)/Canvas/Start";
+    /// "Name#2" is the second child called Name.
     /// </summary>
     public static GameObject Find(string path)
     {
@@ -105,10 +123,39 @@ public static class HostCommands
         foreach (Transform root in Roots()) {
             if (root.name != names[0]) continue;
             Transform t = root;
-            for (int i = 1; i < names.Length && t != null; i++) t = t.Find(names[i]);
+            for (int i = 1; i < names.Length && t != null; i++) t = Child(t, names[i]);
             if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
         }
         return null;
+    }
+
+    static Transform Child(Transform parent, string name)
+    {
+        int n = 1;
+        int mark = name.LastIndexOf('#');
+        if (mark > 0 && int.TryParse(name.Substring(mark + 1), NumberStyles.None, CultureInfo.InvariantCulture, out n) && n > 0)
+            name = name.Substring(0, mark);
+        else
+            n = 1;
+        for (int i = 0; i < parent.childCount; i++)
+            if (parent.GetChild(i).name == name && --n == 0) return parent.GetChild(i);
+        return null;
+    }
+
+    /// <summary>
+    /// A child's name in a path: the second and later children of the same name get "#2", "#3"...
+    /// </summary>
+    static string PathName(Transform child)
+    {
+        int n = 1;
+        for (int i = 0; child.parent.GetChild(i) != child; i++)
+            if (child.parent.GetChild(i).name == child.name) n++;
+        return n == 1 ? child.name : child.name + "#" + n;
+    }
+
+    static string PathOf(Transform t)
+    {
+        return t.parent == null ? t.name : PathOf(t.parent) + "/" + PathName(t);
     }
 
     static IEnumerable<Transform> Roots()
@@ -116,19 +163,118 @@ public static class HostCommands
         return UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).ToList();
     }
 
-    static bool Interactable(Button button)
+    static bool Interactable(Selectable control)
     {
-        return button.enabled && button.interactable;
+        return control.enabled && control.interactable;
+    }
+
+    /// <summary>
+    /// Where the object lies on the screen, in pixels from the bottom left, and the half size of its rect (a
+    /// RectTransform's sizeDelta; none for others). Under a view's "Canvas" (Unity's screen-space canvas) a
+    /// position is in pixels from the screen's centre; elsewhere the object (its collider's centre) is seen
+    /// through the camera above it, else the main camera. False when no camera sees it.
+    /// </summary>
+    static bool Place(GameObject go, out Vector2 centre, out Vector2 half)
+    {
+        RectTransform rect = go.transform as RectTransform;
+        Vector2 size = rect != null ? rect.sizeDelta : new Vector2(0, 0);
+        Vector3 p = Vector3.zero, scale = Vector3.one;
+        for (Transform t = go.transform; t != null; t = t.parent) {
+            if (t.name == "Canvas") {
+                centre = new Vector2(p.x + Screen.width * 0.5f, p.y + Screen.height * 0.5f);
+                half = new Vector2(Math.Abs(size.x * scale.x) * 0.5f, Math.Abs(size.y * scale.y) * 0.5f);
+                return true;
+            }
+            p = t.localPosition + t.localRotation * Vector3.Scale(t.localScale, p);
+            scale = Vector3.Scale(t.localScale, scale);
+        }
+        Camera camera = go.GetComponentInParent<Camera>();
+        if (camera == null) camera = Camera.main;
+        if (camera == null) {
+            centre = half = new Vector2(0, 0);
+            return false;
+        }
+        Collider2D collider = go.GetComponent<Collider2D>();
+        Vector3 world = collider != null ? collider.bounds.center : go.transform.position;
+        Vector3 lossy = go.transform.lossyScale;
+        Vector3 c = camera.WorldToScreenPoint(world);
+        Vector3 corner = camera.WorldToScreenPoint(world + new Vector3(size.x * lossy.x, size.y * lossy.y, 0) * 0.5f);
+        centre = new Vector2(c.x, c.y);
+        half = new Vector2(Math.Abs(corner.x - c.x), Math.Abs(corner.y - c.y));
+        return true;
+    }
+
+    /// <summary>
+    /// On the screen: not scaled to zero and, where a camera sees it, inside the screen.
+    /// </summary>
+    static bool Visible(GameObject go)
+    {
+        Vector3 scale = go.transform.lossyScale;
+        if (scale.x == 0 || scale.y == 0) return false;
+        Vector2 centre, half;
+        return !Place(go, out centre, out half)
+            || centre.x >= 0 && centre.x <= Screen.width && centre.y >= 0 && centre.y <= Screen.height;
+    }
+
+    /// <summary>
+    /// What lies on top of the object where it is touched: the last drawn (latest in the hierarchy) of the
+    /// later siblings of the object and of its parents that shows an enabled image whose rect holds the
+    /// object's point; null when nothing does.
+    /// </summary>
+    static GameObject Cover(GameObject go)
+    {
+        Vector2 point, half;
+        if (!Place(go, out point, out half)) return null;
+        GameObject top = null;
+        for (Transform t = go.transform; t.parent != null; t = t.parent) {
+            for (int i = t.parent.childCount - 1; t.parent.GetChild(i) != t; i--) {
+                GameObject other = t.parent.GetChild(i).gameObject;
+                Image image = other.GetComponent<Image>();
+                Vector2 centre, size;
+                if (other.activeInHierarchy && other.transform is RectTransform && image != null && image.enabled
+                    && Visible(other) && Place(other, out centre, out size)
+                    && Math.Abs(point.x - centre.x) <= size.x && Math.Abs(point.y - centre.y) <= size.y) {
+                    top = other;
+                    break;
+                }
+            }
+        }
+        return top;
+    }
+
+    /// <summary>
+    /// Why a finger cannot touch the object, or null when it can.
+    /// </summary>
+    static string Untouchable(GameObject go, string path)
+    {
+        if (!Visible(go)) return "not on the screen: " + path;
+        GameObject cover = Cover(go);
+        return cover == null ? null : path + " lies under " + PathOf(cover.transform);
+    }
+
+    /// <summary>
+    /// A touch on the object, or on what lies on top of it: it goes to the first object from there up that
+    /// takes a touch.
+    /// </summary>
+    static string Click(string path)
+    {
+        GameObject go = Find(path);
+        if (go == null) return "no active object at " + path;
+        if (!Visible(go)) return "not on the screen: " + path;
+        GameObject cover = Cover(go);
+        if (cover == null) return Press(go, path);
+        for (Transform t = cover.transform; t != null; t = t.parent)
+            if (t.gameObject.GetComponents<MonoBehaviour>().Any(b => b is IPointerDownHandler || b is IPointerUpHandler || b is IPointerClickHandler))
+                return Press(t.gameObject, PathOf(t)) + " (it lies over " + path + ")";
+        return "touched " + PathOf(cover.transform) + ", which lies over " + path;
     }
 
     /// <summary>
     /// Press and release on the object: its pointer handlers (a button's click among them), or the mouse
     /// messages when it has none.
     /// </summary>
-    static string Click(string path)
+    static string Press(GameObject go, string path)
     {
-        GameObject go = Find(path);
-        if (go == null) return "no active object at " + path;
         Button button = go.GetComponent<Button>();
         if (button != null && !Interactable(button)) return "button not interactable: " + path;
         MonoBehaviour[] own = go.GetComponents<MonoBehaviour>();
@@ -145,7 +291,8 @@ public static class HostCommands
     }
 
     /// <summary>
-    /// Press on the object, hold the pointer over the target for a few frames, release there.
+    /// Press on the object, hold for a few frames with the pointer over the target wherever it moves (while
+    /// it is on the screen), release there.
     /// </summary>
     static string Drag(string path, string targetPath)
     {
@@ -153,34 +300,65 @@ public static class HostCommands
         if (go == null) return "no active object at " + path;
         GameObject target = Find(targetPath);
         if (target == null) return "no active object at " + targetPath;
-        Camera camera = go.GetComponentInParent<Camera>();
-        if (camera == null) camera = Camera.main;
-        Input.mousePosition = ScreenPoint(camera, go);
+        string untouchable = Untouchable(go, path);
+        if (untouchable != null) return untouchable;
+        Input.mousePosition = Aim(go);
         EngineLoop.SendMessage(go, "OnMouseDown");
         foreach (IPointerDownHandler h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(new PointerEventData());
-        Input.mousePosition = ScreenPoint(camera, target);
+        bool over = false;
         for (int i = 0; i < 6; i++) {
             EngineLoop.Tick(Frame);
             if (go == null) break;
+            over = target != null && target.activeInHierarchy && Visible(target);
+            if (over) Input.mousePosition = Aim(target);
             EngineLoop.SendMessage(go, "OnMouseDrag");
             foreach (IDragHandler h in go.GetComponents<IDragHandler>()) h.OnDrag(new PointerEventData());
         }
-        if (go == null) return "dragged " + path + " onto " + targetPath;
+        string answer = over ? "dragged " + path + " onto " + targetPath : "dragged " + path + ", but " + targetPath + " is not on the screen";
+        if (go == null) return answer;
         EngineLoop.SendMessage(go, "OnMouseUp");
         foreach (IPointerUpHandler h in go.GetComponents<IPointerUpHandler>()) h.OnPointerUp(new PointerEventData());
-        return "dragged " + path + " onto " + targetPath;
+        return answer;
     }
 
     /// <summary>
-    /// The screen point over an object (its collider's centre, else its position).
+    /// The screen point over an object.
     /// </summary>
-    static Vector3 ScreenPoint(Camera camera, GameObject go)
+    static Vector3 Aim(GameObject go)
     {
-        Collider2D collider = go.GetComponent<Collider2D>();
-        Vector3 world = collider != null ? collider.bounds.center : go.transform.position;
-        if (camera == null) return world;
-        Vector3 screen = camera.WorldToScreenPoint(world);
-        return new Vector3(screen.x, screen.y, 0);
+        Vector2 centre, half;
+        return Place(go, out centre, out half) ? new Vector3(centre.x, centre.y, 0) : go.transform.position;
+    }
+
+    static string Slide(string path, float value)
+    {
+        GameObject go = Find(path);
+        if (go == null) return "no active object at " + path;
+        Slider slider = go.GetComponent<Slider>();
+        if (slider == null) return "not a slider: " + path;
+        string untouchable = Untouchable(go, path);
+        if (untouchable != null) return untouchable;
+        if (!Interactable(slider)) return "slider not interactable: " + path;
+        slider.value = value;
+        return "slid " + path + " to " + Number(slider.value);
+    }
+
+    static string Type(string path, string text)
+    {
+        GameObject go = Find(path);
+        if (go == null) return "no active object at " + path;
+        InputField field = go.GetComponent<InputField>();
+        if (field == null) return "not an input field: " + path;
+        string untouchable = Untouchable(go, path);
+        if (untouchable != null) return untouchable;
+        if (!Interactable(field)) return "input field not interactable: " + path;
+        field.text = text;
+        return "typed \"" + text + "\" into " + path;
+    }
+
+    static string Number(float value)
+    {
+        return value.ToString("0.##", CultureInfo.InvariantCulture);
     }
 
     static string Show()
@@ -191,8 +369,8 @@ public static class HostCommands
     }
 
     /// <summary>
-    /// One line per active root and per active object that shows text or a sprite, is a button or
-    /// can be touched (has a collider).
+    /// One line per active root and per object on the screen, not under a cover, that shows text or a
+    /// sprite, is a control or can be touched (has a collider).
     /// </summary>
     static void Describe(Transform t, string path, StringBuilder sb)
     {
@@ -202,15 +380,20 @@ public static class HostCommands
         if (text != null && text.enabled && !string.IsNullOrEmpty(text.text)) parts.Add("\"" + text.text + "\"");
         Image image = t.GetComponent<Image>();
         if (image != null && image.enabled && image.sprite != null) parts.Add("sprite " + image.sprite.name);
+        if (image != null && image.enabled && image.fillAmount < 1f) parts.Add("fill " + Number(image.fillAmount));
         SpriteRenderer sprite = t.GetComponent<SpriteRenderer>();
         if (sprite != null && sprite.enabled && sprite.sprite != null) parts.Add("sprite " + sprite.sprite.name);
+        Slider slider = t.GetComponent<Slider>();
+        if (slider != null) parts.Add("slider " + Number(slider.value) + (Interactable(slider) ? "" : ", not interactable"));
+        InputField field = t.GetComponent<InputField>();
+        if (field != null) parts.Add("input \"" + field.text + "\"" + (Interactable(field) ? "" : ", not interactable"));
         Button button = t.GetComponent<Button>();
         if (button != null) parts.Add(Interactable(button) ? "[button]" : "[button, not interactable]");
-        if (t.parent == null || parts.Count > 0 || t.GetComponent<Collider2D>() != null)
+        if (t.parent == null || (parts.Count > 0 || t.GetComponent<Collider2D>() != null) && Visible(t.gameObject) && Cover(t.gameObject) == null)
             sb.AppendLine(path + (parts.Count > 0 ? "  " + string.Join("  ", parts) : ""));
         for (int i = 0; i < t.childCount; i++) {
             Transform child = t.GetChild(i);
-            Describe(child, path + "/" + child.name, sb);
+            Describe(child, path + "/" + PathName(child), sb);
         }
     }
 }
@@ -246,7 +429,7 @@ public static class Program
         });
         reader.IsBackground = true;
         reader.Start();
-        if (!Console.IsInputRedirected) Console.Error.WriteLine("commands: click <path> | drag <path> <targetPath> | wait <seconds> | network on|off | show | quit");
+        if (!Console.IsInputRedirected) Console.Error.WriteLine("commands: click <path> | drag <path> <targetPath> | slide <path> <value> | type <path> <text> | wait <seconds> | network on|off | show | quit");
 
         HostCommands.Wait = seconds => {
             double end = clock.Elapsed.TotalSeconds + seconds;

@@ -119,6 +119,7 @@ public class HeroTests : GameTest
         OpenHeroScreen();
         Click(Info + "Skill");
         Click(Info + "CharacterSkill/Skill3");
+        Run("wait 0.3"); // the panel grows from nothing
         const string panel = Info + "CharacterSkill/SkillUpgrade/";
         Assert.NotNull(HostCommands.Find(panel + "Upgrade/UnlockText"));
         Assert.Null(HostCommands.Find(panel + "Default"));

@@ -52,17 +52,41 @@ namespace UnityEngine.UI
 
     public class Toggle : Selectable { }
 
+    // The field's text shows in its text component (the Text child that the code reads), as in Unity.
     public class InputField : Selectable
     {
         [SerializeField] string m_Text = "";
+        [SerializeField] Text m_TextComponent;
 
-        public string text { get => m_Text; set => m_Text = value ?? ""; }
+        public Text textComponent { get => m_TextComponent; set => m_TextComponent = value; }
+
+        public string text
+        {
+            get => m_Text;
+            set
+            {
+                m_Text = value ?? "";
+                if (m_TextComponent != null) m_TextComponent.text = m_Text;
+            }
+        }
     }
 
+    // Vertical scrolling: each frame (Unity's LateUpdate) content pushed past its ends comes back, its top no lower
+    // than the view's top and its bottom no higher than the view's bottom (the view: this object's rect).
     public class ScrollRect : UIBehaviour
     {
         [SerializeField] RectTransform m_Content;
 
         public RectTransform content { get => m_Content; set => m_Content = value; }
+
+        void Update()
+        {
+            if (m_Content == null) return;
+            var view = transform as RectTransform;
+            float overhang = System.Math.Max(0f, m_Content.sizeDelta.y - (view != null ? view.sizeDelta.y : 0f));
+            var p = m_Content.anchoredPosition;
+            float y = System.Math.Min(System.Math.Max(p.y, 0f), overhang);
+            if (y != p.y) m_Content.anchoredPosition = new Vector2(p.x, y);
+        }
     }
 }
