@@ -88,13 +88,13 @@ public class HeroTests : GameTest
         OpenHeroScreen();
         Click(Info + "Info");
         Click(Info + "Hero/Right");
-        Assert.Equal("2000", TextAt(Info + "CharacterInfo/Unlock/Price"));
-        Click(Info + "CharacterInfo/Unlock");
+        Assert.Equal("2000", TextAt(Info + "Hero/Unlock/Price"));
+        Click(Info + "Hero/Unlock");
         Click("PromptView/OkButton");
 
         Assert.Equal(500, PlayerData.MyCoins);
         Assert.Equal(1, TactilePlayerData.GetInt("MageisUnlock"));
-        Assert.Null(HostCommands.Find(Info + "CharacterInfo/Unlock"));
+        Assert.Null(HostCommands.Find(Info + "Hero/Unlock"));
         Click(Info + "Back");
         Assert.Null(HostCommands.Find("PlayerSelectCamera(Clone)/PlayerCreator/Mage/Locked"));
         Assert.NotNull(Find<PlayerCreatorTrigger>("PlayerSelectCamera(Clone)/PlayerCreator/Mage"));

@@ -71,6 +71,7 @@ public class TutorialTests : GameTest
         Run("wait 0.5");
         Click(Hero + "Skill");
         Click(Hero + "CharacterSkill/Skill1");
+        Run("wait 0.3"); // the upgrade panel grows in
         Click(Hero + "CharacterSkill/SkillUpgrade/Upgrade");
         Assert.True(HelpManager.HasFinishedSkillStoneTip());
         Click(Hero + "Back");
@@ -102,6 +103,11 @@ public class TutorialTests : GameTest
         Click(Hero + "Hero/Right");
         Run("wait 1");
         Assert.NotEqual(onRight, hand.position); // on to the unlock button
+        Click(Hero + "Hero/Unlock");
+        Run("wait 0.5");
+        Click("PromptView/OkButton");
+        Assert.Equal(coins, PlayerData.MyCoins); // the unlock is paid by the tip's 2000 coins
+        Assert.Equal(1, HelpManager.HasUnlockPlayer);
         Assert.Empty(EngineLoop.Exceptions);
     }
 
