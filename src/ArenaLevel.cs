@@ -15,7 +15,8 @@ public class ArenaLevel : MonoBehaviour {
 	public GameObject buttonMask;
 	// Use this for initialization
 	void Awake () {
-
+		levelinfo.PreInit (levelinfo.levelID);
+		levelinfo.Init (levelinfo.levelID);
 	}
 
     void OnEnable() {

@@ -83,6 +83,42 @@ public class ModeTests : GameTest
     }
 
     [Fact]
+    public void J22_AWonArenaLevelPaysItsGoldAndItsReward()
+    {
+        TactilePlayerData.SetInt("MyDiamonds", 5);
+        BootOnHub();
+        Click("UICamera(Clone)/Canvas/Arena");
+        Click("UICamera(Clone)/Canvas/ArenaGroup/Group/Arena1");
+        Run("wait 1");
+        Assert.Equal(20001, Manager.levelId);
+        foreach (Players hero in Object.FindObjectsOfType<Players>()) hero.player.hpMax = hero.player.hp = 1000; // the wolves' bites must not decide the fight
+        Click("Level/UiManager/AutoFight");
+        for (int i = 0; i < 600 && HostCommands.Find("BattleUICamera(Clone)/Canvas/Victroy/RewardGround/Gold") == null; i++) Run("wait 0.1");
+        Assert.True(Manager.coins > 0);
+        Assert.Equal(Manager.coins, PlayerData.MyCoins);
+        Assert.Equal(2, Data.getBackpackManager().getPropCount(ItemType.Equip, 1501)); // pass row 20001: equip 1501 x2 at rate 100
+        Assert.Equal("x 2", TextAt("BattleUICamera(Clone)/Canvas/Victroy/RewardGround/Item1/number"));
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void J22_ArenaIsLockedUntilTheLastTutorialLevelIsCleared()
+    {
+        BootOnHub();
+        Assert.NotNull(HostCommands.Find("UICamera(Clone)/Canvas/ArenaLock"));
+        Data.getPassDataManager().setClear(4, 0, 3);
+        LoadingManager.LoadingLevel("Home");
+        Run("wait 1");
+        Assert.NotNull(HostCommands.Find("UICamera(Clone)/Canvas/ArenaLock"));
+        Data.getPassDataManager().setClear(5, 0, 3);
+        LoadingManager.LoadingLevel("Home");
+        Run("wait 1");
+        Assert.NotNull(HostCommands.Find("UICamera(Clone)/Canvas/Arena"));
+        Assert.Null(HostCommands.Find("UICamera(Clone)/Canvas/ArenaLock"));
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
     public void J23_TreasureHuntSendsAnIdleHeroAndPaysItsAwardsWhenItEnds()
     {
         TactilePlayerData.SetInt("MageisUnlock", 1);
