@@ -65,6 +65,7 @@ public class ModeTests : GameTest
     public void J22_ArenaOpensOnTheServerTimeAndItsLevelCostsDiamondsAndATry()
     {
         TactilePlayerData.SetInt("MyDiamonds", 20);
+        Data.getPassDataManager().setClear(5, 0, 3); // the arena's lock is lifted
         BootOnHub();
         Run("network off");
         Click("UICamera(Clone)/Canvas/Arena");
@@ -86,6 +87,7 @@ public class ModeTests : GameTest
     public void J22_AWonArenaLevelPaysItsGoldAndItsReward()
     {
         TactilePlayerData.SetInt("MyDiamonds", 5);
+        Data.getPassDataManager().setClear(5, 0, 3); // the arena's lock is lifted
         BootOnHub();
         Click("UICamera(Clone)/Canvas/Arena");
         Click("UICamera(Clone)/Canvas/ArenaGroup/Group/Arena1");
