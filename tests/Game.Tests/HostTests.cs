@@ -82,6 +82,7 @@ public class HostTests : GameTest
         TactilePlayerData.SetInt("MyDiamonds", 20);
         TactilePlayerData.SetInt("Arena2Init", 1);
         TactilePlayerData.SetInt("Arena2ChallengeTimes", 0);
+        Data.getPassDataManager().setClear(5, 0, 3); // the arena's lock is lifted
         BootOnHub();
         Click("UICamera(Clone)/Canvas/Arena");
 

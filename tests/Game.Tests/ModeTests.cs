@@ -107,7 +107,8 @@ public class ModeTests : GameTest
     public void J22_ArenaIsLockedUntilTheLastTutorialLevelIsCleared()
     {
         BootOnHub();
-        Assert.NotNull(HostCommands.Find("UICamera(Clone)/Canvas/ArenaLock"));
+        Assert.Contains("ArenaLock", Run("click UICamera(Clone)/Canvas/Arena")); // the lock takes the touch
+        Assert.Null(HostCommands.Find("UICamera(Clone)/Canvas/ArenaGroup/Group"));
         Data.getPassDataManager().setClear(4, 0, 3);
         LoadingManager.LoadingLevel("Home");
         Run("wait 1");
