@@ -124,7 +124,9 @@ public class LevelInfosManager : MonoBehaviour
                 {
                     PetData data = DataRead.getInstance().getPetManager().getPetData(int.Parse(reward.itemId));
                     rewardTips[i].transform.FindChild("icon").GetComponent<Image>().SetSprite(data.head);
-                    rewardTips[i].gameObject.name = rewardTips[i].transform.FindChild("icon").GetComponent<Image>().sprite.name;
+                    // A pet fragment is no equipment: the slot keeps its frame's name ("slot"), which
+                    // LevelRewardTipButton passes over.
+                    rewardTips[i].gameObject.name = rewardTips[i].sprite.name;
                     rewardTips[i].transform.FindChild("fragment").gameObject.SetActive(true);
                 }
                 else if (reward.type == ItemType.Equip)
