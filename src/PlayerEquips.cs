@@ -7,6 +7,16 @@ using UnityEngine;
 public class PlayerEquips : MonoBehaviour {
 
 	/// <summary>
+	/// Dresses the hero when it starts: every slot's look, then the bonuses of all it wears once.
+	/// </summary>
+	void Start(){
+		foreach (EquipType equipType in PlayerEquipData.getEquipTypes()) {
+			upEquip(equipType, false);
+		}
+		GetComponent<Players>().player.LoadExtraProperty();
+	}
+
+	/// <summary>
 	/// Re-dresses one slot from the saved equipment of this hero; refreshData also recomputes the
 	/// hero's stats with the bonuses of what it now wears and tells the hero panels.
 	/// </summary>

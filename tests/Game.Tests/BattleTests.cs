@@ -289,4 +289,23 @@ public class BattleTests : GameTest
         Assert.Contains(warrior.gameObject, manager.playerActivates);
         Assert.Empty(EngineLoop.Exceptions);
     }
+
+    [Fact]
+    public void TheWornWeaponDressesTheHeroAndAddsItsDamageToItsHits()
+    {
+        Data.AddResource(ItemType.Equip, 1046, 1);
+        string id = Data.getBackpackManager().getPropListById(ItemType.Equip, 1046).Single();
+        Data.getPlayerEquipManager().putInEquip(Characters.Warrior, id, EquipType.Weapon);
+        Players warrior = EnterLevel(6, 4);
+        Enemys orc = Living().Single();
+
+        Assert.Equal("Equip1046", Find<SpriteRenderer>(Hero + "/Weapon").sprite.name);
+        Vector2 weapon = Data.getEquipDataManager().getMyEquip(id).getProperty().danmage;
+        Assert.True(weapon.x > 0);
+        Assert.Equal(new Vector2(12 / 2, 12) + weapon, warrior.player.danmage); // Str 10 + 2 from the weapon
+        Attack(warrior, orc);
+        int hit = 60 - orc.hp; // a crit reaches up to low + high
+        Assert.InRange(hit, (int)warrior.player.danmage.x, (int)(warrior.player.danmage.x + warrior.player.danmage.y));
+        Assert.Empty(EngineLoop.Exceptions);
+    }
 }
