@@ -3,6 +3,8 @@
 // screen gives the player as typed commands on standard input, one a line:
 //   click <path>               press and release a button or object
 //   drag <path> <targetPath>   press an object, keep the pointer over the target while it moves, release
+//   press <path>               press an object and keep holding it (frames go on: wait and show work)
+//   release                    let go of the object that is held
 //   slide <path> <value>       move a slider to a value from 0 to 1 (its change event runs)
 //   type <path> <text>         type the text into an input field (the rest of the line)
 //   wait <seconds>             let time pass
@@ -82,6 +84,10 @@ public static class HostCommands
                 return words.Length == 2 ? Click(words[1]) : "usage: click <path>";
             case "drag":
                 return words.Length == 3 ? Drag(words[1], words[2]) : "usage: drag <path> <targetPath>";
+            case "press":
+                return words.Length == 2 ? Hold(words[1]) : "usage: press <path>";
+            case "release":
+                return words.Length == 1 ? Release() : "usage: release";
             case "slide":
                 float value;
                 if (words.Length != 3 || !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out value))
@@ -106,7 +112,7 @@ public static class HostCommands
             case "quit":
                 return "bye";
             default:
-                return "unknown command: " + words[0] + " (click, drag, slide, type, wait, network, show, quit)";
+                return "unknown command: " + words[0] + " (click, drag, press, release, slide, type, wait, network, show, quit)";
             }
         } catch (Exception e) {
             return "error: " + e;
@@ -319,6 +325,43 @@ public static class HostCommands
         EngineLoop.SendMessage(go, "OnMouseUp");
         foreach (IPointerUpHandler h in go.GetComponents<IPointerUpHandler>()) h.OnPointerUp(new PointerEventData());
         return answer;
+    }
+
+    static GameObject held;
+    static string heldPath;
+
+    /// <summary>
+    /// Press on the object with the pointer over it and keep holding it until "release".
+    /// </summary>
+    static string Hold(string path)
+    {
+        if (held != null) return "already holding " + heldPath + "; release it first";
+        GameObject go = Find(path);
+        if (go == null) return "no active object at " + path;
+        string untouchable = Untouchable(go, path);
+        if (untouchable != null) return untouchable;
+        held = go;
+        heldPath = path;
+        Input.mousePosition = Aim(go);
+        EngineLoop.SendMessage(go, "OnMouseDown");
+        foreach (IPointerDownHandler h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(new PointerEventData());
+        return "holding " + path;
+    }
+
+    /// <summary>
+    /// Lets go of the held object: its pointer-up handlers, then the mouse message.
+    /// </summary>
+    static string Release()
+    {
+        if (heldPath == null) return "nothing is held";
+        GameObject go = held;
+        string path = heldPath;
+        held = null;
+        heldPath = null;
+        if (go == null) return "released " + path + ", which is gone";
+        foreach (IPointerUpHandler h in go.GetComponents<IPointerUpHandler>()) h.OnPointerUp(new PointerEventData());
+        EngineLoop.SendMessage(go, "OnMouseUp");
+        return "released " + path;
     }
 
     /// <summary>

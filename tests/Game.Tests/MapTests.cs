@@ -95,10 +95,12 @@ public class MapTests : GameTest
     {
         OpenMap(7, 3, 3);
         Click(Map + "Map/3");
-        Click(Info + "Rewards/Equip1002");
-        EquipDisplayer tip = Find<LevelRewardTipButton>(Info + "Rewards/Equip1002").displayer;
-        Assert.Equal("Equip 1002", tip.nameText.text);
-        Assert.False(tip.gameObject.activeSelf); // shown while pressed
+        Assert.StartsWith("holding", Run("press " + Info + "Rewards/Equip1002"));
+        Run("wait 0.2");
+        Assert.Contains(Info + "Rewards/EquipTip/Name  \"Equip 1002\"", Run("show"));
+        Assert.StartsWith("released", Run("release"));
+        Assert.DoesNotContain("EquipTip", Run("show"));
+        Assert.Equal("nothing is held", Run("release"));
         Assert.Empty(EngineLoop.Exceptions);
     }
 
