@@ -308,9 +308,7 @@ public static class HostCommands
         if (target == null) return "no active object at " + targetPath;
         string untouchable = Untouchable(go, path);
         if (untouchable != null) return untouchable;
-        Input.mousePosition = Aim(go);
-        EngineLoop.SendMessage(go, "OnMouseDown");
-        foreach (IPointerDownHandler h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(new PointerEventData());
+        PointerDown(go);
         bool over = false;
         for (int i = 0; i < 6; i++) {
             EngineLoop.Tick(Frame);
@@ -322,9 +320,27 @@ public static class HostCommands
         }
         string answer = over ? "dragged " + path + " onto " + targetPath : "dragged " + path + ", but " + targetPath + " is not on the screen";
         if (go == null) return answer;
+        PointerUp(go);
+        return answer;
+    }
+
+    /// <summary>
+    /// The pointer goes down on the object, over it: the mouse message and its pointer-down handlers.
+    /// </summary>
+    static void PointerDown(GameObject go)
+    {
+        Input.mousePosition = Aim(go);
+        EngineLoop.SendMessage(go, "OnMouseDown");
+        foreach (IPointerDownHandler h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(new PointerEventData());
+    }
+
+    /// <summary>
+    /// The pointer comes up from the object: the mouse message and its pointer-up handlers.
+    /// </summary>
+    static void PointerUp(GameObject go)
+    {
         EngineLoop.SendMessage(go, "OnMouseUp");
         foreach (IPointerUpHandler h in go.GetComponents<IPointerUpHandler>()) h.OnPointerUp(new PointerEventData());
-        return answer;
     }
 
     static GameObject held;
@@ -342,14 +358,12 @@ public static class HostCommands
         if (untouchable != null) return untouchable;
         held = go;
         heldPath = path;
-        Input.mousePosition = Aim(go);
-        EngineLoop.SendMessage(go, "OnMouseDown");
-        foreach (IPointerDownHandler h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(new PointerEventData());
+        PointerDown(go);
         return "holding " + path;
     }
 
     /// <summary>
-    /// Lets go of the held object: its pointer-up handlers, then the mouse message.
+    /// Lets go of the held object.
     /// </summary>
     static string Release()
     {
@@ -359,8 +373,7 @@ public static class HostCommands
         held = null;
         heldPath = null;
         if (go == null) return "released " + path + ", which is gone";
-        foreach (IPointerUpHandler h in go.GetComponents<IPointerUpHandler>()) h.OnPointerUp(new PointerEventData());
-        EngineLoop.SendMessage(go, "OnMouseUp");
+        PointerUp(go);
         return "released " + path;
     }
 
