@@ -129,6 +129,7 @@ public class BackpackManager {
             Backpack exitData = _backPackDic[key];
             data.count = exitData.count;
             data.itemType = exitData.itemType;
+            data.id = exitData.id;
 
         }  
         return data;

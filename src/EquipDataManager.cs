@@ -138,8 +138,10 @@ public class EquipDataManager {
     /// </summary>
     public void delMyEquip(string id) {
         if (_myEquipList.Contains(id)) {
-            var myEquip = _myEquipDic[id];
-            myEquip.delMyEquipData();
+            var myEquip = getMyEquip(id);
+            if (myEquip != null) {
+                myEquip.delMyEquipData();
+            }
             _myEquipList.Remove(id);
             _myEquipDic.Remove(id);
             saveMyEquipList();
@@ -152,8 +154,10 @@ public class EquipDataManager {
     public void delMyEquip(List<string> ids) {
         foreach (string id in ids) {
             if (_myEquipList.Contains(id)) {
-                var myEquip = _myEquipDic[id];
-                myEquip.delMyEquipData();
+                var myEquip = getMyEquip(id);
+                if (myEquip != null) {
+                    myEquip.delMyEquipData();
+                }
                 _myEquipList.Remove(id);
                 _myEquipDic.Remove(id);
             }

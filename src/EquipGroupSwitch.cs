@@ -56,6 +56,7 @@ public class EquipGroupSwitch : MonoBehaviour
 										else
 												slot.gameObject.transform.localScale = Vector3.zero;
 								} else {
+										slot.color = Color.white;
 										if (!InvertroyManager.canEquip (equip))
 												slot.color = Color.red;
 										

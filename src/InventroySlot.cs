@@ -81,6 +81,7 @@ public class InventroySlot : MonoBehaviour, IPointerClickHandler, IPointerDownHa
 			{
 				SlashTools.SetSprite(icon,ItemData.getImageName(back.itemType,back.id));
 				SlashTools.SetSprite(lvIcon,"0");
+				SlashTools.SetSprite(star,"0");
 			}
 			// The count is shown only for stacks of two or more.
 			if(back.count> 1){

@@ -329,7 +329,10 @@ public class InvertroyManager : MonoBehaviour
 					int targetSoltsIndex = DataRead.getInstance().getUpEquipDataManager().getSoltIndex(currentIndex);
 					string putOutEquipId = DataRead.getInstance().getUpEquipDataManager().getUpSoltsValue(targetSoltsIndex);
 					DataRead.getInstance().getUpEquipDataManager().setUpSoltsValue(targetSoltsIndex, "Slot");
-					DataRead.getInstance().getBackpackManager().putIn(putOutEquipId, -1,1,ItemType.Equip);
+					if(putOutEquipId != "Slot")
+					{
+						DataRead.getInstance().getBackpackManager().putIn(putOutEquipId, -1,1,ItemType.Equip);
+					}
 
 					GameObject.FindObjectOfType<UpEquip>().upSolt();
 					selectSlot.GetComponentInParent<UpgradeSlot>().upSlot();

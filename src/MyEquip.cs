@@ -69,7 +69,7 @@ public class MyEquip {
     }
 
     /// <summary>
-    /// Stars cap at 5, which is also the last valid index into the two advance cost arrays.
+    /// Stars cap at 5; the two advance cost arrays hold the steps from stars 0 to 4.
     /// </summary>
     public void addStar() {
         star++;
@@ -122,7 +122,8 @@ public class MyEquip {
     }
 
     /// <summary>
-    /// Indexed by star, so star must be 0 to 5; addStar keeps it inside that range.
+    /// The cost of the next star, indexed by star, so star must be 0 to 4; ShowItemAdvanced reads
+    /// it only below the cap of 5.
     /// </summary>
     public int advanceCostGold {
         get {

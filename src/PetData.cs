@@ -21,9 +21,9 @@ public class PetData : IComparable<PetData>{
     public int sortValue {
         get {
             UserPetData uData = DataRead.getInstance().getPetManager().getUserPetData(petId);
-            // Weights order star, then color, then level, then id; a level of 10 or more or a
-            // large id spills into the next digit, and high stars can overflow int.
-            return uData.star * 10000000 + ((int)color) * 1000000 + uData.level * 100000 + petId;
+            // Weights order star, then color, then level (below 100), then id (below 1000); a
+            // larger id spills into the next digit, and high stars can overflow int.
+            return uData.star * 10000000 + ((int)color) * 1000000 + uData.level * 1000 + petId;
         }
     }
 

@@ -200,7 +200,7 @@ public class Pets : MonoBehaviour
         }
         else
         {
-            return petInfos_CN(_slotType,star);
+            return petInfos_EN(_slotType,star);
         }
     }
     public virtual PetInfos petInfos_CN(PetSlotType _slotType,int star=1)
