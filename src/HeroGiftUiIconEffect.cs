@@ -16,6 +16,7 @@ public class HeroGiftUiIconEffect : MonoBehaviour
         if (!HeroGfitManager.canBuyHeroGift())
         {
             gameObject.SetActive(false);
+            return;
         }
         _heroGiftCantBuy += Handle_HeroGiftCantBuy;
     }

@@ -126,9 +126,8 @@ public class LevelUpTip : MonoBehaviour
 
             hand1.SetActive(true);
 
-            // Rotate adds 90 degrees to the current angle. The other steps set eulerAngles
-            // absolutely.
-            hand1.transform.Rotate(0, 0, 90);
+            // Turned to point left at the back button, set absolutely like the other steps.
+            hand1.transform.eulerAngles = new Vector3(0, 0, -90);
             targetManager.objToTargetPostion(hand1, "backButton");
             // Starts 150 units right of the back button and slides left.
             hand1.transform.localPosition += new Vector3(150, 0, 0);

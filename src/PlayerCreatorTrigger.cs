@@ -76,6 +76,8 @@ public class PlayerCreatorTrigger : MonoBehaviour {
 			// During the level-5 tutorial step the lineup is locked and any drop is undone.
 			if( Manager.TargetLevel == 5 && HelpManager.HasPlayerToBattle == 1 && SlashTools.cancelTutorial == false ) {
                 transform.localPosition = oldPos;
+				shadow.SetActive( true );
+				dragTime = 0f;
 				return;
 			}
 			if( target ) {
@@ -86,6 +88,8 @@ public class PlayerCreatorTrigger : MonoBehaviour {
 				if( manager.isPlayerStandby( gameObject ) && manager.GetStandByPlayerCount() <= 1 ) {
 					transform.localPosition = oldPos;
                     SmallTipsManager.OnShowSmallTip(SmallTipType.NotSelectPlayer);
+					shadow.SetActive( true );
+					dragTime = 0f;
 					return;
 				}
 				ResetPosition();

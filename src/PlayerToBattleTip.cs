@@ -37,6 +37,10 @@ public class PlayerToBattleTip : MonoBehaviour
         if (HelpManager.HasUnlockPlayer == 1)
         {
             gameObject.SetActive(false);
+            // The tip is over: its loop stops and the warrior takes hits again.
+            HOTween.Kill(transform);
+            if (this.warrior)
+                this.warrior.GetComponent<Collider2D>().enabled = true;
             // Setting the flag makes Start deactivate this tip in later scenes.
             HelpManager.HasPlayerToBattle = 1;
         }
@@ -52,8 +56,9 @@ public class PlayerToBattleTip : MonoBehaviour
                 hand.SetActive(true);
 
                 // Loops(-1) repeats forever, restarting at the current position each time. The
-                // tween moves this object, not the hand.
-                HOTween.To(transform, 2f, new TweenParms()
+                // tween moves this object, not the hand; a later opening keeps the running loop.
+                if (!HOTween.IsTweening(transform))
+                    HOTween.To(transform, 2f, new TweenParms()
                      .Prop("position", to.position)
                     .Loops(-1, LoopType.Restart));
                 // Turns off the warrior's collider after 0.02 s so it receives no hits while the

@@ -84,8 +84,8 @@ public class SkillStoneTip : MonoBehaviour
 
         tipHand1.SetActive(true);
 
-        // Rotate adds 90 degrees to the current angle. toMap resets it to zero.
-        tipHand1.transform.Rotate(0, 0, 90);
+        // Turned to point left at the back button. toMap resets it to zero.
+        tipHand1.transform.eulerAngles = new Vector3(0, 0, -90);
         targetManager.objToTargetPostion(tipHand1, "backButton");
         tipHand1.transform.localPosition += new Vector3(150, 0, 0);
         HelpManager.TipMoveLoop_Left(tipHand1.transform, -0.5f);

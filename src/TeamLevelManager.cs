@@ -32,10 +32,9 @@ public class TeamLevelManager : MonoBehaviour
             }
         }
         teamLevel = level;
-        // The raw maximum is saved before the clamp, so 0 can be stored while 1 is displayed.
-        TactilePlayerData.SetInt("TeamLevel", teamLevel);        
         if(teamLevel <= 1 )
             teamLevel = 1;
+        TactilePlayerData.SetInt("TeamLevel", teamLevel);        
         GameObject levelText = GameObject.Find("TeamLevelText");
         if(levelText)
             levelText.GetComponent<Text>().text = (teamLevel).ToString();
