@@ -36,11 +36,14 @@ public class ArenaRewardButton : MonoBehaviour {
 
 	
 	public void ButtonClick(){
-		// Points are spent for every type, but only Coins grants anything here.
+		// Points are spent for every type; Gear grants nothing here. Skill stones are diamonds.
 		if(PlayerData.GetArenaPoints() >= arenaPoints){
 			switch(_type){
 			case type.Coins:
 				PlayerData.SaveCoins(rewardCount,0);
+				break;
+			case type.SkillStones:
+				PlayerData.SaveDiamonds(rewardCount,0);
 				break;
 			case type.Gear:
                 break;

@@ -93,14 +93,14 @@ public class ChestGroup : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Hours only split out when minutes exceed 60, so exactly 3600 seconds gives "00:60:00"; 3661
-	/// gives "01:01:01".
+	/// Hours split out from 60 minutes, so exactly 3600 seconds gives "01:00:00"; 3661 gives
+	/// "01:01:01".
 	/// </summary>
 	private string secondToTime(int second){
 		int hours = 0;
 		int minute = second / 60;
 		int s = second % 60;
-		if (minute > 60){
+		if (minute >= 60){
 			hours = minute / 60;
 			minute = minute % 60;
 		}

@@ -39,6 +39,9 @@ public class ChestManager : MonoBehaviour {
     private int goldOpenCDTime = 600;
     private int diamondOpenCDTime = 79200;
 
+    // One generator for all draws: clock-seeded ones made in the same tick repeat their values.
+    private static System.Random random = new System.Random();
+
 	// Use this for initialization
 	void Start () {
         GameObject go = GameObject.Find("SmallTipCamera(Clone)/Canvas/Tips/Home/PetTip");
@@ -161,8 +164,6 @@ public class ChestManager : MonoBehaviour {
 		GameObject fragment = onceResult.transform.FindChild("Item1").transform.FindChild("fragment").gameObject;
 		
 		List<ChestAwardInfo> infoList = openChest(true, isGold);		
-		// Only Equip rewards get an icon; other types keep the previous sprite while still showing
-		// the count.
 		if(infoList[0].type == ItemType.Equip){
 			EquipData equipData = DataRead.getInstance().getEquipDataManager().getEquipDataById(infoList[0].awardId);		
 			SlashTools.SetSprite(equipIcon, equipData.model);
@@ -171,6 +172,10 @@ public class ChestManager : MonoBehaviour {
 			}else{
 				fragment.SetActive(false);
 			}
+		}else if(infoList[0].type == ItemType.Pet_Fragment){
+			PetData petData = DataRead.getInstance().getPetManager().getPetData(infoList[0].awardId);
+			SlashTools.SetSprite(equipIcon, petData.head);
+			fragment.SetActive(true);
 		}
 		number.text = "" + infoList[0].count;
         //once again 按钮添加跳转对应开始按钮
@@ -179,8 +184,7 @@ public class ChestManager : MonoBehaviour {
         // Listeners are cleared first so repeated results do not stack extra singleButton calls.
         onceAgain.onClick.AddListener(() => singleButton(isGold));
 
-        // Always granted as Equip, whatever type was rolled.
-        DataRead.getInstance().AddResource(ItemType.Equip, infoList[0].awardId, infoList[0].count);
+        DataRead.getInstance().AddResource(infoList[0].type, infoList[0].awardId, infoList[0].count);
 	}
 
 	/**
@@ -289,7 +293,7 @@ public class ChestManager : MonoBehaviour {
 		List<ChestAwardInfo> infoList = new List<ChestAwardInfo>();		
 		if(isOnce){
 			int chestLevel = 0;
-			System.Random rand = new System.Random();
+			System.Random rand = random;
 			// Next(0, 101) yields 0..100 inclusive, so 101 possible values feed the level
 			// thresholds.
 			int ran = rand.Next(0, 101);
@@ -303,7 +307,7 @@ public class ChestManager : MonoBehaviour {
 			infoList.Add(info);
 		}else{
 			int[] randList = getTheRandomList();
-			System.Random rand = new System.Random();
+			System.Random rand = random;
 			// One of the ten slots is replaced by the fixed chest entry from getChestData, the
 			// guaranteed pick for this chest kind.
 			int ran = rand.Next(0, randList.Length);			
@@ -333,7 +337,7 @@ public class ChestManager : MonoBehaviour {
 		for(int i=0; i<randNumber.Length; i++){
 			randNumber[i] = i;
 		}
-		System.Random rand = new System.Random();
+		System.Random rand = random;
 		int[] newRand = new int[10];
 		int temp = 101;
 		for(int i=0; i<10; i++){
@@ -361,9 +365,7 @@ public class ChestManager : MonoBehaviour {
 		}else{
 			wave = cd.diamondTen;
 		}
-		// Several new System.Random instances are created within a short span in a loop; seeded
-		// from the clock, they can give repeated values.
-		System.Random rand = new System.Random();
+		System.Random rand = random;
 		// The reward data holds min and max as strings; max is inclusive, hence the +1 for
 		// Random.Next. Example {"2","5"} gives 2..5.
 		int min = int.Parse(wave[0]);

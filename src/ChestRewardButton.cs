@@ -43,6 +43,8 @@ public class ChestRewardButton : MonoBehaviour
 
     void Start() 
     {
+        // Full colors unless the locked branch below dims them, as after a difficulty change.
+        chest.color = line.color = Color.white;
         if(TactilePlayerData.GetInt(gameObject.name + Manager.difficultyLevel.ToString()) == 0){
             SlashTools.SetSprite(chest, "SmallChest");
             // The chest only unlocks after the preceding level is cleared; otherwise it is dimmed
@@ -67,10 +69,8 @@ public class ChestRewardButton : MonoBehaviour
                     HOTween.Kill(glow);
                     glow.transform.localScale = Vector3.one;
                     HOTween.To(glow, 1, new TweenParms().Prop("localScale",Vector3.one * 1.3f).Loops(-1, LoopType.Yoyo));
-                    // Only enabled inside the glow branch, so a chest without glow stays with
-                    // whatever enabled state it had.
-                    GetComponent<Button>().enabled = true;
                 }
+                GetComponent<Button>().enabled = true;
             }
         }else{
             SlashTools.SetSprite(chest, "SmallChestOpen");

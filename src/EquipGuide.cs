@@ -117,6 +117,9 @@ public class EquipGuide : MonoBehaviour
 						{
 								if (id == equips)
 								{
+										// Drops an earlier item's listener and keeps the close.
+										this.gotoBuy.GetComponent<Button>().onClick.RemoveAllListeners();
+										this.gotoBuy.GetComponent<Button>().onClick.AddListener(() => this.close());
 										// Gift ids pass a GiftManager tab index and scroll y. Hero
 										// weapons pass a hero gift index.
 										if(id == 1205)

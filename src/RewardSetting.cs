@@ -24,12 +24,13 @@ public class RewardSetting : MonoBehaviour {
 
     public void GetReward()
     {
-        // SkillStones and Gears grant nothing here, though the tick is still shown.
+        // Gears grant nothing here, though the tick is still shown. Skill stones are diamonds.
         switch(_type)
         {
             case type.Coins:
                 PlayerData.SaveCoins(rewardCount, 0, GoldCost.UNKNOWN, null);
                 break;
+            case type.SkillStones:
             case type.Keys:
                 PlayerData.SaveDiamonds(rewardCount, 0, DiamondCost.UNKNOWN, null);
                 break;

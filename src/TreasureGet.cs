@@ -15,10 +15,15 @@ public class TreasureGet : MonoBehaviour {
 
 			if(i.num >0){
 				Transform tr = items[indexA].transform;
+				tr.gameObject.SetActive(true);
 				SlashTools.SetSprite (tr.GetComponentInChildren<Image> (), i.getUIImageName ());
 				tr.GetComponentInChildren<Text> ().text = i.num.ToString ();
 				indexA ++;
 			}
+		}
+		// Slots past this collection's rewards are hidden, not left with an earlier one.
+		for (; indexA < items.Length; indexA++) {
+			items[indexA].SetActive(false);
 		}
 	}
 	public void getClick(){

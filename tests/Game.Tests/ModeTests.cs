@@ -149,4 +149,33 @@ public class ModeTests : GameTest
         Assert.Equal(gold.ToString(), TextAt("TreasureCamera(Clone)/Canvas/History/Gold"));
         Assert.Empty(EngineLoop.Exceptions);
     }
+
+    [Fact]
+    public void TreasureCollectShowsOnlyThisHuntsRewards()
+    {
+        // A finished hunt that found gold, diamonds and two HP potions.
+        TactilePlayerData.SetInt("treasure_workStatus", (int)TreasureData.TreasureStatus.Settlement);
+        TactilePlayerData.SetString("treasure_currentAwards", JsonConvertor<System.Collections.Generic.List<string>>.Object2Json(
+            new System.Collections.Generic.List<string> { ItemData.getItem(ItemType.Gold, 0, 300).toJsonStr(),
+                ItemData.getItem(ItemType.Diamond, 0, 4).toJsonStr(), ItemData.getItem(ItemType.Potions, 3001, 2).toJsonStr() }));
+        TactilePlayerData.SetInt("MageisUnlock", 1);
+        BootOnHub();
+        const string hunt = "TreasureCamera(Clone)/Canvas/";
+        Click("UICamera(Clone)/Canvas/Treasure");
+        Click(hunt + "Work");
+        Assert.Equal("2", TextAt(hunt + "Get/Icons/Item3/Num"));
+        Click(hunt + "Get/Collect");
+
+        // The level 1 mage's hunt finds gold only.
+        Click(hunt + "PlayerSelect");
+        Click(hunt + "Select/OK");
+        Click(hunt + "Work");
+        TactilePlayerData.SetInt("treasure_workStartTime", TactilePlayerData.GetInt("treasure_workStartTime") - 6 * 3600);
+        Run("wait 0.5");
+        Click(hunt + "Work");
+        Assert.Equal(Data.getOtherDataManager().treasureData.getCurrentItem(ItemType.Gold).ToString(), TextAt(hunt + "Get/Icons/Item1/Num"));
+        Assert.Null(HostCommands.Find(hunt + "Get/Icons/Item2"));
+        Assert.Null(HostCommands.Find(hunt + "Get/Icons/Item3"));
+        Assert.Empty(EngineLoop.Exceptions);
+    }
 }

@@ -296,4 +296,19 @@ public class ShopTests : GameTest
         Assert.Equal(0, PlayerData.MyDiamonds);
         Assert.Empty(EngineLoop.Exceptions);
     }
+
+    [Fact]
+    public void EquipGuideBuyOpensOnlyTheSelectedItemsGift()
+    {
+        Boot();
+        Click("UICamera(Clone)/Canvas/EquipGuide"); // opens on 1046, sold in the total recharge gift
+        const string guide = "EquipGuideCamera(Clone)/Canvas/";
+        Click(guide + "Items/Weapon/1029"); // the archer's weapon, sold in the archer's hero pack
+        Click(guide + "Info/Buy");
+        Run("wait 0.5");
+        Assert.Equal("弓箭手特惠大礼包", TextAt("HeroGiftCamera(Clone)/Canvas/Desc"));
+        Assert.Null(HostCommands.Find("GiftCamera(Clone)"));
+        Assert.Null(HostCommands.Find("EquipGuideCamera(Clone)"));
+        Assert.Empty(EngineLoop.Exceptions);
+    }
 }
