@@ -133,7 +133,7 @@ public class ArenaGroup : MonoBehaviour {
 			if(timeSpan.TotalSeconds < 0){
 				SaveTargetDate((long)nowS);
 
-				ArenaLevel[] levels = GetComponentsInChildren<ArenaLevel>();
+				ArenaLevel[] levels = GetComponentsInChildren<ArenaLevel>(true);
 				foreach(ArenaLevel level in levels){
 					level.ResetChallengeTimes();
 				}

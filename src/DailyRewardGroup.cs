@@ -28,9 +28,8 @@ public class DailyRewardGroup : MonoBehaviour {
                 totalSeconds = DataRead.getInstance().getOtherDataManager().timeData.getTimeStamp();
                 DateTime compareTime = SlashTools.UnixTimeStampToDateTime(totalSeconds);
                 DateTime lastTime = GetLastDate();
-                // Compares day of year only, so the same day in different years counts as already
-                // claimed.
-                if (compareTime.DayOfYear != lastTime.DayOfYear)                
+                // Compares the whole date, so any other day than the last claim's is a new day.
+                if (compareTime.Date != lastTime.Date)                
                     CheckServerTime(true);
             }
         }
@@ -89,7 +88,7 @@ public class DailyRewardGroup : MonoBehaviour {
         DateTime compareTime = SlashTools.UnixTimeStampToDateTime(totalSeconds);
         DateTime lastTime = GetLastDate();
 
-        if (compareTime.DayOfYear != lastTime.DayOfYear)
+        if (compareTime.Date != lastTime.Date)
         {
             rewardButton.SetActive(true);
         }

@@ -72,8 +72,9 @@ public class DifficultySelector : MonoBehaviour
                     lock2.SetActive(true);
                 }
 
-                // Only the first tip follows its lock; tip2 is never toggled here.
+                // Each tip follows its lock.
                 tip1.SetActive(lock1.activeSelf);
+                tip2.SetActive(lock2.activeSelf);
             }
         }
         else

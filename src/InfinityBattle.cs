@@ -152,7 +152,7 @@ public class InfinityBattle : MonoBehaviour {
     {
         string[] teamKeys = new string[]{ "PlayerCreator1", "PlayerCreator2", "PlayerCreator3"};
         string[] teamNames = new string[] { TactilePlayerData.GetString(teamKeys[0]), TactilePlayerData.GetString(teamKeys[1]), TactilePlayerData.GetString(teamKeys[2])};
-        
+        canBattlePlayer = 0;
         canBattlePlayer += checkSpecialHead(MageHead, teamNames);
         canBattlePlayer += checkSpecialHead(AssassinHead, teamNames);
         canBattlePlayer += checkSpecialHead(ArcherHead, teamNames);
@@ -160,6 +160,7 @@ public class InfinityBattle : MonoBehaviour {
     }
     int checkSpecialHead(GameObject head, string[] positionName){
         string headName = head.name;
+        head.transform.FindChild("icon").GetComponent<Image>().color = Color.white;
         if(headName == positionName[0] || headName == positionName[1] || headName == positionName[2])
         {
             head.transform.FindChild("select").gameObject.SetActive(true);

@@ -65,6 +65,7 @@ public class LevelButton : MonoBehaviour
             {
 
                 SlashTools.SetSprite(buttonSprite, "pass_Arena_open");
+                HOTween.Kill(transform);
                 transform.localScale = Vector3.one * 1.2f;
                 GetComponent<Button>().enabled = false;
             }
@@ -122,6 +123,8 @@ public class LevelButton : MonoBehaviour
                     if (infos.levelType == LevelInfos.LevelType.Box)
                     {
                         SlashTools.SetSprite(buttonSprite, "pass_Arena_locked");
+                        HOTween.Kill(transform);
+                        IconScaleAni();
                     }
                     GetComponent<Button>().enabled = false;
                 }

@@ -87,10 +87,10 @@ public class NextFloorGate : MonoBehaviour {
     }
     public void NextFloorButton()
     {
-        if (Manager.levelInfo.levelType == LevelInfos.LevelType.Infinity)//利用无尽模式
+        if (!isClick && Manager.levelInfo.levelType == LevelInfos.LevelType.Infinity)//利用无尽模式
         {
-            // In endless mode the step count goes up on every call, before the isClick check, so
-            // repeated calls keep raising it.
+            // In endless mode the step count goes up once per floor change, with the gate
+            // animation that isClick lets run once.
             PlayerData.setCurInfinityBattleStep(PlayerData.getCurInfinityBattleStep() + 1);
         }
         if (!isClick)

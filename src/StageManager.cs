@@ -55,6 +55,7 @@ public class StageManager : MonoBehaviour
             {
                 Destroy(levelTips[i]);
             }
+            levelTips.Clear();
         }
     }
 

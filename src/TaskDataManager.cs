@@ -24,8 +24,8 @@ public class TaskData {
     /// </summary>
     public bool isComplete() {
         int eCount = getRecordCount();
-        // Strictly greater: with value 5 the task needs a count of 6.
-        return eCount > value;
+        // With value 5 the task is complete at a count of 5.
+        return eCount >= value;
     }
 
     /// <summary>

@@ -38,6 +38,23 @@ public class ModeTests : GameTest
     }
 
     [Fact]
+    public void J20_InfinityFloorCountsOnceWhenNextIsPressedAgainDuringTheGates()
+    {
+        BootOnHub();
+        Click("UICamera(Clone)/Canvas/Infinity");
+        Click("UICamera(Clone)/Canvas/InfinityBattle/Group/Start");
+        Run("wait 1");
+        foreach (Players hero in Object.FindObjectsOfType<Players>()) hero.player.hpMax = hero.player.hp = 100000; // the floor must be won
+        Click("Level/UiManager/AutoFight");
+        for (int i = 0; i < 600 && PlayerData.getCurInfinityBattleStep() < 2; i++) Run("wait 0.1"); // the gates close on floor 1's end
+        HostCommands.Find("Level/NextFloorGate/NextFloorButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke(); // pressed again
+        Run("wait 3");
+        Assert.Equal(2, PlayerData.getCurInfinityBattleStep());
+        Assert.Equal("当前层数:2", TextAt("Level/NextFloorGate/Step"));
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
     public void J21_TowerFloorOpensTheLevelInfoAndItsFightUsesADailyTry()
     {
         BootOnHub();
@@ -100,6 +117,24 @@ public class ModeTests : GameTest
         Assert.Equal(Manager.coins, PlayerData.MyCoins);
         Assert.Equal(2, Data.getBackpackManager().getPropCount(ItemType.Equip, 1501)); // pass row 20001: equip 1501 x2 at rate 100
         Assert.Equal("x 2", TextAt("BattleUICamera(Clone)/Canvas/Victroy/RewardGround/Item1/number"));
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void J22_ArenaTriesComeBackWhenTheDayTurnsWithThePanelClosed()
+    {
+        TactilePlayerData.SetInt("Arena2Init", 1);
+        TactilePlayerData.SetInt("Arena2ChallengeTimes", 1); // two tries used today
+        Data.getPassDataManager().setClear(5, 0, 3);
+        BootOnHub();
+        Click("UICamera(Clone)/Canvas/Arena");
+        Assert.Equal("1", TextAt("UICamera(Clone)/Canvas/ArenaGroup/Group/Arena2/Times"));
+        Click("UICamera(Clone)/Canvas/ArenaGroup/Group/Close");
+        TactilePlayerData.SetString("ArenaTargetDate", System.DateTime.Now.AddSeconds(1).ToString("yyyy-MM-dd HH:mm:ss")); // the day turns in a second
+        Run("wait 3");
+        Assert.Equal(3, PlayerData.GetChallengeTimes("Arena2"));
+        Click("UICamera(Clone)/Canvas/Arena");
+        Assert.Equal("3", TextAt("UICamera(Clone)/Canvas/ArenaGroup/Group/Arena2/Times"));
         Assert.Empty(EngineLoop.Exceptions);
     }
 
