@@ -73,6 +73,7 @@ public class Archer : Players
 			StartCoroutine(Skill02());
 			break;
 			case SkillType.Skill03:
+			Skill03();
 			break;
 		}
 		AnalyseUtil.useSkill("archer",skillType.ToString());

@@ -6,29 +6,29 @@ public class BattleContext :MonoBehaviour {
 	/// Only one enemy is marked as the attack target at a time.
 	/// </summary>
 	private Enemys targetEnemy;
-	private static BattleContext instance = new BattleContext();
+	private static BattleContext instance;
 	public static BattleContext Instance(){
 		return instance;
 	}
 	
 	/// <summary>
-	/// Marks the new target before clearing the old one. Reselecting the same enemy marks it, then
-	/// clears it.
+	/// Marks the new target before clearing the old one. Reselecting the same enemy keeps its mark.
 	/// </summary>
 	public void selectAttackEnemy(Enemys target){
 		if(target){
 			target.TargetRedSwitch(true,false);
 		}
-		if(targetEnemy!=null){
+		if(targetEnemy!=null && targetEnemy!=target){
 			targetEnemy.clearTarget();
 		}
 		this.targetEnemy = target;
 	}
 	
 	/// <summary>
-	/// Opens the battle HUD and the small tip screen when the battle starts.
+	/// Becomes the instance and opens the battle HUD and the small tip screen when the battle starts.
 	/// </summary>
 	void Start () {
+		instance = this;
 		UIController.Instance.showBattleUICamare ();
 		UIController.Instance.showSmallTipCamera ();
 	}

@@ -155,8 +155,9 @@ public class EnemyManager : MonoBehaviour
             }
             else 
             {
-                enemys.Remove(activieEnemy.gameObject);
-                enemyActivates.Remove(activieEnemy.gameObject);
+                enemys.Remove(enemyActivates[0]);
+                enemyActivates.RemoveAt(0);
+                OnEnemyFight();
             }
         }
     }

@@ -81,9 +81,8 @@ public class Enemys : MonoBehaviour
             isBoss = monsterData.isBoss == 1 ? true : false;
         }
         // Harder difficulty doubles the stats and adds a flat bonus. For example, hp 100 becomes
-        // 800 and damage 10..20 becomes 80..100. This line reads monsterData.id, so it needs the
-        // lookup to succeed.
-        if (Manager.difficultyLevel > 0 && monsterData.id != 2001)
+        // 800 and damage 10..20 becomes 80..100. Only the monster with id 2001 is left as it is.
+        if (Manager.difficultyLevel > 0 && (monsterData == null || monsterData.id != 2001))
         {
             hp = (int)(hp * 2.0f + 600);
             danmage = new Vector2(danmage.x * 2.0f + 60, danmage.y * 2.0f + 60);
@@ -103,7 +102,7 @@ public class Enemys : MonoBehaviour
         localization = GetComponent<CharacterLocalization>();
         // This adds the range coinsDropTimes-2 to coinsDropTimes, the same range DropCoins can
         // roll.
-        Manager.levelInfo.coinsReward += new Vector2(coinsDropTimes - 2, coinsDropTimes);
+        Manager.levelInfo.coinsReward += new Vector2(Mathf.Max(0, coinsDropTimes - 2), coinsDropTimes);
     }
     public virtual void OnStart()
     {
@@ -513,8 +512,8 @@ public class Enemys : MonoBehaviour
     private void DropCoins()
     {
         // The integer Range excludes its upper bound, so this gives coinsDropTimes-2 to
-        // coinsDropTimes.
-        int times = UnityEngine.Random.Range(coinsDropTimes-2,coinsDropTimes+1);
+        // coinsDropTimes, and never less than 0.
+        int times = Mathf.Max(0, UnityEngine.Random.Range(coinsDropTimes-2,coinsDropTimes+1));
         PetsManager.OnPetSpawnCoins(times);
         int[] numbers = getConiAndBagNumber();
         StartCoroutine(DropCoin(numbers, times));

@@ -129,6 +129,7 @@ public class Mage : Players {
             Skill02();
                 break;
             case SkillType.Skill03:
+            Skill03();
             break;
         }
 		AnalyseUtil.useSkill("mage",skillType.ToString());

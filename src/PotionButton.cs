@@ -79,6 +79,7 @@ public class PotionButton : MonoBehaviour
             Players targetPlayerScript = targetPlayer.GetComponent<Players>();
             if (targetPlayerScript)
             {
+                int timesLeft = potionManager.curPotionTime;
                 // Heal and SP potions need the Player tag; revive needs only a Players component
                 // and a target with hp at or below 0.
                 if (_type == PotionType.HpPotion && targetPlayer.tag.Equals("Player"))
@@ -111,12 +112,14 @@ public class PotionButton : MonoBehaviour
                         potionManager.usePotion();
                     }
                 }
-                // These steps run whenever the target has a Players component, even when no potion
-                // was used, so mission progress can rise without a use.
                 count.text = "x" + PotionManager.GetPotionCount(_type).ToString();
                 targetPlayer = null;
-                Manager.Level.OnOpenPotionBag(false);
-                MissionManager.addMissionProgress(TaskType.Use_Potions, 1);
+                // The bag closes and the mission counts only when a potion was used.
+                if (potionManager.curPotionTime < timesLeft)
+                {
+                    Manager.Level.OnOpenPotionBag(false);
+                    MissionManager.addMissionProgress(TaskType.Use_Potions, 1);
+                }
             }
         }
     }

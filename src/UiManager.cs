@@ -94,13 +94,13 @@ public class UiManager : MonoBehaviour
     }
     IEnumerator AddExp(int _exp)
     {
-        float exp = Manager.exp;
+        exp = Manager.exp;
         Holoville.HOTween.HOTween.To(this, 1.0f, "exp", _exp);
         while (Holoville.HOTween.HOTween.IsTweening(this))
         {
             expText.text = exp.ToString();
+            yield return null;
         }
-        yield return null;
     }
 
     void OnDisable()

@@ -116,7 +116,7 @@ public class warrior : Players
                 StartCoroutine(Skill02());
                 break;
             case SkillType.Skill03:
-                // Skill03 has no case here, so no action coroutine is started for it.
+                StartCoroutine(Skill03());
                 break;
         }
         AnalyseUtil.useSkill("warrior", skillType.ToString());

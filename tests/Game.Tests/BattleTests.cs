@@ -201,6 +201,34 @@ public class BattleTests : GameTest
     }
 
     [Fact]
+    public void AutoFightUsesAnUnlockedDefaultThirdSkillAndHandsTheTurnOn()
+    {
+        foreach (Characters c in new[] { Characters.Warrior, Characters.Mage, Characters.Archer }) {
+            TactilePlayerData.SetInt(c + "Skill03Level", 1);
+            PlayerData.SetDefaultSkill(c, SkillType.Skill03);
+        }
+        EnterLevel(6, 4, "Warrior", "Mage", "Archer");
+        Players[] heroes = { HeroIn(1, "Warrior"), HeroIn(2, "Mage"), HeroIn(3, "Archer") };
+        List<string> used = new List<string>();
+        foreach (Players hero in heroes) {
+            hero.player.sp = 100f;
+            hero.ani.state.Start += (state, track) => { if (state.ToString() == "Skill03") used.Add(hero.name); };
+        }
+        int enemyTurns = 0;
+        Manager.Level.EnemyTrunHandler count = () => enemyTurns++;
+        Manager.Level._enemyTrun += count;
+        try {
+            Click("Level/UiManager/AutoFight");
+            WaitUntil(() => enemyTurns > 0);
+        } finally {
+            Manager.Level._enemyTrun -= count;
+        }
+        Assert.Equal(new[] { "Warrior", "Mage", "Archer" }, used);
+        Assert.All(heroes, h => Assert.Equal(0f, h.player.sp));
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
     public void DraggingAnHpPotionOntoAHeroHealsItAndUsesThePotion()
     {
         TactilePlayerData.SetInt("PotionCountHpPotion", 2);
@@ -216,6 +244,19 @@ public class BattleTests : GameTest
         Assert.Equal(2, potion.potionManager.curPotionTime);
         Assert.Equal(1, PlayerData.getMissionProgressByType(TaskType.Use_Potions));
         Assert.Contains("Level/UiManager/PotionButton/HpPotion/Count  \"x1\"", Run("show"));
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void DroppingARevivePotionOnALivingHeroUsesNothingAndCountsNoMission()
+    {
+        TactilePlayerData.SetInt("PotionCountResurgencePotion", 1);
+        EnterLevel(6, 4);
+        Click("BattleUICamera(Clone)/Canvas/PotionBag");
+        Assert.StartsWith("dragged", Run("drag Level/UiManager/PotionButton/ResurgencePotion " + Hero));
+
+        Assert.Equal(1, PotionManager.GetPotionCount(PotionType.ResurgencePotion));
+        Assert.Equal(0, PlayerData.getMissionProgressByType(TaskType.Use_Potions));
         Assert.Empty(EngineLoop.Exceptions);
     }
 
