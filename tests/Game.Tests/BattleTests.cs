@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issues 5 and 6: the battle scene "Level". Each test boots the game, enters a level as the level
+/// The battle scene "Level". Each test boots the game, enters a level as the level
 /// screen's fight button does and plays it through the host's commands.
 /// </summary>
 public class BattleTests : GameTest

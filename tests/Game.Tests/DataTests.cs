@@ -4,7 +4,7 @@ using System.Linq;
 using Xunit;
 
 /// <summary>
-/// Issue 3: tables through DataRead, saves through TactilePlayerData, rewards, timers and money.
+/// Tables through DataRead, saves through TactilePlayerData, rewards, timers and money.
 /// </summary>
 public class DataTests : GameTest
 {

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Heroes and equipment (jobs J24 to J33), from the start command through the hub's screens as the
+/// Heroes and equipment, from the start command through the hub's screens as the
 /// player clicks them.
 /// </summary>
 public class HeroTests : GameTest
@@ -35,7 +35,7 @@ public class HeroTests : GameTest
     }
 
     [Fact]
-    public void J24_DraggedHeroJoinsTheLineupAndEachHeroStaysOneObject()
+    public void DraggedHeroJoinsTheLineupAndEachHeroStaysOneObject()
     {
         TactilePlayerData.SetInt("MageisUnlock", 1);
         Boot();
@@ -51,7 +51,7 @@ public class HeroTests : GameTest
     }
 
     [Fact]
-    public void J24_TeamLevelShowsOnEnteringTheHub()
+    public void TeamLevelShowsOnEnteringTheHub()
     {
         TactilePlayerData.SetInt("Warriorlv", 5); // level 6
         Boot();
@@ -60,7 +60,7 @@ public class HeroTests : GameTest
     }
 
     [Fact]
-    public void J25_HeroScreenSwitchesTabsAndHeroes()
+    public void HeroScreenSwitchesTabsAndHeroes()
     {
         OpenHeroScreen();
         Assert.NotNull(HostCommands.Find(Info + "CharacterEquip"));
@@ -82,7 +82,7 @@ public class HeroTests : GameTest
     }
 
     [Fact]
-    public void J26_UnlockingAHeroCostsItsPriceAndLetsItJoinTheLineup()
+    public void UnlockingAHeroCostsItsPriceAndLetsItJoinTheLineup()
     {
         TactilePlayerData.SetInt("MyCoins", 2500);
         OpenHeroScreen();
@@ -102,7 +102,7 @@ public class HeroTests : GameTest
     }
 
     [Fact]
-    public void J27_StatPointsAreSpentOneByOneAndAResetGivesThemBackForDiamonds()
+    public void StatPointsAreSpentOneByOneAndAResetGivesThemBackForDiamonds()
     {
         TactilePlayerData.SetInt("Warriorlv", 2); // level 3
         TactilePlayerData.SetInt("WarriorspPoint", 2);
@@ -123,7 +123,7 @@ public class HeroTests : GameTest
     }
 
     [Fact]
-    public void J28_ALockedSkillIsBoughtWithSkillStonesAndMadeTheDefault()
+    public void ALockedSkillIsBoughtWithSkillStonesAndMadeTheDefault()
     {
         TactilePlayerData.SetInt("MyDiamonds", 25);
         OpenHeroScreen();
@@ -145,7 +145,7 @@ public class HeroTests : GameTest
     }
 
     [Fact]
-    public void J29_J30_ABackpackItemIsInspectedWornAndTakenOff()
+    public void ABackpackItemIsInspectedWornAndTakenOff()
     {
         Data.AddResource(ItemType.Equip, 1001, 1); // a weapon the Warrior may wear
         OpenHeroScreen();
@@ -168,7 +168,7 @@ public class HeroTests : GameTest
     }
 
     [Fact]
-    public void J31_AnItemIsUpgradedWithTheExperienceOfItsFeedItems()
+    public void AnItemIsUpgradedWithTheExperienceOfItsFeedItems()
     {
         TactilePlayerData.SetInt("MyCoins", 100);
         Data.AddResource(ItemType.Equip, 1046, 1);
@@ -195,7 +195,7 @@ public class HeroTests : GameTest
     }
 
     [Fact]
-    public void J31_AnItemPutOnTheStrengthenSlotBecomesTheUpgradeTarget()
+    public void AnItemPutOnTheStrengthenSlotBecomesTheUpgradeTarget()
     {
         Data.AddResource(ItemType.Equip, 1046, 1);
         OpenHeroScreen();
@@ -211,7 +211,7 @@ public class HeroTests : GameTest
     }
 
     [Fact]
-    public void J32_AdvancingAStarSpendsItsFragmentsAndCoins()
+    public void AdvancingAStarSpendsItsFragmentsAndCoins()
     {
         TactilePlayerData.SetInt("MyCoins", 1200);
         Data.AddResource(ItemType.Equip, 1325, 1); // its fragment is 1601
@@ -231,7 +231,7 @@ public class HeroTests : GameTest
     }
 
     [Fact]
-    public void J33_EquipmentGuideShowsWhereAnItemDropsAndLeadsToThatLevel()
+    public void EquipmentGuideShowsWhereAnItemDropsAndLeadsToThatLevel()
     {
         Data.getPassDataManager().setClear(1, Manager.difficultyLevel, 3);
         Boot();

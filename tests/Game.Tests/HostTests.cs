@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 10: the start command shows and takes what a touch screen does.
+/// The start command shows and takes what a touch screen does.
 /// </summary>
 public class HostTests : GameTest
 {

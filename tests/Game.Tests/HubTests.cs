@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Issue 4: the event hubs and helpers, through the screens that raise and hear them.
+/// The event hubs and helpers, through the screens that raise and hear them.
 /// </summary>
 public class HubTests : GameTest
 {

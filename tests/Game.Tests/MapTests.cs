@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Wave 2: the campaign map (LevelCamera) and the first-run tutorial into level 1, played from the
+/// The campaign map (LevelCamera) and the first-run tutorial into level 1, played from the
 /// start through the host's commands.
 /// </summary>
 public class MapTests : GameTest
@@ -23,7 +23,7 @@ public class MapTests : GameTest
     }
 
     [Fact]
-    public void J49_FreshSaveIsLedFromHomeIntoLevel1()
+    public void FreshSaveIsLedFromHomeIntoLevel1()
     {
         Scenes.Boot();
         Run("wait 1");
@@ -52,7 +52,7 @@ public class MapTests : GameTest
     }
 
     [Fact]
-    public void J49_ModeHelpShowsOverTheHubUntilClosed()
+    public void ModeHelpShowsOverTheHubUntilClosed()
     {
         Boot(7);
         Run("click UICamera(Clone)/Canvas/Infinity");
@@ -65,7 +65,7 @@ public class MapTests : GameTest
     }
 
     [Fact]
-    public void J04_PickingALevelShowsItsNameStarsCostAndRewards()
+    public void PickingALevelShowsItsNameStarsCostAndRewards()
     {
         OpenMap(7, 3, 3, 2, 3, 3, 3);
         Assert.Null(HostCommands.Find("UICamera(Clone)"));
@@ -91,7 +91,7 @@ public class MapTests : GameTest
     }
 
     [Fact]
-    public void J04_PressingARewardIconShowsItsItem()
+    public void PressingARewardIconShowsItsItem()
     {
         OpenMap(7, 3, 3);
         Click(Map + "Map/3");
@@ -105,7 +105,7 @@ public class MapTests : GameTest
     }
 
     [Fact]
-    public void J05_FightSpendsTheLevelsEnergyAndEntersTheBattle()
+    public void FightSpendsTheLevelsEnergyAndEntersTheBattle()
     {
         OpenMap(7, 3, 3, 3, 3, 3, 3);
         Run("click " + Map + "Map/4");
@@ -119,7 +119,7 @@ public class MapTests : GameTest
     }
 
     [Fact]
-    public void J10_TooLittleEnergyOffersARefillBoughtWithDiamonds()
+    public void TooLittleEnergyOffersARefillBoughtWithDiamonds()
     {
         TactilePlayerData.SetInt("energyValue", 4);
         TactilePlayerData.SetInt("MyDiamonds", 70);
@@ -150,7 +150,7 @@ public class MapTests : GameTest
     }
 
     [Fact]
-    public void J06_SweepingAThreeStarLevelPaysItsCoinsAndExperience()
+    public void SweepingAThreeStarLevelPaysItsCoinsAndExperience()
     {
         OpenMap(7, 3, 3, 3, 3, 3, 3);
         int coins = PlayerData.MyCoins;
@@ -174,7 +174,7 @@ public class MapTests : GameTest
     }
 
     [Fact]
-    public void J07_OpeningTheBoxLevelGrantsItsGiftAndClearsIt()
+    public void OpeningTheBoxLevelGrantsItsGiftAndClearsIt()
     {
         OpenMap(6, 3, 3, 3, 3, 3);
         int coins = PlayerData.MyCoins;
@@ -191,7 +191,7 @@ public class MapTests : GameTest
     }
 
     [Fact]
-    public void J08_RouteChestOpensOnceItsLevelIsClearedAndStaysOpen()
+    public void RouteChestOpensOnceItsLevelIsClearedAndStaysOpen()
     {
         // The chest follows level 3.
         OpenMap(7, 3, 3);
@@ -210,7 +210,7 @@ public class MapTests : GameTest
     }
 
     [Fact]
-    public void J03_HardDifficultyOpensAtTeamLevel20AndGivesTheMapItsOwnProgress()
+    public void HardDifficultyOpensAtTeamLevel20AndGivesTheMapItsOwnProgress()
     {
         TactilePlayerData.SetInt("Warriorlv", 19);
         TactilePlayerData.SetInt("Chest10", 1);

@@ -4,14 +4,14 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Daily and meta jobs (J43-J51), played from the hub as the start command does.
+/// Daily and meta screens, played from the hub as the start command does.
 /// </summary>
 public class MetaTests : GameTest
 {
     const string Daily = "TipCamera(Clone)/Canvas/DailyReward/Group";
 
     [Fact]
-    public void J43_DailyRewardIsClaimedOncePerServerDay()
+    public void DailyRewardIsClaimedOncePerServerDay()
     {
         BootOnHub();
         Click("UICamera(Clone)/Canvas/DailyReward");
@@ -32,7 +32,7 @@ public class MetaTests : GameTest
     }
 
     [Fact]
-    public void J43_SignInPanelOpensAtLaunchOnANewServerDay()
+    public void SignInPanelOpensAtLaunchOnANewServerDay()
     {
         TactilePlayerData.SetString("DailyLastDate", DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss"));
         Boot();
@@ -43,7 +43,7 @@ public class MetaTests : GameTest
     const string Row = "MissionCamera(Clone)/Canvas/Content/Mission(Clone)";
 
     [Fact]
-    public void J44_MissionIsClaimedThenGoToOpensItsScreen()
+    public void MissionIsClaimedThenGoToOpensItsScreen()
     {
         BootOnHub();
         PlayerData.SaveCoins(1000);
@@ -77,7 +77,7 @@ public class MetaTests : GameTest
     const string Pets = "PetCamera(Clone)/Canvas";
 
     [Fact]
-    public void J45_PetScreenOpensAtTeamLevelSixWithEmptySlotsLocked()
+    public void PetScreenOpensAtTeamLevelSixWithEmptySlotsLocked()
     {
         BootOnHub();
         Run("click UICamera(Clone)/Canvas/Pet");
@@ -95,7 +95,7 @@ public class MetaTests : GameTest
     const string Setting = "BattleUICamera(Clone)/Canvas/SettingGroup/Group";
 
     [Fact]
-    public void J47_SettingsChangeHeadNameAndVolume()
+    public void SettingsChangeHeadNameAndVolume()
     {
         BootOnHub();
         EnterBattle();
@@ -121,7 +121,7 @@ public class MetaTests : GameTest
     }
 
     [Fact]
-    public void J48_RankShowsTheReportedPowerAfterAHeroChanges()
+    public void RankShowsTheReportedPowerAfterAHeroChanges()
     {
         BootOnHub();
         Assert.True(CombatPowerManager.GetCombatPower() > 0);
@@ -139,7 +139,7 @@ public class MetaTests : GameTest
     }
 
     [Fact]
-    public void J48_RankShowsPowerAndTeamLevelAsItOpens()
+    public void RankShowsPowerAndTeamLevelAsItOpens()
     {
         TactilePlayerData.SetInt("Warriorlv", 5); // level 6
         Boot();
@@ -150,7 +150,7 @@ public class MetaTests : GameTest
     }
 
     [Fact]
-    public void J51_ServerTimeIsFetchedAgainOnceTheNetworkIsBack()
+    public void ServerTimeIsFetchedAgainOnceTheNetworkIsBack()
     {
         Run("network off");
         BootOnHub();

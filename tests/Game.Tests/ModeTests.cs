@@ -2,13 +2,13 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Wave 2, game modes (J20-J23): each test boots the game past the tutorial and plays the mode
+/// Game modes: each test boots the game past the tutorial and plays the mode
 /// from the hub through the host's commands.
 /// </summary>
 public class ModeTests : GameTest
 {
     [Fact]
-    public void J20_InfinityBattleRunsFromTheHubAndItsBoxesPayTheReachedStep()
+    public void InfinityBattleRunsFromTheHubAndItsBoxesPayTheReachedStep()
     {
         BootOnHub();
         Click("UICamera(Clone)/Canvas/Infinity");
@@ -38,7 +38,7 @@ public class ModeTests : GameTest
     }
 
     [Fact]
-    public void J20_InfinityFloorCountsOnceWhenNextIsPressedAgainDuringTheGates()
+    public void InfinityFloorCountsOnceWhenNextIsPressedAgainDuringTheGates()
     {
         BootOnHub();
         Click("UICamera(Clone)/Canvas/Infinity");
@@ -55,7 +55,7 @@ public class ModeTests : GameTest
     }
 
     [Fact]
-    public void J21_TowerFloorOpensTheLevelInfoAndItsFightUsesADailyTry()
+    public void TowerFloorOpensTheLevelInfoAndItsFightUsesADailyTry()
     {
         BootOnHub();
         Click("UICamera(Clone)/Canvas/Tower"); // the tower panel opens over the level map
@@ -79,7 +79,7 @@ public class ModeTests : GameTest
     }
 
     [Fact]
-    public void J22_ArenaOpensOnTheServerTimeAndItsLevelCostsDiamondsAndATry()
+    public void ArenaOpensOnTheServerTimeAndItsLevelCostsDiamondsAndATry()
     {
         TactilePlayerData.SetInt("MyDiamonds", 20);
         Data.getPassDataManager().setClear(5, 0, 3); // the arena's lock is lifted
@@ -101,7 +101,7 @@ public class ModeTests : GameTest
     }
 
     [Fact]
-    public void J22_AWonArenaLevelPaysItsGoldAndItsReward()
+    public void AWonArenaLevelPaysItsGoldAndItsReward()
     {
         TactilePlayerData.SetInt("MyDiamonds", 5);
         Data.getPassDataManager().setClear(5, 0, 3); // the arena's lock is lifted
@@ -121,7 +121,7 @@ public class ModeTests : GameTest
     }
 
     [Fact]
-    public void J22_ArenaTriesComeBackWhenTheDayTurnsWithThePanelClosed()
+    public void ArenaTriesComeBackWhenTheDayTurnsWithThePanelClosed()
     {
         TactilePlayerData.SetInt("Arena2Init", 1);
         TactilePlayerData.SetInt("Arena2ChallengeTimes", 1); // two tries used today
@@ -139,7 +139,7 @@ public class ModeTests : GameTest
     }
 
     [Fact]
-    public void J22_ArenaIsLockedUntilTheLastTutorialLevelIsCleared()
+    public void ArenaIsLockedUntilTheLastTutorialLevelIsCleared()
     {
         BootOnHub();
         Assert.Contains("ArenaLock", Run("click UICamera(Clone)/Canvas/Arena")); // the lock takes the touch
@@ -157,7 +157,7 @@ public class ModeTests : GameTest
     }
 
     [Fact]
-    public void J23_TreasureHuntSendsAnIdleHeroAndPaysItsAwardsWhenItEnds()
+    public void TreasureHuntSendsAnIdleHeroAndPaysItsAwardsWhenItEnds()
     {
         TactilePlayerData.SetInt("MageisUnlock", 1);
         BootOnHub();

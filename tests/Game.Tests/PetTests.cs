@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 11: the pet screen (J45), played from the hub as the start command does.
+/// The pet screen, played from the hub as the start command does.
 /// </summary>
 public class PetTests : GameTest
 {
@@ -24,7 +24,7 @@ public class PetTests : GameTest
     }
 
     [Fact]
-    public void J45_PetIsUpgradedSentToBattleReleasedAndAnotherHatched()
+    public void PetIsUpgradedSentToBattleReleasedAndAnotherHatched()
     {
         OpenPetScreen(5000);
         Assert.Equal("Wolf pup", TextAt(Slot1 + "/Name"));

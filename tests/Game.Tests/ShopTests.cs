@@ -4,8 +4,8 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Issues 5 and 6: dismantling an item from the backpack, and a store purchase through the billing
-/// stand-in, on the screens' views as the player clicks them. Then the shop and economy jobs, each
+/// Dismantling an item from the backpack, and a store purchase through the billing
+/// stand-in, on the screens' views as the player clicks them. Then the shop and economy screens, each
 /// played from the start as the host's commands play it.
 /// </summary>
 public class ShopTests : GameTest
@@ -64,7 +64,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void J09_MapEquipShopLightsOnceTheLevelBeforeItIsCleared()
+    public void MapEquipShopLightsOnceTheLevelBeforeItIsCleared()
     {
         Boot();
         Click("UICamera(Clone)/Canvas/Level");
@@ -83,7 +83,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void J34_ChestFromTheLostBattleOpensFreeThenForCoins()
+    public void ChestFromTheLostBattleOpensFreeThenForCoins()
     {
         TactilePlayerData.SetInt("MyCoins", 9000);
         Boot();
@@ -115,7 +115,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void J35_BlackMarketSellsEachSlotOnceAndKeepsItSold()
+    public void BlackMarketSellsEachSlotOnceAndKeepsItSold()
     {
         TactilePlayerData.SetInt("MyCoins", 600);
         Boot();
@@ -138,7 +138,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void J36_StoreFromTheHubSellsItemsForDiamonds()
+    public void StoreFromTheHubSellsItemsForDiamonds()
     {
         TactilePlayerData.SetInt("MyDiamonds", 40);
         Boot();
@@ -156,7 +156,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void J37_PotionShopSellsUpToTheCapAndDiamondsRaiseIt()
+    public void PotionShopSellsUpToTheCapAndDiamondsRaiseIt()
     {
         TactilePlayerData.SetInt("MyCoins", 300);
         TactilePlayerData.SetInt("MyDiamonds", 50);
@@ -185,7 +185,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void J38_StoreExchangesDiamondsForCoins()
+    public void StoreExchangesDiamondsForCoins()
     {
         TactilePlayerData.SetInt("MyDiamonds", 15);
         Boot();
@@ -200,7 +200,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void J39_NotEnoughCoinsPromptLeadsToTheStoresCoinTab()
+    public void NotEnoughCoinsPromptLeadsToTheStoresCoinTab()
     {
         Boot();
         Click("UICamera(Clone)/Canvas/Chest");
@@ -217,7 +217,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void J40_GiftsAreReceivedOnceTheirRechargeIsReached()
+    public void GiftsAreReceivedOnceTheirRechargeIsReached()
     {
         Boot();
         Click("UICamera(Clone)/Canvas/Gift");
@@ -246,7 +246,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void J41_HeroGiftPopsUpAtLevelFiveAndOnlyAPaidPurchaseGrantsIt()
+    public void HeroGiftPopsUpAtLevelFiveAndOnlyAPaidPurchaseGrantsIt()
     {
         TactilePlayerData.SetInt("Warriorlv", 4); // the warrior is at level 5
         Boot();
@@ -272,7 +272,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void J42_NewbiePackageButtonStaysUntilThePackageIsBought()
+    public void NewbiePackageButtonStaysUntilThePackageIsBought()
     {
         Boot();
         const string newbie = "UICamera(Clone)/Canvas/PackageGroup/Newbie";
@@ -285,7 +285,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void J50_NoAdVideoIsEverReadySoNoRewardComes()
+    public void NoAdVideoIsEverReadySoNoRewardComes()
     {
         Boot(); // the start asks the ad network to cache a rewarded video
         Run("wait 3");

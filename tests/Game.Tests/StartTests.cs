@@ -2,13 +2,13 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 7: the start. Each test boots the "Start" scene as the host does and plays through the
+/// The start. Each test boots the "Start" scene as the host does and plays through the
 /// host's commands.
 /// </summary>
 public class StartTests : GameTest
 {
     [Fact]
-    public void J01_StartShowsHeroesCoinsAndDiamonds()
+    public void StartShowsHeroesCoinsAndDiamonds()
     {
         TactilePlayerData.SetInt("MyCoins", 150);
         TactilePlayerData.SetInt("MyDiamonds", 7);
@@ -23,7 +23,7 @@ public class StartTests : GameTest
     }
 
     [Fact]
-    public void J02_LostBattleJumpsToTheHeroEquipment()
+    public void LostBattleJumpsToTheHeroEquipment()
     {
         Boot();
         EnterBattle();
@@ -39,7 +39,7 @@ public class StartTests : GameTest
     }
 
     [Fact]
-    public void J19_SettingsRestartTheBattleThenLeaveIt()
+    public void SettingsRestartTheBattleThenLeaveIt()
     {
         Boot();
         EnterBattle();
@@ -60,7 +60,7 @@ public class StartTests : GameTest
     }
 
     [Fact]
-    public void J19_LeavingAPausedBattleRunsTheMapAtNormalSpeed()
+    public void LeavingAPausedBattleRunsTheMapAtNormalSpeed()
     {
         Boot();
         EnterBattle();
@@ -77,7 +77,7 @@ public class StartTests : GameTest
     }
 
     [Fact]
-    public void J53_NoNetworkDialogRestartsTheGame()
+    public void NoNetworkDialogRestartsTheGame()
     {
         Boot();
         EnterBattle();

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 12: the tutorial's steps and the small tip screen, played from the start through the
+/// The tutorial's steps and the small tip screen, played from the start through the
 /// host's commands.
 /// </summary>
 public class TutorialTests : GameTest
@@ -33,7 +33,7 @@ public class TutorialTests : GameTest
     }
 
     [Fact]
-    public void J49_ANewSaveIsLedThroughTheTutorialsSteps()
+    public void ANewSaveIsLedThroughTheTutorialsSteps()
     {
         Scenes.Boot();
         Run("wait 1");
@@ -112,7 +112,7 @@ public class TutorialTests : GameTest
     }
 
     [Fact]
-    public void J49_ARefusedPotionShowsItsSmallTipForAMoment()
+    public void ARefusedPotionShowsItsSmallTipForAMoment()
     {
         TactilePlayerData.SetInt("MyCoins", 300);
         PotionManager.SetPotionCount(PotionType.HpPotion, 5, 0);
