@@ -47,7 +47,7 @@ public static class Scenes
         foreach (string path in paths) {
             GameObject view = Resources.Load<GameObject>(path);
             if (view == null) throw new ArgumentException("no view " + path);
-            GameObject root = (GameObject)UnityEngine.Object.Instantiate(view);
+            GameObject root = UnityEngine.Object.Instantiate(view);
             root.name = view.name;
         }
     }
