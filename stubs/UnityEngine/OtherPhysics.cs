@@ -95,8 +95,7 @@ namespace UnityEngine
         // src only casts with a zero direction, which tests the point under the pointer.
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction)
         {
-            var c = OverlapPoint(origin);
-            return new RaycastHit2D { collider = c };
+            return new RaycastHit2D { collider = OverlapPoint(origin) };
         }
 
         // Each frame (after Update): trigger messages for the pairs of overlapping 2D colliders where one is a
