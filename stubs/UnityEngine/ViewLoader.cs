@@ -1,5 +1,5 @@
 // Plain stand-in for the Unity engine (UnityEngine): builds prefabs ("views") from "<path>.prefab.json" files under
-// Resources/, in place of Unity's serialized prefabs. Format (see the team plan):
+// Resources/, in place of Unity's serialized prefabs. Format:
 //   { "name", "active", "tag", "layer", "position", "localScale",
 //     "components": [ { "type": "Simple", "enabled": true, "fields": { "f": value, ... }, "onClick": [ call, ... ] } ],
 //     "children": [ node, ..., { "prefab": "Views/Other", "name": "Renamed" } ] }
