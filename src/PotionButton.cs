@@ -141,7 +141,7 @@ public class PotionButton : MonoBehaviour
             // once per press.
             if (potionTip.localScale.x == 1f)
             {
-                tipObj = Instantiate(gameObject, transform.position, Quaternion.identity) as GameObject;
+                tipObj = Instantiate(gameObject, transform.position, Quaternion.identity);
                 potionTip.localScale = Vector3.zero;
                 tipObj.transform.SetParent(transform.parent);
                 tipObj.transform.localScale = Vector3.one;
