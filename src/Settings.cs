@@ -35,7 +35,7 @@ public class Settings : MonoBehaviour
 	{
 		// Time.timeScale is global and survives a scene load, so it is put back to 1 before Home
 		// loads.
-		Time.timeScale = 1;
+		Time.timeScale = MySettings.NormalScale;
 		// The jump target is stored before the load starts, so it is already set when Home begins.
 		Home.target = JumpHomeTarget.Equip_Guide;
 		LoadingManager.LoadingLevel ("Home");
@@ -43,7 +43,7 @@ public class Settings : MonoBehaviour
 
 	public void JumpPlayerInfoEquip ()
 	{
-		Time.timeScale = 1;
+		Time.timeScale = MySettings.NormalScale;
 		Home.target = JumpHomeTarget.PlayerInfo_Equip;
 		LoadingManager.LoadingLevel ("Home");
 		
