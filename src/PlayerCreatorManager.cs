@@ -73,8 +73,7 @@ public class PlayerCreatorManager : MonoBehaviour {
 		player.transform.parent = transform;
 		player.transform.localPosition = position;
 		player.transform.localScale = Vector3.one;
-		Players playerController = player.GetComponent<Players>();
-		return playerController;
+		return player.GetComponent<Players>();
 	}
 
 	/// <summary>

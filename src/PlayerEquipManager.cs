@@ -61,7 +61,6 @@ public class PlayerEquipManager {
     public List<string> getAllEquipIdInPlayer() {
         List<string> idList = new List<string>();
         EquipType[] equipTypesList = PlayerEquipData.getEquipTypes();
-        int length = equipTypesList.Length;
         foreach(var player in _playEquipDataDic) {
             PlayerEquipData data = player.Value;
             foreach(var et in equipTypesList) {

@@ -37,7 +37,6 @@ public class PlayerManager : MonoBehaviour {
 			}
 			GameObject[] playerDeadArray = GameObject.FindGameObjectsWithTag ("Dead");
 			foreach (GameObject player in playerDeadArray) {
-				Players playerController = player.GetComponent<Players> ();
 				PlayerData.setInfinityPlayerSPHP (player.name, -1,-1);
 			}
 		}

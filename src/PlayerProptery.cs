@@ -610,8 +610,7 @@ public class PlayerProptery
     {
         HitProptery _hit = new HitProptery(HitType.attack);
         _hit = MagicHit();
-        float _danmage = _hit.danmage;
-        _hit.danmage = (int)(_danmage * skillMult);
+        _hit.danmage = (int)(_hit.danmage * skillMult);
         return _hit;
     }
 

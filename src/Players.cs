@@ -473,14 +473,12 @@ public class Players : MonoBehaviour
     {
         // Same point as CenterPos: collider centre at the SwitchGroup depth so effects draw at the
         // hero's layer.
-        Vector3 v = new Vector3(GetComponent<Collider2D>().bounds.center.x, GetComponent<Collider2D>().bounds.center.y, switchGroup.position.z);
-        return v;
+        return new Vector3(GetComponent<Collider2D>().bounds.center.x, GetComponent<Collider2D>().bounds.center.y, switchGroup.position.z);
     }
 
     public Vector3 ButtomPos() {
         
-        Vector3 v3 = new Vector3(transform.position.x,transform.position.y, switchGroup.position.z);
-        return v3;
+        return new Vector3(transform.position.x,transform.position.y, switchGroup.position.z);
     }
 
     public Vector3 HeadPos()
@@ -490,8 +488,7 @@ public class Players : MonoBehaviour
     }
     public Vector3 CenterPos()
     {
-        Vector3 v3 = new Vector3(GetComponent<Collider2D>().bounds.center.x, GetComponent<Collider2D>().bounds.center.y, switchGroup.position.z);
-        return v3;
+        return new Vector3(GetComponent<Collider2D>().bounds.center.x, GetComponent<Collider2D>().bounds.center.y, switchGroup.position.z);
     }
     public void ResetPosition()
     {
