@@ -58,8 +58,8 @@ public class PlayerCreatorManager : MonoBehaviour {
         if(creatorNames==null)
         {
             creatorNames = new List<string>();
-            int num = creators.Count;
-            for (int i = 0; i < num; i++)
+            int creatorCount = creators.Count;
+            for (int i = 0; i < creatorCount; i++)
             {
                 creatorNames.Add(creators[i].name);
             }
@@ -162,8 +162,8 @@ public class PlayerCreatorManager : MonoBehaviour {
         }
 
 
-		int num = creators.Count;
-		for( int i = 0; i < num; i++ ) {
+		int creatorCount = creators.Count;
+		for( int i = 0; i < creatorCount; i++ ) {
 			if( target.name == creators[i].name ) {
 				if( activatePlayers[i]==null ) {
 					player.transform.position = target.transform.position;
@@ -229,8 +229,8 @@ public class PlayerCreatorManager : MonoBehaviour {
 	/// </summary>
 	public void CheckSamePlayer( GameObject player, GameObject target ) {
 		int index = creators.IndexOf( target );
-		int num = creators.Count;
-		for( int i = 0; i < num; i++ ) {
+		int creatorCount = creators.Count;
+		for( int i = 0; i < creatorCount; i++ ) {
 			if( i != index && activatePlayers[i] == player ) {
 				activatePlayers[i] = null;
 			}

@@ -252,10 +252,10 @@ public class Players : MonoBehaviour
         GameObject[] es = GameObject.FindGameObjectsWithTag("Enemy");
         // The random index is drawn even when isSingle is false; Random.Range(0, 0) returns 0, so
         // an empty list is handled without error.
-        int num=UnityEngine.Random.Range(0,es.Length);
+        int randomIndex=UnityEngine.Random.Range(0,es.Length);
 		if (isSingle) {
             if(es.Length>0){
-				enemys.Add(es[num]);
+				enemys.Add(es[randomIndex]);
 			}
                 
         } else {
