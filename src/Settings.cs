@@ -320,7 +320,7 @@ public class Settings : MonoBehaviour
 		UIController.Instance.showPlayerSelectCamera ();
 	}
 
-	public void XXXXXXXButtonClick (GameObject go)
+	public void BounceButtonClick (GameObject go)
 	{
 		// Press feedback: the button jumps to a fixed 1.1 scale whatever its current size, then
 		// tweens back over 0.25 s to the scale read here. A button at 0.8 goes 0.8, 1.1, then back
