@@ -78,7 +78,7 @@ public class Enemys : MonoBehaviour
             coinsDropTimes = monsterData.coinsDropTimes;
             exp = monsterData.exp;
             enemysName = monsterData.name;
-            isBoss = monsterData.isBoss == 1 ? true : false;
+            isBoss = monsterData.isBoss == 1;
         }
         // Harder difficulty doubles the stats and adds a flat bonus. For example, hp 100 becomes
         // 800 and damage 10..20 becomes 80..100. Only the monster with id 2001 is left as it is.
@@ -302,7 +302,7 @@ public class Enemys : MonoBehaviour
         HitProptery hit = new HitProptery(HitType.attack);
         hit.effectType = effect;
         // critRate is a percentage. Rage forces a crit whatever the roll.
-        hit.isCrit = UnityEngine.Random.Range(0f, 100f) < critRate ? true : false;
+        hit.isCrit = UnityEngine.Random.Range(0f, 100f) < critRate;
         hit.type = HitType.attack;
         if (berserkerTimes > 0)
         {

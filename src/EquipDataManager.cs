@@ -52,7 +52,7 @@ public class EquipDataManager {
             //这是实例化的模型的产参数
             _modelMap[equipData.model + "(Clone)"] = equipData;
 
-            if (_typeListDic.ContainsKey(equipData.equipType) == false) {
+            if (!_typeListDic.ContainsKey(equipData.equipType)) {
                 _typeListDic[equipData.equipType] = new List<EquipData>();
             }
             _typeListDic[equipData.equipType].Add(equipData);

@@ -19,7 +19,7 @@ public class EquipTipHand : MonoBehaviour
 
 		// The branches are ordered by rising level, so only the first matching one runs and lower
 		// levels hide more targets.
-		if(HelpManager.HasFinishedEquip==0&&SlashTools.cancelTutorial==false)
+		if(HelpManager.HasFinishedEquip==0&&!SlashTools.cancelTutorial)
 		{
 			// Deferred so the hand starts after other Start calls have placed the slot and
 			// registered the tip target manager.

@@ -156,7 +156,7 @@ public static class HelpManager
 	{
 		// The IsTweening guard keeps repeated calls from stacking tweens, which would drift the
 		// loop origin.
-		if(HOTween.IsTweening(target)==false)
+		if(!HOTween.IsTweening(target))
 			HOTween.To(target.transform, 1f,new TweenParms().Prop("position",target.transform.position + new Vector3(0, distance,0) ).Loops(-1,LoopType.Yoyo));
 	}
 	
@@ -168,7 +168,7 @@ public static class HelpManager
 	
 	public static void TipMoveLoop_Left(this Transform target, float distance)
 	{
-		if(HOTween.IsTweening(target)==false)
+		if(!HOTween.IsTweening(target))
 			HOTween.To(target.transform, 1f,new TweenParms().Prop("position",target.transform.position + new Vector3(distance, 0,0)).Loops(-1,LoopType.Yoyo));
 	}
 }

@@ -114,7 +114,7 @@ public class InventroySlot : MonoBehaviour, IPointerClickHandler, IPointerDownHa
 	public void OnPointerClick(PointerEventData eventData)
 	{
 		if(Manager.TargetLevel != 2)
-			if(DataRead.getInstance().getOtherDataManager().isTutorial() == true){
+			if(DataRead.getInstance().getOtherDataManager().isTutorial()){
 				return ;
 			}
 			Down();

@@ -115,13 +115,13 @@ public class InvertroyManager : MonoBehaviour
 			if(strengthEquips.Count > 0){
 				string backpackEquipId = strengthEquips[0];
 				DataRead.getInstance().getBackpackManager().putIn(backpackEquipId, equipData.id, count, ItemType.Equip);
-			}else if(DataRead.getInstance().getBackpackManager().hasEmpty() == true ) {
+			}else if(DataRead.getInstance().getBackpackManager().hasEmpty()) {
 				MyEquip tryEquip = DataRead.getInstance().getEquipDataManager().creatNewEquip(equipId);
 				DataRead.getInstance().getBackpackManager().putIn(tryEquip.Id, equipData.id, count, ItemType.Equip);
 			}
 		}else {
 			while(count > 0){
-				if(DataRead.getInstance().getBackpackManager().hasEmpty() == true){
+				if(DataRead.getInstance().getBackpackManager().hasEmpty()){
 					MyEquip equip = DataRead.getInstance().getEquipDataManager().creatNewEquip(equipId);
 					DataRead.getInstance().getBackpackManager().putIn(equip.Id, -1, 1, ItemType.Equip);
 					count --;
@@ -183,7 +183,7 @@ public class InvertroyManager : MonoBehaviour
 	}
 	//get target equip's equip off
 	public static void dressOffEquip(MyEquip myEquip){
-		if(DataRead.getInstance().getOtherDataManager().isTutorial() == true){
+		if(DataRead.getInstance().getOtherDataManager().isTutorial()){
 			return ;
 		}
 		EquipType putOutEquipType = myEquip.getEquipData().equipType;
