@@ -530,7 +530,7 @@ public class Enemys : MonoBehaviour
     void DropStoneOrDiamond()
     {
         GameObject prefab = Resources.Load<GameObject>("Items/Coin");
-        GameObject go = Instantiate(prefab, BottomPos(), Quaternion.identity) as GameObject;
+        GameObject go = Instantiate(prefab, BottomPos(), Quaternion.identity);
         go.transform.SetParent(transform.parent);
         StartCoroutine(AddExp(1));
     }
@@ -555,7 +555,7 @@ public class Enemys : MonoBehaviour
             Vector3 randomSphere = UnityEngine.Random.insideUnitSphere;
             // The spawn point is offset up to 2 units on x and moved down by a random amount.
             Vector3 randomPos = new Vector3(randomSphere.x * 2, Mathf.Abs(randomSphere.y), Mathf.Abs(randomSphere.y * 0.01f));
-            GameObject coin = Instantiate(coinGos, BottomPos() - randomPos, Quaternion.identity) as GameObject;
+            GameObject coin = Instantiate(coinGos, BottomPos() - randomPos, Quaternion.identity);
             coin.transform.SetParent(transform);
         }
         for (int i = 0; i < coinBagNumber; i++)
@@ -563,7 +563,7 @@ public class Enemys : MonoBehaviour
             yield return new WaitForSeconds(0.04f * (i + 1));//掉落每个金币的间隔
             Vector3 randomSphere = UnityEngine.Random.insideUnitSphere;
             Vector3 randomPos = new Vector3(randomSphere.x * 2, Mathf.Abs(randomSphere.y), Mathf.Abs(randomSphere.y * 0.01f));
-            GameObject coinBag = Instantiate(coinBagGo, BottomPos() - randomPos, Quaternion.identity) as GameObject;
+            GameObject coinBag = Instantiate(coinBagGo, BottomPos() - randomPos, Quaternion.identity);
             coinBag.transform.SetParent(transform);
         }
         if (Manager.levelInfo.levelType == LevelInfos.LevelType.Infinity)

@@ -58,7 +58,7 @@ public class EquipData : IComparable<EquipData> {
     /// throws here.
     /// </summary>
     public GameObject getEquipCubeClone() {
-        GameObject equipCubeClone = GameObject.Instantiate(getEquipCube()) as GameObject;
+        GameObject equipCubeClone = GameObject.Instantiate(getEquipCube());
         Equips equip = equipCubeClone.GetComponent<Equips>();
         equip.Init();
 
