@@ -189,10 +189,10 @@ public class Enemys : MonoBehaviour
             // SP rises with the damage taken. See SetSp.
             SetSp(true,hit.danmage);
         }
-        Transform isBurn = switchGroup.FindChild("Hurt");
-        if (isBurn)
+        Transform hurtEffect = switchGroup.FindChild("Hurt");
+        if (hurtEffect)
         {
-            isBurn.GetComponent<ParticleSystem>().Play();
+            hurtEffect.GetComponent<ParticleSystem>().Play();
         }
         if (hp > 0)
         {
@@ -397,20 +397,17 @@ public class Enemys : MonoBehaviour
         // The enemy stands to the right of the target's collider, half its own width away, just
         // below the target's bottom edge.
         float tempX = target.GetComponent<Collider2D>().bounds.max.x + Collider2DBounds.size.x*0.5f;
-        Vector3 pos = new Vector3(tempX, target.GetComponent<Collider2D>().bounds.min.y-0.05f, player.targetPos().z);
-        return pos;
+        return new Vector3(tempX, target.GetComponent<Collider2D>().bounds.min.y-0.05f, player.targetPos().z);
     }
     public Vector3 GetPlayerCenterPos()
     {
         Players player = attackTargets[0].GetComponent<Players>();
-        Vector3 pos = player.CenterPos();
-        return pos;
+        return player.CenterPos();
     }
     public Vector3 GetPlayerBottomPos()
     {
         Players player = attackTargets[0].GetComponent<Players>();
-        Vector3 pos = player.targetPos();
-        return pos;
+        return player.targetPos();
     }
     public List<GameObject> GetAttackPlayer(bool isSingle)
 	{
@@ -470,13 +467,11 @@ public class Enemys : MonoBehaviour
     }
     public Vector3 BottomPos()
     {
-        Vector3 pos = new Vector3(transform.position.x, transform.position.y, switchGroup.position.z);
-        return pos;
+        return new Vector3(transform.position.x, transform.position.y, switchGroup.position.z);
     }
     public Vector3 CenterPos()
     {
-        Vector3 pos = new Vector3(Collider2DBounds.center.x,Collider2DBounds.center.y, switchGroup.position.z);
-        return pos;
+        return new Vector3(Collider2DBounds.center.x,Collider2DBounds.center.y, switchGroup.position.z);
     }
     public void SkillGlowAudioPlay()
     {
@@ -490,24 +485,21 @@ public class Enemys : MonoBehaviour
             {
                 // hpMax/2 uses integer division. With hpMax 1000, taking 100 damage adds 20 SP, so
                 // damage equal to half of max hp fills the bar.
-                float temp = hpMax/2;
-                float temp2 = (float)_danmage/(float)temp;
-                float temp3 = temp2 * 100;
-                sp += temp3;
+                float halfHpMax = hpMax/2;
+                float hurtRatio = (float)_danmage/halfHpMax;
+                sp += hurtRatio * 100;
             }
             else
             {
                 sp += 25;
             }
-            float _sp = sp / 100.0f;
-            spSlider.SetValue(_sp);
+            spSlider.SetValue(sp / 100.0f);
         }
     }
     public void ClearSp()
     {
         sp = 0;
-        float _sp = sp / 100.0f;
-        spSlider.SetValue(_sp);
+        spSlider.SetValue(sp / 100.0f);
     }
     private void DropCoins()
     {
@@ -519,9 +511,9 @@ public class Enemys : MonoBehaviour
         StartCoroutine(DropCoin(numbers, times));
         // The exp delay is the sum of the tens and units digits. For example, 23 gives 5, which is
         // a 0.75 s delay.
-        int _times = times / 10;
-        int _times2 = times % 10;
-        StartCoroutine(AddExp(_times + _times2));
+        int tens = times / 10;
+        int units = times % 10;
+        StartCoroutine(AddExp(tens + units));
     }
     public void AssassinDropCoins(int times)
     {
