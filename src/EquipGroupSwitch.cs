@@ -41,10 +41,9 @@ public class EquipGroupSwitch : MonoBehaviour
 						var equip = item.GetComponent<Equips> ();
 				
 						foreach (var slot in this.equipSlots) {
-								var name = slot.name;
 								// Slot object names must be integer strings. Convert.ToInt32
 								// throws on any other name.
-								var index = System.Convert.ToInt32 (name);
+								var index = System.Convert.ToInt32 (slot.name);
 								var equiptype = BackpackManager.getPlayerWearEquipTypeByIndex (index);
 								// The strengthen slot is shown only for items that are neither
 								// white nor strengthen type, and only on an unlocked player.

@@ -23,10 +23,8 @@ public class Gradient : BaseVertexEffect
 		int count = vertexList.Count;
 		if (count > 0)
 		{
-			var uiVertex = vertexList[0];
-			var bottomY = uiVertex.position.y;
-			var uiVertex2 = vertexList[0];
-			var topY = uiVertex2.position.y;
+			var bottomY = vertexList[0].position.y;
+			var topY = vertexList[0].position.y;
 			// A single pass finds min and max. A y value cannot both exceed topY and fall below
 			// bottomY.
 			for (int i = 1; i < count; i++)
@@ -45,10 +43,10 @@ public class Gradient : BaseVertexEffect
 			float uiElementHeight = topY - bottomY;
 			for (int i = 0; i < count; i++)
 			{
-				UIVertex uiVertex3 = vertexList[i];
+				UIVertex uiVertex = vertexList[i];
 				// With bottom 0 and top 20, a vertex at y 5 gets t 0.25 toward topColor.
-				uiVertex3.color = Color32.Lerp(bottomColor, topColor, (uiVertex3.position.y - bottomY) / uiElementHeight);
-				vertexList[i] = uiVertex3;
+				uiVertex.color = Color32.Lerp(bottomColor, topColor, (uiVertex.position.y - bottomY) / uiElementHeight);
+				vertexList[i] = uiVertex;
 			}
 		}
 	}

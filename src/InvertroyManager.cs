@@ -136,8 +136,7 @@ public class InvertroyManager : MonoBehaviour
 	//get target equip's equip
 	public static MyEquip getCharacterEquip(EquipType equipType){
 		string curEquipId = DataRead.getInstance().getPlayerEquipManager().getPlayerEquipData(character).getEquipId(equipType);
-		MyEquip currEquip = DataRead.getInstance().getEquipDataManager().getMyEquip(curEquipId);
-		return currEquip;
+		return DataRead.getInstance().getEquipDataManager().getMyEquip(curEquipId);
 	}
 	//put equip on character
 	public static void dressEquip(MyEquip myEquip){

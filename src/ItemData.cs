@@ -29,8 +29,7 @@ public class ItemData
     }
 
     public string toJsonStr() {
-        string jsonStr = JsonSerializer.ObjectToHashtable(this).toJson();
-        return jsonStr;
+        return JsonSerializer.ObjectToHashtable(this).toJson();
     }
 
     public string getKey() {
