@@ -38,9 +38,9 @@ public class EquipDataManager {
             EquipData equipData = new EquipData();
             var type = equipData.GetType();
             //赋值装备数据--反射出来装备的数据特征
-            foreach (DictionaryEntry entry1 in ht) {
-                var field = type.GetField(entry1.Key.ToString());
-                field.SetValue(equipData, entry1.Value);
+            foreach (DictionaryEntry column in ht) {
+                var field = type.GetField(column.Key.ToString());
+                field.SetValue(equipData, column.Value);
             }
 
             if (equipData.equipType == EquipType.Fragment) {

@@ -113,9 +113,9 @@ public class EquipGuide : MonoBehaviour
 						
 						// A non-matching id shows cantFight. A match shows gotoBuy and breaks, so
 						// with no match the loop ends on cantFight.
-						foreach (int equips in gotoBuyEquip)
+						foreach (int equipId in gotoBuyEquip)
 						{
-								if (id == equips)
+								if (id == equipId)
 								{
 										// Drops an earlier item's listener and keeps the close.
 										this.gotoBuy.GetComponent<Button>().onClick.RemoveAllListeners();

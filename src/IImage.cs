@@ -12,8 +12,8 @@ public class IImage : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 
     void OnEnable()
     {
-        EquipData equips = DataRead.getInstance().getEquipDataManager().getEquipDataByModel(image.sprite.name);
-        if (equips != null && isShowEffect)
+        EquipData equipData = DataRead.getInstance().getEquipDataManager().getEquipDataByModel(image.sprite.name);
+        if (equipData != null && isShowEffect)
         {
             GameObject effect = ObjectBuffer.InstantiateObject("WeaponIconEffect", true);
             effect.transform.parent = transform;
@@ -27,10 +27,10 @@ public class IImage : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 
     public void OnPointerDown(PointerEventData eventData)
     {
-        EquipData equips = DataRead.getInstance().getEquipDataManager().getEquipDataByModel(image.sprite.name);
-        if (equips != null)
+        EquipData equipData = DataRead.getInstance().getEquipDataManager().getEquipDataByModel(image.sprite.name);
+        if (equipData != null)
         {
-            SmallTipsManager.OnShowItemInfoTips(transform.position, equips.getEquips(), GetComponentInParent<Camera>().transform.position);
+            SmallTipsManager.OnShowItemInfoTips(transform.position, equipData.getEquips(), GetComponentInParent<Camera>().transform.position);
             if (DataRead.getInstance().getOtherDataManager().isTutorial())
             {
                 HelpManager.OnDisableTip(MouseType.mouseUp);

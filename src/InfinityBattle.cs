@@ -85,12 +85,12 @@ public class InfinityBattle : MonoBehaviour {
         closeBtn.enabled = false;
         receiveBtn.enabled = false;
         int srep = PlayerData.getCurInfinityBattleStep();
-        ItemData id = ItemData.getItem(ItemType.Gold, 1, Random.Range(srep * 20, srep * 30));
-        boxes[0].OpenBox(id);
-        ItemData id_3 = ItemData.getItem(ItemType.Diamond, 1, Random.Range(srep * 2, srep * 3));
-        boxes[1].OpenBox(id_3);
-        ItemData id_2 = ItemData.getItem(ItemType.Equip, 1501, Random.Range(srep, srep + 10));
-        boxes[2].OpenBox(id_2);
+        ItemData goldItem = ItemData.getItem(ItemType.Gold, 1, Random.Range(srep * 20, srep * 30));
+        boxes[0].OpenBox(goldItem);
+        ItemData diamondItem = ItemData.getItem(ItemType.Diamond, 1, Random.Range(srep * 2, srep * 3));
+        boxes[1].OpenBox(diamondItem);
+        ItemData equipItem = ItemData.getItem(ItemType.Equip, 1501, Random.Range(srep, srep + 10));
+        boxes[2].OpenBox(equipItem);
         receiveBtn.onClick.RemoveAllListeners();
         receiveBtn.onClick.AddListener(()=>{
             closeReceiveAwardPanel();

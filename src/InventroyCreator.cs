@@ -58,11 +58,11 @@ public class InventroyCreator : MonoBehaviour
 			// Sorting uses the Backpack type's own comparison, so slot order follows that ordering
 			// and not storage order.
 			backPacks.Sort ();
-			int njin = backPacks.Count;
+			int backPackCount = backPacks.Count;
 			int len = slots.Count;
 
 			for (int i = 0; i < len; i++) {
-				if (i < njin) {
+				if (i < backPackCount) {
 					// While upgrading, fragment items show as empty slots but still take up their
 					// index.
 					if (InvertroyManager.operType == OperType.upgrade && backPacks [i].myEquip.getEquipData ().equipType == EquipType.Fragment) {
