@@ -75,7 +75,7 @@ public class SkillUpgrade : MonoBehaviour
         //狂暴打击 先临时设置为永久解锁
         if (characters == Characters.Warrior && skillType == SkillType.Skill02)
         {
-            if (upgrade.isLock == false)
+            if (!upgrade.isLock)
             {
                 upgradeButton.SetActive(false);
                 skillStoneGroup.SetActive(false);
@@ -93,7 +93,7 @@ public class SkillUpgrade : MonoBehaviour
            skillMaxText.SetActive(false);
        }
 
-        if (upgrade.isLock == true)
+        if (upgrade.isLock)
         {
             upgradeText.SetActive(false);
             unlockText.SetActive(true);
@@ -115,7 +115,7 @@ public class SkillUpgrade : MonoBehaviour
             defaultButton.SetActive(true);
         }
 
-        if (upgrade.isLock == true)
+        if (upgrade.isLock)
         {
             defaultButton.SetActive(false);
         }

@@ -49,7 +49,7 @@ public class StageManager : MonoBehaviour
 
     void Handle_difficulty(bool isOpen)
     {
-        if (isOpen == false)
+        if (!isOpen)
         {
             for (int i = 0; i < levelTips.Count; i++)
             {

@@ -140,7 +140,7 @@ public class UpEquipDataManager {
         } else if (BackpackManager.isPlayerWearEquipIndex(needUpEquipOldIndex)) {
             //索引位置的装备已经放在小人的身上
             EquipType equipType = BackpackManager.getPlayerWearEquipTypeByIndex(needUpEquipOldIndex);
-            if (InvertroyManager.characterPutInEquip(data.getUpEquipDataManager().needUpEquipId, equipType) == false) {
+            if (!InvertroyManager.characterPutInEquip(data.getUpEquipDataManager().needUpEquipId, equipType)) {
                 data.getBackpackManager().putIn(needUpEquipId, -1, 1);
             }
         }
@@ -148,7 +148,7 @@ public class UpEquipDataManager {
 
         //清除4个升级位置
         for (int i = 0; i < 4; i++) {
-            if (isEmpty(i) == false) {
+            if (!isEmpty(i)) {
                 //存在机读装备
                 string equipId = getUpSoltsValue(i);
                 data.getBackpackManager().putIn(equipId, -1, 1);

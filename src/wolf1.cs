@@ -123,7 +123,7 @@ public class Wolf1 : Enemys
 		if (_type == type.Wolf_King) {//狼王用技能2，3
 			// Range(0,100) gives 0 to 99, so values 51 to 99 (49 of 100) pick Skill02 and 0 to 50
 			// (51 of 100) pick Skill03.
-			bool ran = Random.Range(0,100)>50?true:false;
+			bool ran = Random.Range(0,100)>50;
 			if(ran)
 				Skill02 ();
 			else 
