@@ -34,7 +34,7 @@ public class StageManager : MonoBehaviour
 		List<ItemData> list =DataRead.getInstance().getGiftDataManager().getGiftList(giftId);
 		int rewardLength = list.Count;
 		for (int j = 0; j < rewardLength; j++) {
-			GameObject go =(GameObject) Object.Instantiate(chestRewardAnimation.gameObject,targetPos,Quaternion.identity);
+			GameObject go = Object.Instantiate(chestRewardAnimation.gameObject,targetPos,Quaternion.identity);
 			go.transform.SetParent(transform);
 			ChestRewardAnimation rewardAnimation = go.GetComponent<ChestRewardAnimation>();
 			rewardAnimation.animationPlay(list[j],targetPos,0.5f * j);

@@ -66,7 +66,6 @@ public class TaskDataManager
             Type type = td.GetType();
             foreach (DictionaryEntry subEntry in hashtable)
             {
-                string key = subEntry.Key.ToString();
                 type.GetField(subEntry.Key.ToString()).SetValue(td, subEntry.Value);
             }
             _taskDic[td.id] = td;
@@ -121,8 +120,7 @@ public class TaskDataManager
     public int getTaskRecord(TaskType taskType)
     {
         timeCheck();
-        int valueNow = Convert.ToInt32(_taskRecordDic[taskType]);
-        return valueNow;
+        return Convert.ToInt32(_taskRecordDic[taskType]);
     }
 
     /// <summary>

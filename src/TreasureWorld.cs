@@ -303,8 +303,7 @@ public class TreasureWorld : MonoBehaviour {
                 initWorkState();
                 // The panel opens only after the break-off succeeds. Without network, the
                 // selection panel never opens.
-                int index = (int)data;
-                selectPanel.setSelect(index);
+                selectPanel.setSelect((int)data);
             }
             else
             {

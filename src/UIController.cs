@@ -503,7 +503,7 @@ public class UIController : MonoBehaviour
 	/// </summary>
 	public GameObject addUI(GameObject ui, GameObject parent = null)
 	{
-		GameObject instance = ((GameObject)GameObject.Instantiate(ui));
+		GameObject instance = GameObject.Instantiate(ui);
 		parent = null;
 		if (null != parent)
 		{
@@ -587,8 +587,7 @@ public class UIController : MonoBehaviour
 			ChestCameraGO.SetActive(true);
 		}
 		else{
-			ChestManager temp = ChestCameraGO.GetComponent<ChestManager> ();
-			temp.showOpenPanel ();
+			ChestCameraGO.GetComponent<ChestManager> ().showOpenPanel ();
 		}
 	}
 

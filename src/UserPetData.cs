@@ -47,14 +47,12 @@ public class UserPetData {
 
     public string jsonGet() {
         // Only members marked JsonSerializable go into the string.
-        string ret = JsonSerializer.ObjectToHashtable(this).toJson();
-        return ret;
+        return JsonSerializer.ObjectToHashtable(this).toJson();
     }
 
     public int getSkillValue() {
         PetData pd = DataRead.getInstance().getPetManager().getPetData(petId);
         // Rounds up, so base 1.2 with growth 0.5 at level 3 gives ceil(2.7) = 3.
-        int v = Mathf.CeilToInt((float)pd.baseValue + (float)pd.valueGrowth * level);
-        return v;
+        return Mathf.CeilToInt((float)pd.baseValue + (float)pd.valueGrowth * level);
     }
 }
