@@ -144,7 +144,7 @@ public class UiManager : MonoBehaviour
     {
         // Only 2 and 3 are cycled: at 2 it goes to 3 and saves 2, otherwise it goes to 2 and saves
         // 1. A scale of 1 or 0 also lands on 2.
-        if (Time.timeScale==2)
+        if (Time.timeScale==MySettings.BattleScale)
         {
             Time.timeScale = 3;
             TactilePlayerData.SetInt("defaulSpeed", 2);
@@ -152,7 +152,7 @@ public class UiManager : MonoBehaviour
         }
         else
         {
-            Time.timeScale = 2;
+            Time.timeScale = MySettings.BattleScale;
             TactilePlayerData.SetInt("defaulSpeed", 1);
             speedButton.SetSprite("X1");
         }

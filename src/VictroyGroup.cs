@@ -87,7 +87,7 @@ public class VictroyGroup : MonoBehaviour
         }
         yield return new WaitForEndOfFrame();
 
-        Time.timeScale = 1.0f;
+        Time.timeScale = MySettings.NormalScale;
 
 
 		AudioManager.OnAudioPlay ("Victory", 0.8f, 1.0f, false, 0);
