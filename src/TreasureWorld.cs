@@ -196,8 +196,8 @@ public class TreasureWorld : MonoBehaviour {
                 // int.Parse.
                 PetData data = DataRead.getInstance().getPetManager().getPetData(int.Parse(DataRead.getInstance().getOtherDataManager().treasureData.petSelect));
                 if (data != null) {
-                    GameObject obj = Resources.Load<GameObject>("Pets/" + data.model);
-                    pet = Instantiate(obj);
+                    GameObject prefab = Resources.Load<GameObject>("Pets/" + data.model);
+                    pet = Instantiate(prefab);
                     pet.transform.parent = petPosition.transform;
                     pet.transform.localPosition = new Vector3(0, 0.1f, 0);
                     //宠物方向问题,部分宠物朝向是右,决定方向
@@ -234,8 +234,8 @@ public class TreasureWorld : MonoBehaviour {
             if (DataRead.getInstance().getOtherDataManager().treasureData.petSelect2 != "-1") {
                 PetData data2 = DataRead.getInstance().getPetManager().getPetData(int.Parse(DataRead.getInstance().getOtherDataManager().treasureData.petSelect2));
                 if (data2 != null) {
-                    GameObject obj = Resources.Load<GameObject>("Pets/" + data2.model);
-                    pet2 = Instantiate(obj);
+                    GameObject prefab = Resources.Load<GameObject>("Pets/" + data2.model);
+                    pet2 = Instantiate(prefab);
                     pet2.transform.parent = petPosition2.transform;
                     pet2.transform.localPosition = new Vector3(0, 0.1f, 0);
                     //宠物方向问题,部分宠物朝向是右,决定方向

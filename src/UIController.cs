@@ -69,7 +69,7 @@ public class UIController : MonoBehaviour
 	/// Counts frames spent with no server time and no fetch running; Update retries once it passes
 	/// 120.
 	/// </summary>
-	private int tempCount = 0;
+	private int idleFrameCount = 0;
 	private int index =0;
 
 	public GameObject ChestCameraPrefabs;
@@ -545,7 +545,7 @@ public class UIController : MonoBehaviour
 				// not start a second one.
 				timeData.isGetTiming = true;
 				// Restarts the retry frame count on each new fetch.
-				tempCount = 0;
+				idleFrameCount = 0;
 				StartCoroutine (UnixTime.GetServerTime (timeData.setServerTime));
 			}
 		} else{
@@ -562,12 +562,12 @@ public class UIController : MonoBehaviour
 		// Counts frames only while no fetch is running and no server time has been obtained.
 		if (!timeData.isGetSeverTime && !timeData.isGetTiming) {
 			//超過120幀沒有得到服務器時間，重新刷新
-			if (tempCount > 120) { 
+			if (idleFrameCount > 120) { 
 				// After 121 idle frames, about two seconds at 60 fps, fetches again without
 				// showing a tip.
 				refreshServerTime (false);
 			} else {
-				tempCount++;
+				idleFrameCount++;
 			}
 		}
 	}

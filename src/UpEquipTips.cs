@@ -66,8 +66,8 @@ public class UpEquipTips : MonoBehaviour
 
         GameObject endSlot = targetManager.getGameObjByTag("strengthen");
         Vector3 targetPos = targetManager.objToOtherCameraPosition("strengthen", this.gameObject.GetComponentInParent<Camera>());
-        PlayerEquipSlot scale = endSlot.GetComponent<PlayerEquipSlot>();
-        scale.transform.localScale = Vector3.one;
+        PlayerEquipSlot equipSlot = endSlot.GetComponent<PlayerEquipSlot>();
+        equipSlot.transform.localScale = Vector3.one;
 
         // Start and end points move down by the same 2 world units, so the path keeps its
         // direction.

@@ -268,39 +268,39 @@ public class VictroyGroup : MonoBehaviour
 
     private List<int> getRewardProbability() 
     {
-		List<int> itemDatas = new List<int> ();
+		List<int> probabilities = new List<int> ();
 	    // Three drop weights are read from the level's data for the current difficulty. Tower
 	    // levels use fixed weights of 20, 35 and 45.
 	    if (Manager.levelInfo.levelType != LevelInfos.LevelType.Tower)
 	    {
 		    if (Manager.difficultyLevel == 0) {
                 string[] tempProb1 = Manager.levelInfo.getPassData().dropPro1;
-                itemDatas.Add(Convert.ToInt32(tempProb1[0]));
-                itemDatas.Add(Convert.ToInt32(tempProb1[1]));
-                itemDatas.Add(Convert.ToInt32(tempProb1[2]));
+                probabilities.Add(Convert.ToInt32(tempProb1[0]));
+                probabilities.Add(Convert.ToInt32(tempProb1[1]));
+                probabilities.Add(Convert.ToInt32(tempProb1[2]));
                 
 			} else if (Manager.difficultyLevel == 1) {
 
                 string[] tempProb2 = Manager.levelInfo.getPassData().dropPro2;
-                itemDatas.Add(Convert.ToInt32(tempProb2[0]));
-                itemDatas.Add(Convert.ToInt32(tempProb2[1]));
-                itemDatas.Add(Convert.ToInt32(tempProb2[2]));
+                probabilities.Add(Convert.ToInt32(tempProb2[0]));
+                probabilities.Add(Convert.ToInt32(tempProb2[1]));
+                probabilities.Add(Convert.ToInt32(tempProb2[2]));
 
             } else {
                 string[] tempProb3 = Manager.levelInfo.getPassData().dropPro3;
-                itemDatas.Add(Convert.ToInt32(tempProb3[0]));
-                itemDatas.Add(Convert.ToInt32(tempProb3[1]));
-                itemDatas.Add(Convert.ToInt32(tempProb3[2]));
+                probabilities.Add(Convert.ToInt32(tempProb3[0]));
+                probabilities.Add(Convert.ToInt32(tempProb3[1]));
+                probabilities.Add(Convert.ToInt32(tempProb3[2]));
             }
 	    }
 	    else
 	    {
-		    itemDatas.Add(20);//装备概率
-            itemDatas.Add(35);//碎片概率
-            itemDatas.Add(45);//消耗品
+		    probabilities.Add(20);//装备概率
+            probabilities.Add(35);//碎片概率
+            probabilities.Add(45);//消耗品
 	    }
 
 
-        return itemDatas;
+        return probabilities;
     }
 }
