@@ -28,7 +28,6 @@ public class PotionsDataManager
             Type type = pd.GetType();
             foreach (DictionaryEntry subEntry in hashtable)
             {
-                string key = subEntry.Key.ToString();
                 type.GetField(subEntry.Key.ToString()).SetValue(pd, subEntry.Value);
             }
             _potionsDic[pd.id] = pd;

@@ -21,7 +21,6 @@ public class SignDataManager
             Type type = sd.GetType();
             foreach (DictionaryEntry subEntry in hashtable)
             {
-                string key = subEntry.Key.ToString();
                 type.GetField(subEntry.Key.ToString()).SetValue(sd, subEntry.Value);
             }
             // The table's dayIndex starts at 1, but the lookup key starts at 0: table day 1 is

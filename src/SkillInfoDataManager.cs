@@ -120,7 +120,6 @@ public class SkillInfoDataManager
             Type type = sid.GetType();
             foreach (DictionaryEntry subEntry in hashtable)
 			{
-                string key = subEntry.Key.ToString();
                 type.GetField(subEntry.Key.ToString()).SetValue(sid, subEntry.Value);
             }
             string mkey = sid.skillType.ToString() + "_" + sid.level.ToString();
