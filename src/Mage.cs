@@ -178,7 +178,7 @@ public class Mage : Players {
     {
         // The fireball flies for 0.3 s to the first target's center. Damage hits all targets only
         // after it arrives.
-        GameObject skillIceClone = Instantiate(smallFireBall, weaponEffects.position, Quaternion.identity) as GameObject;
+        GameObject skillIceClone = Instantiate(smallFireBall, weaponEffects.position, Quaternion.identity);
         HOTween.To(skillIceClone.transform, 0.3f, new TweenParms().Prop("position", attackTargets[0].GetComponent<Enemys>().CenterPos()).Ease(EaseType.EaseOutQuad));
         skillIceClone.transform.LookAt(attackTargets[0].GetComponent<Enemys>().Collider2DBounds.center);
         while (HOTween.IsTweening(skillIceClone.transform))
@@ -208,7 +208,7 @@ public class Mage : Players {
         if (attackTargets.Count > 0)
         {
             // The ball spawns 5 units above the weapon so it drops onto the target.
-            GameObject skillIceClone = Instantiate(smallFireBall, weaponEffects.position + new Vector3(0, 5, 0), Quaternion.identity) as GameObject;
+            GameObject skillIceClone = Instantiate(smallFireBall, weaponEffects.position + new Vector3(0, 5, 0), Quaternion.identity);
             HOTween.To(skillIceClone.transform, 0.30f, new TweenParms().Prop("position", attackTargets[0].GetComponent<Enemys>().CenterPos()).Ease(EaseType.EaseOutQuad));
             skillIceClone.transform.LookAt(attackTargets[0].GetComponent<Enemys>().Collider2DBounds.center);
             while (HOTween.IsTweening(skillIceClone.transform))
@@ -228,7 +228,7 @@ public class Mage : Players {
     {
 		// This reads attackTargets[0] without a count check, so it needs at least one enemy.
 		attackTargets = GetEnemys(true);
-        GameObject skillIceClone = Instantiate(iceMagic, weaponEffects.position, Quaternion.identity) as GameObject;
+        GameObject skillIceClone = Instantiate(iceMagic, weaponEffects.position, Quaternion.identity);
         HOTween.To(skillIceClone.transform, 0.35f, new TweenParms().Prop("position", attackTargets[0].GetComponent<Enemys>().CenterPos()).Ease(EaseType.EaseOutQuad));
         skillIceClone.transform.LookAt(attackTargets[0].GetComponent<Enemys>().Collider2DBounds.center);
         while (HOTween.IsTweening(skillIceClone.transform))
@@ -251,7 +251,7 @@ public class Mage : Players {
 		// This reads attackTargets[0] without a count check, so it needs at least one enemy. The
 		// big fireball flies for 0.5 s.
 		attackTargets = GetEnemys(true);
-        GameObject skillIceClone = Instantiate(bigFireBall, weaponEffects.position, Quaternion.identity) as GameObject;
+        GameObject skillIceClone = Instantiate(bigFireBall, weaponEffects.position, Quaternion.identity);
         HOTween.To(skillIceClone.transform, 0.5f, new TweenParms().Prop("position", attackTargets[0].GetComponent<Enemys>().CenterPos()).Ease(EaseType.EaseOutQuad));
         skillIceClone.transform.LookAt(attackTargets[0].GetComponent<Enemys>().Collider2DBounds.center);
         while (HOTween.IsTweening(skillIceClone.transform))

@@ -43,7 +43,7 @@ public class ObjectBuffer
             Debug.LogError("ObjectBuffer: no prefab named " + name + " in Resources");
             return null;
         }
-        GameObject go = Object.Instantiate(prefab) as GameObject;
+        GameObject go = Object.Instantiate(prefab);
         go.name = name;
         return go;
     }

@@ -45,7 +45,7 @@ public class OrcArcherPet : Pets
         if (effect)
         {
             AudioManager.OnAudioPlay("Slash", 1f, 2f,false,0f);
-            GameObject attackEffect = Instantiate(effect, fromPos, Quaternion.identity) as GameObject;
+            GameObject attackEffect = Instantiate(effect, fromPos, Quaternion.identity);
             attackEffect.transform.LookAt(to);
             HOTween.To(attackEffect.transform, 0.3f, new TweenParms().Prop("position", to).Ease(EaseType.EaseOutQuad));
             // Waits for the 0.3 s flight so the damage coincides with the arrow arriving.

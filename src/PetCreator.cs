@@ -10,7 +10,7 @@ public class PetCreator : MonoBehaviour {
 	void Awake () {
 		PetData data = DataRead.getInstance().getPetManager().getToBattlePetData();
 		if (data != null) {
-			GameObject pet = Instantiate(Resources.Load<GameObject>("Pets/" + data.model), transform.position, Quaternion.identity) as GameObject;
+			GameObject pet = Instantiate(Resources.Load<GameObject>("Pets/" + data.model), transform.position, Quaternion.identity);
 			pet.transform.SetParent(transform);
 			pet.GetComponent<Pets>().ToBattle();
 		}

@@ -115,7 +115,7 @@ public class PetEgg : MonoBehaviour
         {
             HOTween.Kill(transform);
             eggTransform.eulerAngles = Vector3.zero;
-            HOTween.Shake(eggTransform,0.25f,new TweenParms().Prop("eulerAngles",new Vector3(0,0,(int)Random.Range(-15,15))).Prop("position",eggTransform.position+new Vector3(Random.Range(-1,1),Random.Range(-1,1),0)),0.1f,0.12f);
+            HOTween.Shake(eggTransform,0.25f,new TweenParms().Prop("eulerAngles",new Vector3(0,0,Random.Range(-15,15))).Prop("position",eggTransform.position+new Vector3(Random.Range(-1,1),Random.Range(-1,1),0)),0.1f,0.12f);
             StartCoroutine(ShowLines());
             targetTimes++;
         }
@@ -129,7 +129,7 @@ public class PetEgg : MonoBehaviour
 
             // The pet prefab is loaded by the name passed to ShowEgg and named showPet so close
             // can find it.
-            GameObject pet = Instantiate(DataRead.getInstance().getGameObj("Pets/"+petName)) as GameObject;
+            GameObject pet = Instantiate(DataRead.getInstance().getGameObj("Pets/"+petName));
             pet.transform.parent = transform;
             pet.transform.localPosition = eggTransform.localPosition;
             pet.name = "showPet";

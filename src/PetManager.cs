@@ -107,7 +107,7 @@ public class PetManager
             
             foreach (string itemStr in dataList)
             {
-                UserPetData userPetData = JsonSerializer.HashtableToObject<UserPetData>(((Hashtable)itemStr.hashtableFromJson()));
+                UserPetData userPetData = JsonSerializer.HashtableToObject<UserPetData>(itemStr.hashtableFromJson());
                 _userPetDic[userPetData.petId] = userPetData;
                 _userPetList.Add(userPetData);
             }

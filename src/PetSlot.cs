@@ -107,7 +107,7 @@ public class PetSlot : MonoBehaviour
             {
                 pets = GameObject.Find("Pets");
             }
-            myPet = Instantiate(Resources.Load<GameObject>("Pets/" + pd.model), petPos.position, Quaternion.identity) as GameObject;
+            myPet = Instantiate(Resources.Load<GameObject>("Pets/" + pd.model), petPos.position, Quaternion.identity);
             myPet.transform.SetParent(pets.transform);
             myPet.name = pd.model;
         }
