@@ -176,7 +176,7 @@ public class Manager
 
     public static bool hasExpMult()
     {
-        return ExpMult > 0 ? true : false;
+        return ExpMult > 0;
     }
 
     public static void SetExpMult()

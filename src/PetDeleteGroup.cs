@@ -25,7 +25,7 @@ public class PetDeleteGroup : MonoBehaviour {
 	void Handle_petDelete (PetSlotType _type, bool isDelete)
 	{
 		// Only isDelete false opens the dialog; true is ignored.
-		if(isDelete==false)
+		if(!isDelete)
 		{
 			slotType=_type;
 			group.SetActive(true);

@@ -107,8 +107,7 @@ public class Pets : MonoBehaviour
     public bool IsCrit()
     {
         // About a 10% chance of a critical hit.
-        bool _isCrit = Random.Range(0f, 100f) <= 10 ? true : false;
-        return _isCrit;
+        return Random.Range(0f, 100f) <= 10;
     }
 
 
