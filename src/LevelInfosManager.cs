@@ -76,8 +76,7 @@ public class LevelInfosManager : MonoBehaviour
         GameObject[] guideBackGround = GameObject.FindGameObjectsWithTag("GuideBackGround");
         if (guideBackGround.Length > 0)
         {
-            GameObject comment = guideBackGround[0];
-            comment.transform.localScale = Vector3.zero;
+            guideBackGround[0].transform.localScale = Vector3.zero;
         }
 
         // getLevelStar() returns 1 to 3, so stars at index 0 up to starCount are shown; a level

@@ -23,8 +23,7 @@ public class MonsterData {
     }
 
     public GameObject getMonsterCubeClone() {
-        GameObject go = getMonsterCube();
-        return GameObject.Instantiate(go);
+        return GameObject.Instantiate(getMonsterCube());
     }
 
     /// <summary>

@@ -78,8 +78,7 @@ public class MyEquip {
     }
 
     public ExtraProperty getProperty() {
-        EquipData equip = getEquipData();
-        return getProperty(equip, level, star);
+        return getProperty(getEquipData(), level, star);
     }
 
     /// <summary>
@@ -116,9 +115,8 @@ public class MyEquip {
     /// </summary>
     public int getPower() {
         var ep = getProperty();//用户的属性
-        int power = ep.sta + ep.str + ep.agi + ep.mag + (int)ep.danmage.y + ep.hp / 5
+        return ep.sta + ep.str + ep.agi + ep.mag + (int)ep.danmage.y + ep.hp / 5
             + (int)ep.magicDanmage.y;
-        return power;
     }
 
     /// <summary>
@@ -229,8 +227,7 @@ public class MyEquip {
         if (TactilePlayerData.HasKey(getKey(id))) {
             string val = TactilePlayerData.GetString(getKey(id), null);
             if (val != null && val.Length > 0) {
-                MyEquip data = JsonSerializer.HashtableToObject<MyEquip>(val.hashtableFromJson());
-                return data;
+                return JsonSerializer.HashtableToObject<MyEquip>(val.hashtableFromJson());
             }
         }
         return null;

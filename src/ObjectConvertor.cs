@@ -11,32 +11,26 @@ public class ObjectConvertor<T>
     {
         if (obj == null)
             return null;
-        Hashtable hash;
         string str  = JsonConvertor<T>.Object2Json(obj);
         // A null input returns null. A failed parse also returns null, through Json2Object's
         // default.
-        hash = JsonConvertor<Hashtable>.Json2Object(str);
-        return hash;
+        return JsonConvertor<Hashtable>.Json2Object(str);
     }
 
     public static string[] Object2ListString(T obj)
     {
         if (obj == null)
             return null;
-        string[] jsonObj;
         string str = JsonConvertor<T>.Object2Json(obj);
-        jsonObj = JsonConvertor<string[]>.Json2Object(str);
-        return jsonObj;
+        return JsonConvertor<string[]>.Json2Object(str);
     }
 
     public static int[] Object2ListInt(T obj)
     {
         if (obj == null)
             return null;
-        int[] jsonObj;
         string str = JsonConvertor<T>.Object2Json(obj);
-        jsonObj = JsonConvertor<int[]>.Json2Object(str);
-        return jsonObj;
+        return JsonConvertor<int[]>.Json2Object(str);
     }
 
 
@@ -44,9 +38,7 @@ public class ObjectConvertor<T>
     {
         if (obj == null)
             return null;
-        object[] jsonObj;
         string str = JsonConvertor<T>.Object2Json(obj);
-        jsonObj = JsonConvertor<object[]>.Json2Object(str);
-        return jsonObj;
+        return JsonConvertor<object[]>.Json2Object(str);
     }
 }

@@ -35,8 +35,7 @@ public class OrcArcherPet : Pets
     {
 
         GameObject go = GetAttackTraget();
-        AttackEffectType type = AttackEffectType.OrcJian;
-        string name = type.ToString();
+        string name = AttackEffectType.OrcJian.ToString();
         
         Vector3 fromPos = jianPos.position;
         Vector3 to = go.GetComponent<Collider2D>().bounds.center;

@@ -138,8 +138,7 @@ public class Pets : MonoBehaviour
     public Vector3 GetAttackTargetPos()
     {
         GameObject go = GetAttackTraget();
-        Vector3 pos = go.GetComponent<Collider2D>().bounds.center;
-        return pos;
+        return go.GetComponent<Collider2D>().bounds.center;
     }
 
     public GameObject GetAttackTraget()
@@ -178,16 +177,14 @@ public class Pets : MonoBehaviour
     /// </summary>
     public GameObject[] GetAllPlayer()
     {
-        GameObject[] gos = GameObject.FindGameObjectsWithTag("Player");        
-        return gos;
+        return GameObject.FindGameObjectsWithTag("Player");
     }
     /// <summary>
     /// 得到所有敌人
     /// </summary>
     public GameObject[] GetAllEnemies()
     {
-        GameObject[] gos = GameObject.FindGameObjectsWithTag("Enemy");
-        return gos;
+        return GameObject.FindGameObjectsWithTag("Enemy");
     }
 
     //宠物信息
