@@ -178,14 +178,14 @@ public class Mage : Players {
     {
         // The fireball flies for 0.3 s to the first target's center. Damage hits all targets only
         // after it arrives.
-        GameObject skillIceClone = Instantiate(smallFireBall, weaponEffects.position, Quaternion.identity);
-        HOTween.To(skillIceClone.transform, 0.3f, new TweenParms().Prop("position", attackTargets[0].GetComponent<Enemys>().CenterPos()).Ease(EaseType.EaseOutQuad));
-        skillIceClone.transform.LookAt(attackTargets[0].GetComponent<Enemys>().Collider2DBounds.center);
-        while (HOTween.IsTweening(skillIceClone.transform))
+        GameObject fireBallClone = Instantiate(smallFireBall, weaponEffects.position, Quaternion.identity);
+        HOTween.To(fireBallClone.transform, 0.3f, new TweenParms().Prop("position", attackTargets[0].GetComponent<Enemys>().CenterPos()).Ease(EaseType.EaseOutQuad));
+        fireBallClone.transform.LookAt(attackTargets[0].GetComponent<Enemys>().Collider2DBounds.center);
+        while (HOTween.IsTweening(fireBallClone.transform))
         {
             yield return null;
         }
-        Destroy(skillIceClone.gameObject);
+        Destroy(fireBallClone.gameObject);
         for (int i = 0; i < attackTargets.Count; i++)
         {
 			HitProptery hit = player.MagicHit();
@@ -208,14 +208,14 @@ public class Mage : Players {
         if (attackTargets.Count > 0)
         {
             // The ball spawns 5 units above the weapon so it drops onto the target.
-            GameObject skillIceClone = Instantiate(smallFireBall, weaponEffects.position + new Vector3(0, 5, 0), Quaternion.identity);
-            HOTween.To(skillIceClone.transform, 0.30f, new TweenParms().Prop("position", attackTargets[0].GetComponent<Enemys>().CenterPos()).Ease(EaseType.EaseOutQuad));
-            skillIceClone.transform.LookAt(attackTargets[0].GetComponent<Enemys>().Collider2DBounds.center);
-            while (HOTween.IsTweening(skillIceClone.transform))
+            GameObject fireBallClone = Instantiate(smallFireBall, weaponEffects.position + new Vector3(0, 5, 0), Quaternion.identity);
+            HOTween.To(fireBallClone.transform, 0.30f, new TweenParms().Prop("position", attackTargets[0].GetComponent<Enemys>().CenterPos()).Ease(EaseType.EaseOutQuad));
+            fireBallClone.transform.LookAt(attackTargets[0].GetComponent<Enemys>().Collider2DBounds.center);
+            while (HOTween.IsTweening(fireBallClone.transform))
             {
                 yield return null;
             }
-            Destroy(skillIceClone.gameObject);
+            Destroy(fireBallClone.gameObject);
             for (int i = 0; i < attackTargets.Count; i++)
             {
                 HitProptery hit = player.SkillHit(SkillType.Skill01);
@@ -251,15 +251,15 @@ public class Mage : Players {
 		// This reads attackTargets[0] without a count check, so it needs at least one enemy. The
 		// big fireball flies for 0.5 s.
 		attackTargets = GetEnemys(true);
-        GameObject skillIceClone = Instantiate(bigFireBall, weaponEffects.position, Quaternion.identity);
-        HOTween.To(skillIceClone.transform, 0.5f, new TweenParms().Prop("position", attackTargets[0].GetComponent<Enemys>().CenterPos()).Ease(EaseType.EaseOutQuad));
-        skillIceClone.transform.LookAt(attackTargets[0].GetComponent<Enemys>().Collider2DBounds.center);
-        while (HOTween.IsTweening(skillIceClone.transform))
+        GameObject fireBallClone = Instantiate(bigFireBall, weaponEffects.position, Quaternion.identity);
+        HOTween.To(fireBallClone.transform, 0.5f, new TweenParms().Prop("position", attackTargets[0].GetComponent<Enemys>().CenterPos()).Ease(EaseType.EaseOutQuad));
+        fireBallClone.transform.LookAt(attackTargets[0].GetComponent<Enemys>().Collider2DBounds.center);
+        while (HOTween.IsTweening(fireBallClone.transform))
         {
             yield return null;
         }
 		ClearSp();
-        Destroy(skillIceClone.gameObject);
+        Destroy(fireBallClone.gameObject);
         for (int i = 0; i < attackTargets.Count; i++)
         {
 			HitProptery hit = player.SkillHit(SkillType.Skill03);

@@ -142,13 +142,13 @@ public class Manager
         {
             List<EquipData> equipDatas = DataRead.getInstance().getEquipDataManager().getEquipTypeList(EquipType.Strengthen);
             equipDatas.Sort();
-            EquipData data1 = equipDatas[difficultyLevel];
-            ItemData itemData1 = new ItemData();
-            itemData1.itemType = ItemType.Equip;
-            itemData1.itemId = data1.id;
-            itemData1.num = 1;
+            EquipData strengthenData = equipDatas[difficultyLevel];
+            ItemData strengthenItem = new ItemData();
+            strengthenItem.itemType = ItemType.Equip;
+            strengthenItem.itemId = strengthenData.id;
+            strengthenItem.num = 1;
 
-            data.Add(itemData1);
+            data.Add(strengthenItem);
 
         }
         return data;

@@ -99,10 +99,10 @@ public class PassDataManager {
 
     private void saveUserPassData() {
         List<string> strList = new List<string>();
-        foreach (var item in _userPassDic) {
-            foreach (var item2 in item.Value) {
+        foreach (var difficulty in _userPassDic) {
+            foreach (var levelStar in difficulty.Value) {
                 // Each record is stored as "difficulty-level-star".
-                strList.Add(item.Key + "-" + item2.Key + "-" + item2.Value);
+                strList.Add(difficulty.Key + "-" + levelStar.Key + "-" + levelStar.Value);
             }
         }
         string passStrs = JsonConvertor<List<string>>.Object2Json(strList);

@@ -26,13 +26,13 @@ public class PetSelectLine : MonoBehaviour
 
     void CheckTargetSlot()
     {
-        PetData pAata = DataRead.getInstance().getPetManager().getToBattlePetData();
-        if (pAata != null)
+        PetData petData = DataRead.getInstance().getPetManager().getToBattlePetData();
+        if (petData != null)
         {
             transform.localScale = Vector3.one;
             HOTween.Kill(transform);
             // The pet data's model string is used as a scene object name to locate the slot.
-            transform.position = GameObject.Find(pAata.model).transform.position;
+            transform.position = GameObject.Find(petData.model).transform.position;
             transform.localScale = Vector3.one * 1.2f;
             HOTween.To(transform, 0.35f, new TweenParms().Prop("localScale", Vector3.one).Ease(EaseType.EaseOutBounce));
         }
