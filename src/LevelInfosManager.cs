@@ -100,7 +100,7 @@ public class LevelInfosManager : MonoBehaviour
         // Sweeping is offered only on a level cleared with three stars; FastFightButton repeats
         // this check because disabling the Button component alone leaves the handler reachable by
         // other callers.
-        if (info.getLevelStar() == 3)
+        if (info.getLevelStar() == levelStars.three)
         {
             fastBattleTips.gameObject.SetActive(false);
             fastBattleButton.GetComponent<Button>().enabled = true;
@@ -175,7 +175,7 @@ public class LevelInfosManager : MonoBehaviour
     /// </summary>
     public void FastFightButton()
     {
-        if (Manager.levelInfo.getLevelStar() != 3) return;
+        if (Manager.levelInfo.getLevelStar() != levelStars.three) return;
         if (PlayerData.GetMyEnergy() < costEnergy)
         {
             EnergyManager.OnOpenAddEnergyGroup(true);

@@ -56,7 +56,7 @@ public class Manager
         diamonds = 0;
         keys = 0;
         exp = 0;
-        star = 3;
+        star = levelStars.three;
         expTotal = 0;
         isOpenBox = false;
         hasPlayerLevelUp = false;
