@@ -76,8 +76,7 @@ public class LevelInfosManager : MonoBehaviour
         GameObject[] guideBackGround = GameObject.FindGameObjectsWithTag("GuideBackGround");
         if (guideBackGround.Length > 0)
         {
-            GameObject comment = guideBackGround[0];
-            comment.transform.localScale = Vector3.zero;
+            guideBackGround[0].transform.localScale = Vector3.zero;
         }
 
         // getLevelStar() returns 1 to 3, so stars at index 0 up to starCount are shown; a level
@@ -101,7 +100,7 @@ public class LevelInfosManager : MonoBehaviour
         // Sweeping is offered only on a level cleared with three stars; FastFightButton repeats
         // this check because disabling the Button component alone leaves the handler reachable by
         // other callers.
-        if (info.getLevelStar() == 3)
+        if (info.getLevelStar() == levelStars.three)
         {
             fastBattleTips.gameObject.SetActive(false);
             fastBattleButton.GetComponent<Button>().enabled = true;
@@ -176,7 +175,7 @@ public class LevelInfosManager : MonoBehaviour
     /// </summary>
     public void FastFightButton()
     {
-        if (Manager.levelInfo.getLevelStar() != 3) return;
+        if (Manager.levelInfo.getLevelStar() != levelStars.three) return;
         if (PlayerData.GetMyEnergy() < costEnergy)
         {
             EnergyManager.OnOpenAddEnergyGroup(true);

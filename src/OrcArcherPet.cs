@@ -35,8 +35,7 @@ public class OrcArcherPet : Pets
     {
 
         GameObject go = GetAttackTraget();
-        AttackEffectType type = AttackEffectType.OrcJian;
-        string name = type.ToString();
+        string name = AttackEffectType.OrcJian.ToString();
         
         Vector3 fromPos = jianPos.position;
         Vector3 to = go.GetComponent<Collider2D>().bounds.center;
@@ -45,7 +44,7 @@ public class OrcArcherPet : Pets
         if (effect)
         {
             AudioManager.OnAudioPlay("Slash", 1f, 2f,false,0f);
-            GameObject attackEffect = Instantiate(effect, fromPos, Quaternion.identity) as GameObject;
+            GameObject attackEffect = Instantiate(effect, fromPos, Quaternion.identity);
             attackEffect.transform.LookAt(to);
             HOTween.To(attackEffect.transform, 0.3f, new TweenParms().Prop("position", to).Ease(EaseType.EaseOutQuad));
             // Waits for the 0.3 s flight so the damage coincides with the arrow arriving.
