@@ -129,7 +129,7 @@ public class Archer : Players
 		attackTargets = GetEnemys(false);
 		for (int i = 0; i < attackTargets.Count; i++)
 		{
-			Transform _arrow = Instantiate(arrow, arrowSpawnPos.position, Quaternion.identity) as Transform;
+			Transform _arrow = Instantiate(arrow, arrowSpawnPos.position, Quaternion.identity);
 			_arrow.FindChild ("Glow").GetComponent<ParticleSystem> ().Play ();
 			_arrow.LookAt(attackTargets[i].transform.position);
 			Vector3 targetPos = attackTargets[i].GetComponent<Enemys>().Collider2DBounds.center;
@@ -157,7 +157,7 @@ public class Archer : Players
 	/// </summary>
 	IEnumerator SpawnArrow(int id ,string name)
 	{
-		Transform _arrow = Instantiate(arrow, arrowSpawnPos.position, Quaternion.identity) as Transform;
+		Transform _arrow = Instantiate(arrow, arrowSpawnPos.position, Quaternion.identity);
 		_arrow.LookAt(attackTargets[0].transform.position);
         Vector3 targetPos = attackTargets[0].GetComponent<Enemys>().Collider2DBounds.center;
 		HOTween.To(_arrow,0.25f,new TweenParms().Prop ("position",targetPos).Ease(EaseType.EaseOutQuad));

@@ -26,7 +26,7 @@ public class AudioSpeaker : MonoBehaviour {
 		for(int i = 0;i <20;i++){
 			GameObject go;
 
-			go = (GameObject)Instantiate(originSource.gameObject);
+			go = Instantiate(originSource.gameObject);
 			go.transform.SetParent(transform);
 
 			audioPlayers.Add(go.GetComponent<AudioSource>());

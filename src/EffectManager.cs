@@ -125,7 +125,7 @@ public class EffectManager : MonoBehaviour
     {
         string name = path.Substring(path.LastIndexOf('/') + 1);
         GameObject prefab = Resources.Load<GameObject>(path);
-        GameObject go = prefab != null ? Instantiate(prefab, pos, Quaternion.identity) as GameObject : new GameObject(name);
+        GameObject go = prefab != null ? Instantiate(prefab, pos, Quaternion.identity) : new GameObject(name);
         go.name = name;
         go.transform.SetParent(parent);
         go.transform.position = pos;

@@ -62,7 +62,7 @@ public class EnemyCreartor : MonoBehaviour {
             // An id with no monster data leaves that slot empty.
             if (monster != null)
             {
-                GameObject instantiatedEnemy = Instantiate(monster.getMonsterCube(), rect[i].position, Quaternion.identity) as GameObject;
+                GameObject instantiatedEnemy = Instantiate(monster.getMonsterCube(), rect[i].position, Quaternion.identity);
                 instantiatedEnemy.GetComponent<SpriteRenderer>().enabled = false;
                 instantiatedEnemy.transform.SetParent(rect[i].transform);
                 enemyManager.GetComponent<EnemyManager>().enemys.Add(instantiatedEnemy.gameObject);

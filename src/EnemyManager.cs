@@ -196,7 +196,7 @@ public class EnemyManager : MonoBehaviour
     }
     public void SpawnEnemy(GameObject enemy,int id)
     {
-        GameObject instantiatedEnemy = Instantiate(enemy, enemyPos[id].position, Quaternion.identity) as GameObject;
+        GameObject instantiatedEnemy = Instantiate(enemy, enemyPos[id].position, Quaternion.identity);
         instantiatedEnemy.transform.SetParent(enemyPos[id]);
         enemyPos[id].gameObject.GetComponent<AttackTrigger>().setEnemy(instantiatedEnemy.GetComponent<Enemys>());
     }
