@@ -106,7 +106,7 @@ public class BackpackManager {
                 Backpack itemData = JsonSerializer.HashtableToObject<Backpack>(str.hashtableFromJson());
                 _backPackDic[itemData.key] = itemData;
                 string typeId = itemData.typeId;
-                if (_backPackIdDic.ContainsKey(typeId) == false) {
+                if (!_backPackIdDic.ContainsKey(typeId)) {
                     _backPackIdDic[typeId] = new List<string>();
                 }
                 _backPackIdDic[typeId].Add(itemData.key);
@@ -251,7 +251,7 @@ public class BackpackManager {
                 //初始化-默认的背包装备属性
                 _backPackDic[key] = itemData;
 
-                if (_backPackIdDic.ContainsKey(itemData.typeId) == false) {
+                if (!_backPackIdDic.ContainsKey(itemData.typeId)) {
                     _backPackIdDic[itemData.typeId] = new List<string>();
                 }
                 //紧接着将背包中的装备放入到的装备存储的相应的格子数为inKeyList中，也就是说背包的树的相关特征的属性中的数字大了1个

@@ -131,7 +131,7 @@ public class BigTreeman : Enemys
         else
         {
             // 50% chance, since Range(0,100) gives an int from 0 to 99.
-            bool roller = UnityEngine.Random.Range(0, 100) < 50 ? true : false;
+            bool roller = UnityEngine.Random.Range(0, 100) < 50;
             if (roller)
             {
                 ani.state.SetAnimation(0, "Skill01", false);

@@ -42,7 +42,7 @@ public class CombatGroup : MonoBehaviour
 
     void Handle_playerSelector(bool isOpen)
     {
-        if(isOpen == true)
+        if(isOpen)
         {
             // Below team level 5, or on the macOS player, the group is hidden instead of sliding
             // in.

@@ -47,7 +47,7 @@ public class DailyRewardGroup : MonoBehaviour {
 
 	void Handle_dailyReward(bool isOpen)
     {
-        if (isOpen == true)
+        if (isOpen)
         {            
             // The panel opens only after the network check passes, so the day is judged on server
             // time.
@@ -180,7 +180,7 @@ public class DailyRewardGroup : MonoBehaviour {
 
     void GroupSwitch(bool isOpen)
     {
-        if (isOpen == true)
+        if (isOpen)
             StartCoroutine(SlashTools.BackGroundSwitch(backGround, 0.75f));
         else
             StartCoroutine(SlashTools.BackGroundSwitch(backGround, 0f));
