@@ -67,8 +67,7 @@ public class Assassin : Players {
 			for (int i = 0; i < attackTargets.Count; i++) {
 				attackTargets[i].GetComponent<Enemys>().Hurt(hit);
 				SkillData data = new SkillData(character,SkillType.Skill01);
-				int s =player.strength;
-				attackTargets[i].GetComponent<Enemys>().AssassinDropCoins(s);
+				attackTargets[i].GetComponent<Enemys>().AssassinDropCoins(player.strength);
 			}
 			if(potionTimes>=0){
 				StartCoroutine(PotionAttack());

@@ -28,8 +28,7 @@ public class Backpack:IComparable<Backpack>
 
     public string jsonGet ()
     {
-        string val = JsonSerializer.ObjectToHashtable (this).toJson ();
-        return val;
+        return JsonSerializer.ObjectToHashtable (this).toJson ();
     }
 
     public Backpack getClone ()
@@ -84,8 +83,7 @@ public class Backpack:IComparable<Backpack>
                 }
                 return 0;
             }
-            int power = this.myEquip.getPower();
-            return power;
+            return this.myEquip.getPower();
         }
     }
 

@@ -182,8 +182,7 @@ public class BackpackManager {
     public List<string> getPropListById(ItemType itemType, int id) {
         string typeId = itemType.ToString() + " " + id;
         if (_backPackIdDic.ContainsKey(typeId)) {
-            List<string> backKeyList = _backPackIdDic[typeId];
-            return backKeyList;
+            return _backPackIdDic[typeId];
         }
         return new List<string>();
     }
@@ -245,8 +244,7 @@ public class BackpackManager {
                 // Equipment takes its id from its definition; the key must already be an owned
                 // item, or myEquip is null and this throws.
                 if (itemType == ItemType.Equip) {
-                    MyEquip my = itemData.myEquip;
-                    itemData.id = my.getEquipData().id;
+                    itemData.id = itemData.myEquip.getEquipData().id;
                 }
                 //初始化-默认的背包装备属性
                 _backPackDic[key] = itemData;

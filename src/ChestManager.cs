@@ -370,8 +370,7 @@ public class ChestManager : MonoBehaviour {
 		// Random.Next. Example {"2","5"} gives 2..5.
 		int min = int.Parse(wave[0]);
 		int max = int.Parse(wave[1]) + 1;
-		int r = rand.Next(min, max);
-		return r;
+		return rand.Next(min, max);
 	}
 
 	/**

@@ -31,8 +31,7 @@ public class DataRead
 	private Hashtable readStringFile(String fileName){
 		TextAsset binAsset = (TextAsset)Resources.Load("Data/" + fileName);
         string str = AES.AESDecrypt(binAsset.text);
-		Hashtable hashdata = JsonConvertor<Hashtable>.Json2Object (str);
-		return hashdata;
+		return JsonConvertor<Hashtable>.Json2Object (str);
 	}
 	//Equip data
 	private EquipDataManager _equipDataManager;
