@@ -318,8 +318,8 @@ public class AnalyseUtil  {
     {
         int teamLevel = TeamLevelManager.teamLevel;
         // Always uses the Normal difficulty, whatever the current map.
-        int phardLevel = DataRead.getInstance().getPassDataManager().getDifficultyPassMaxLevel((int)MapDifficulty.Normal);
-        return key + ":level-" + teamLevel + ",pass-" + phardLevel;
+        int passLevel = DataRead.getInstance().getPassDataManager().getDifficultyPassMaxLevel((int)MapDifficulty.Normal);
+        return key + ":level-" + teamLevel + ",pass-" + passLevel;
     }
 
     /// <summary>

@@ -144,15 +144,15 @@ public class BlackMarketManager : MonoBehaviour
     }
     BlackMarketItem[] stringToblackMarketItems(string str) 
     {
-        string[] temp = str.Split(',');
-        BlackMarketItem[] bmis = new BlackMarketItem[temp.Length];
-        for (int i = 0; i < temp.Length; i++)
+        string[] entries = str.Split(',');
+        BlackMarketItem[] bmis = new BlackMarketItem[entries.Length];
+        for (int i = 0; i < entries.Length; i++)
         {
-            string[] temp2 = temp[i].Split('-');
+            string[] fields = entries[i].Split('-');
             BlackMarketItem bmi = new BlackMarketItem();
-            bmi.itemID = int.Parse(temp2[0]);
-            bmi.soldType = (SoldType)Enum.ToObject(typeof(SoldType), int.Parse(temp2[1]));
-            bmi.type = (ItemType)Enum.ToObject(typeof(ItemType), int.Parse(temp2[2]));
+            bmi.itemID = int.Parse(fields[0]);
+            bmi.soldType = (SoldType)Enum.ToObject(typeof(SoldType), int.Parse(fields[1]));
+            bmi.type = (ItemType)Enum.ToObject(typeof(ItemType), int.Parse(fields[2]));
             bmis[i] = bmi;
         }
         return bmis;

@@ -84,12 +84,12 @@ public class ChestManager : MonoBehaviour {
 
         // The free check always goes through the GoldGroup's ChestGroup, passing isGold to pick
         // the chest kind.
-        ChestGroup q = openPanel.transform.FindChild("GoldGroup").GetComponent<ChestGroup>();
+        ChestGroup goldGroup = openPanel.transform.FindChild("GoldGroup").GetComponent<ChestGroup>();
 
         //消耗钻石
         int cost = isGold ? goldOneCost : diamondOneCost;
 
-        if (!q.checkFree(isGold))
+        if (!goldGroup.checkFree(isGold))
         {
             if (isGold)
             {
@@ -339,14 +339,14 @@ public class ChestManager : MonoBehaviour {
 		}
 		System.Random rand = random;
 		int[] newRand = new int[10];
-		int temp = 101;
+		int liveCount = 101;
 		for(int i=0; i<10; i++){
 			// The lower bound of 1 means index 0 is never chosen, and the upper bound excludes the
 			// last live index, so the first draw takes from 1..99.
-			int now = rand.Next(1, temp - 1);
+			int now = rand.Next(1, liveCount - 1);
 			newRand[i] = randNumber[now];
-			randNumber[now] = randNumber[temp - 1];
-			temp--;
+			randNumber[now] = randNumber[liveCount - 1];
+			liveCount--;
 		}
 		return newRand;
 	}
@@ -355,21 +355,21 @@ public class ChestManager : MonoBehaviour {
 	 * 获取数量
 	 */
 	private int getCount(bool isOnce, bool isGold, ChestData cd){
-		string[] wave = new string[] {"1", "2"};
+		string[] countRange = new string[] {"1", "2"};
 		if(isGold && isOnce){
-			wave = cd.goldOnce;
+			countRange = cd.goldOnce;
 		}else if(isGold && !isOnce){
-			wave = cd.goldTen;
+			countRange = cd.goldTen;
 		}else if(!isGold && isOnce){
-			wave = cd.diamondOnce;
+			countRange = cd.diamondOnce;
 		}else{
-			wave = cd.diamondTen;
+			countRange = cd.diamondTen;
 		}
 		System.Random rand = random;
 		// The reward data holds min and max as strings; max is inclusive, hence the +1 for
 		// Random.Next. Example {"2","5"} gives 2..5.
-		int min = int.Parse(wave[0]);
-		int max = int.Parse(wave[1]) + 1;
+		int min = int.Parse(countRange[0]);
+		int max = int.Parse(countRange[1]) + 1;
 		return rand.Next(min, max);
 	}
 

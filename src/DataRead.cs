@@ -49,8 +49,8 @@ public class DataRead
 	//monster data
 	private MonsterDataManager _monsterDataManager;
 	private void readMonsterData(){
-		Hashtable binAsset=readStringFile("monster");
-		_monsterDataManager=new MonsterDataManager(binAsset);
+		Hashtable data=readStringFile("monster");
+		_monsterDataManager=new MonsterDataManager(data);
 	}
 	public MonsterDataManager getMonsterDataManager(){
 		if(_monsterDataManager==null){
@@ -62,8 +62,8 @@ public class DataRead
 	//pass data
 	private PassDataManager _passDataManager;
 	private void readPassData(){
-		Hashtable binAsset=readStringFile("pass");
-		_passDataManager=new PassDataManager(binAsset);
+		Hashtable data=readStringFile("pass");
+		_passDataManager=new PassDataManager(data);
 	}
 	public PassDataManager getPassDataManager(){
 		if(_passDataManager==null){
@@ -76,8 +76,8 @@ public class DataRead
 	//skillInfo Data
 	private SkillInfoDataManager _skillInfoDataManager;
 	private void readSkillData(){
-		Hashtable binAsset=readStringFile("skill");
-		_skillInfoDataManager=new SkillInfoDataManager(binAsset);
+		Hashtable data=readStringFile("skill");
+		_skillInfoDataManager=new SkillInfoDataManager(data);
 	}
 	public SkillInfoDataManager getSkillInfoDataManager(){
 		if(_skillInfoDataManager==null){
@@ -89,8 +89,8 @@ public class DataRead
 	//upequip data
 	private UpEquipDataManager _upEquipDataManager;
 	private void readUpEquipData(){
-		Hashtable binAsset=readStringFile("upEquip");
-		_upEquipDataManager=new UpEquipDataManager(binAsset);
+		Hashtable data=readStringFile("upEquip");
+		_upEquipDataManager=new UpEquipDataManager(data);
 	}
 	public UpEquipDataManager getUpEquipDataManager(){
 		if(_upEquipDataManager==null){
