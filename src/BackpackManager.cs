@@ -106,7 +106,7 @@ public class BackpackManager {
                 Backpack itemData = JsonSerializer.HashtableToObject<Backpack>(str.hashtableFromJson());
                 _backPackDic[itemData.key] = itemData;
                 string typeId = itemData.typeId;
-                if (_backPackIdDic.ContainsKey(typeId) == false) {
+                if (!_backPackIdDic.ContainsKey(typeId)) {
                     _backPackIdDic[typeId] = new List<string>();
                 }
                 _backPackIdDic[typeId].Add(itemData.key);
@@ -182,8 +182,7 @@ public class BackpackManager {
     public List<string> getPropListById(ItemType itemType, int id) {
         string typeId = itemType.ToString() + " " + id;
         if (_backPackIdDic.ContainsKey(typeId)) {
-            List<string> backKeyList = _backPackIdDic[typeId];
-            return backKeyList;
+            return _backPackIdDic[typeId];
         }
         return new List<string>();
     }
@@ -245,13 +244,12 @@ public class BackpackManager {
                 // Equipment takes its id from its definition; the key must already be an owned
                 // item, or myEquip is null and this throws.
                 if (itemType == ItemType.Equip) {
-                    MyEquip my = itemData.myEquip;
-                    itemData.id = my.getEquipData().id;
+                    itemData.id = itemData.myEquip.getEquipData().id;
                 }
                 //初始化-默认的背包装备属性
                 _backPackDic[key] = itemData;
 
-                if (_backPackIdDic.ContainsKey(itemData.typeId) == false) {
+                if (!_backPackIdDic.ContainsKey(itemData.typeId)) {
                     _backPackIdDic[itemData.typeId] = new List<string>();
                 }
                 //紧接着将背包中的装备放入到的装备存储的相应的格子数为inKeyList中，也就是说背包的树的相关特征的属性中的数字大了1个
