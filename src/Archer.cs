@@ -14,7 +14,6 @@ public class Archer : Players
 	public ParticleSystem fiveStarGlow;
 	public override void OnStart ()
 	{
-        locked = locked;
 		base.OnStart ();
 	}
 

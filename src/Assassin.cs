@@ -10,7 +10,6 @@ public class Assassin : Players {
 	public int potionTimes;
 	public override void OnStart ()
 	{
-        locked = locked;
 		base.OnStart ();
 	}
 

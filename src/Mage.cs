@@ -15,7 +15,6 @@ public class Mage : Players {
     public GameObject iceMagic;
 	public override void OnStart ()
 	{
-		locked = locked;
 		base.OnStart ();
 	}
     #region implemented abstract members of Players
