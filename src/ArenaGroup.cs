@@ -62,7 +62,7 @@ public class ArenaGroup : MonoBehaviour {
 
                     if (!ArenaManager.CanNotConnect)
                     {
-                        CheckServerTime(response.S.Get());
+                        CheckServerTime(response.timestamp.Get());
                         GroupSwitch(true);
                     }
                     return;

@@ -56,7 +56,7 @@ public static class UnixTime
             if (exception == null && response != null)
             {
                 status = ServerTimeStatus.SUCCESS;
-                serverTime = ConvertIntDateTime(response.S.Get());
+                serverTime = ConvertIntDateTime(response.timestamp.Get());
             }
             isAnswered = true;
         });

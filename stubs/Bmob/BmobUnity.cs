@@ -14,7 +14,7 @@ namespace cn.bmob.api {
         /// </summary>
         public void Timestamp(BmobCallback<TimeStampCallbackData> callback) {
             TimeStampCallbackData data = new TimeStampCallbackData();
-            data.S = new BmobInt((int)DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+            data.timestamp = new BmobInt((int)DateTimeOffset.UtcNow.ToUnixTimeSeconds());
             callback(data, null);
         }
     }

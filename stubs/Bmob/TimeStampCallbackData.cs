@@ -1,9 +1,9 @@
 // Plain stand-in for the Bmob Unity SDK (cn.bmob.response): the answer to a timestamp request;
-// S is the server time in Unix seconds.
+// timestamp is the server time in Unix seconds.
 using cn.bmob.io;
 
 namespace cn.bmob.response {
     public class TimeStampCallbackData {
-        public BmobInt S;
+        public BmobInt timestamp;
     }
 }
