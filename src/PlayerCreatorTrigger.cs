@@ -74,7 +74,7 @@ public class PlayerCreatorTrigger : MonoBehaviour {
 	void OnMouseUp() {
 		if( Application.loadedLevelName == "Home" ) {
 			// During the level-5 tutorial step the lineup is locked and any drop is undone.
-			if( Manager.TargetLevel == 5 && HelpManager.HasPlayerToBattle == 1 && SlashTools.cancelTutorial == false ) {
+			if( Manager.TargetLevel == 5 && HelpManager.HasPlayerToBattle == 1 && !SlashTools.cancelTutorial ) {
                 transform.localPosition = oldPos;
 				shadow.SetActive( true );
 				dragTime = 0f;

@@ -219,7 +219,7 @@ public class PlayerProptery
 
     public bool HasDodgeWodk()
     {
-        return UnityEngine.Random.Range(0f, 100f) < dodgeRate ? true : false;
+        return UnityEngine.Random.Range(0f, 100f) < dodgeRate;
     }
 
     public int UnlockPrice()
@@ -442,7 +442,7 @@ public class PlayerProptery
         get
         {
             HitProptery _hit = new HitProptery(HitType.attack);
-            _hit.isCrit = UnityEngine.Random.Range(0f, 100f) < critRate ? true : false;
+            _hit.isCrit = UnityEngine.Random.Range(0f, 100f) < critRate;
             if (_hit.isCrit)
             {
                 // A crit rolls from the max up to min+max. Damage (3,7) crits for 7 to 10. Results
@@ -460,7 +460,7 @@ public class PlayerProptery
     public HitProptery MagicHit()
     {
         HitProptery _hit = new HitProptery(HitType.attack);
-        _hit.isCrit = UnityEngine.Random.Range(0f, 100f) < critRate ? true : false;
+        _hit.isCrit = UnityEngine.Random.Range(0f, 100f) < critRate;
         if (_hit.isCrit)
         {
             _hit.danmage = (int)UnityEngine.Random.Range(magicDanmage.y, magicDanmage.x + magicDanmage.y);
@@ -474,7 +474,7 @@ public class PlayerProptery
     public HitProptery HealthHit()
     {
         HitProptery _hit = new HitProptery(HitType.heal);
-        _hit.isCrit = UnityEngine.Random.Range(0f, 100f) < critRate ? true : false;
+        _hit.isCrit = UnityEngine.Random.Range(0f, 100f) < critRate;
         if (_hit.isCrit)
         {
             _hit.danmage = (int)UnityEngine.Random.Range(magicDanmage.y, magicDanmage.x + magicDanmage.y);
